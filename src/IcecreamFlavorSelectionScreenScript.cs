@@ -1,0 +1,49 @@
+using UnityEngine;
+public class IcecreamFlavorSelectionScreenScript : MonoBehaviour
+{	
+	public static IcecreamFlavorSelectionScreenScript instance;
+	
+	public int currentItemIndex;
+	
+	public MonoBehaviour scriptToInvokeWhenItemChanged;
+	public string methodToInvoke = "OnSelectionChanged";
+	
+	public Color[] colors;
+	
+	public Texture2D topTabGFX;
+	
+	void Awake()
+	{
+		instance = this;
+	}
+	
+	void Start ()
+	{
+		IcecreamFlavorItem.noOfItemsGenerated = 0;
+	}
+	
+	public void ItemClicked()
+	{
+		ItemClicked(-1);
+	}
+	
+	public void ItemClicked (int itemIndex)
+	{
+		if(itemIndex == -1)//We have clicked a mystery item since mystery items have a -1 itemIndex
+		{
+			if(!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount))
+			{
+				return; 
+			}
+			itemIndex = Random.Range(1,colors.Length);
+		}
+		
+		print (itemIndex);
+		currentItemIndex = itemIndex;
+		
+		if(scriptToInvokeWhenItemChanged != null)
+		{
+			scriptToInvokeWhenItemChanged.Invoke(methodToInvoke,0);
+		}
+	}
+}

@@ -1,0 +1,258 @@
+using UnityEngine;
+using Unibill;
+
+public class MakerStoreScript : MonoBehaviour 
+{
+	public static bool isShown;
+	public static bool fromBoothSelectScreen;
+
+	[SerializeField]
+	private GameObject purchaseBuyAllButton, purchaseIceFishingButton, 
+						purchaseSodaSlushMakerButton, purchaseFrozenHotCocoaMakerButton, 
+						purchaseFrostTheSnowmanButton, purchaseNoAdsButton;
+
+	[SerializeField]
+	private UILabel purchaseBuyAllText, purchaseIceFishingText, 
+						purchaseSodaSlushMakerText, purchaseFrozenHotCocoaMakerText,
+						purchaseFrostTheSnowmanText, purchaseNoAdsText;
+
+	[SerializeField]
+	private GameObject mysteryBackground, mysteryQuestionMark, restoreButton;
+
+	public static MakerStoreScript instance=null;
+
+	void Awake () 
+	{
+		if (instance == null){
+			instance = this;
+		}else{
+			return ;		
+		}
+		isShown = true;
+		
+		restoreButton.SetActive(false);
+		
+		TTCommon.LogEvent("Got_to_Store",false,"Scene_Source",GlobalObject.instance.currentSceneName);
+
+	}
+
+	void Start()
+	{
+		RefreshButtonText ();
+	}
+
+	public void OnRestorePurchasesButtonPressed()
+	{
+		AudioManager.Play("buttons");
+		Unibiller.restoreTransactions();
+	}
+	
+	public void OnBuyAllMakersButtonClicked()
+	{
+		AudioManager.Play("buttons");
+		InAppBridge.instance.InitiateProductPurchase(GlobalObject.buyAllMakers, "Main_Store");
+	}
+	
+	
+	public void PurchaseIceFishing()
+	{
+		AudioManager.Play("buttons");	
+		InAppBridge.instance.InitiateProductPurchase(GlobalObject.iceFishing,"Main_Store");
+	}
+	
+	public void PurchaseSodaSlushMaker()
+	{
+		AudioManager.Play("buttons");	
+		InAppBridge.instance.InitiateProductPurchase(GlobalObject.sodaSlushieMaker,"Main_Store");
+	}
+	
+	public void PurchaseFrozenHotCocoaMaker()
+	{
+		AudioManager.Play("buttons");	
+		InAppBridge.instance.InitiateProductPurchase(GlobalObject.frozenHotCocoaMaker,"Main_Store");
+	}
+	
+	public void PurchaseFrostTheSnowman()
+	{
+		AudioManager.Play("buttons");	
+		InAppBridge.instance.InitiateProductPurchase(GlobalObject.frostTheSnowman,"Main_Store");
+	}
+	public void PurchaseNoAds()
+	{
+		AudioManager.Play("buttons");	
+		InAppBridge.instance.InitiateProductPurchase(GlobalObject.noAdvertisement,"Main_Store");
+	}
+	
+	void RefreshPrices()
+	{
+		if(!Game.IsEverythingPurchased() && Unibiller.Initialised)
+		{
+			if(Unibiller.GetPurchasableItemById(GlobalObject.buyAllMakers) == null)
+			{
+				purchaseBuyAllText.text = "Get it!";
+			}
+			else
+			{
+				string temptext = Unibiller.GetPurchasableItemById(GlobalObject.buyAllMakers).localizedPriceString;
+				if(temptext != null)
+				{
+					purchaseBuyAllText.text = temptext;
+				}
+				else
+				{
+					purchaseBuyAllText.text = "Get it!";
+				}
+			}
+		}
+		
+	if(Game.iceFishingUnlocked == 0 && Unibiller.Initialised)
+	{	
+		if(Unibiller.GetPurchasableItemById(GlobalObject.iceFishing) == null)
+		{
+			purchaseIceFishingText.text = "Get it!";
+		}
+		else
+		{
+			string temptext = Unibiller.GetPurchasableItemById(GlobalObject.iceFishing).localizedPriceString;
+			if(temptext != null)
+			{
+				purchaseIceFishingText.text = temptext;
+			}
+			else
+			{
+				purchaseIceFishingText.text = "Get it!";
+			}
+		}
+		
+	}
+		
+	if(Game.sodaSlushieMakerUnlocked == 0 && Unibiller.Initialised)
+	{
+		if(Unibiller.GetPurchasableItemById(GlobalObject.sodaSlushieMaker) == null)
+		{
+			purchaseSodaSlushMakerText.text = "Get it!";
+		}
+		else
+		{
+			string temptext = Unibiller.GetPurchasableItemById(GlobalObject.sodaSlushieMaker).localizedPriceString;
+			if(temptext != null)
+			{
+				purchaseSodaSlushMakerText.text = temptext;
+			}
+			else
+			{
+				purchaseSodaSlushMakerText.text = "Get it!";
+			}
+		}
+	}
+
+	if(Game.frozenHotCocoaMakerUnlocked == 0 && Unibiller.Initialised)
+	{
+		if(Unibiller.GetPurchasableItemById(GlobalObject.frozenHotCocoaMaker) == null)
+		{
+			purchaseFrozenHotCocoaMakerText.text = "Get it!";
+		}
+		else
+		{
+			string temptext = Unibiller.GetPurchasableItemById(GlobalObject.frozenHotCocoaMaker).localizedPriceString;
+			if(temptext != null)
+			{
+				purchaseFrozenHotCocoaMakerText.text = temptext;
+			}
+			else
+			{
+				purchaseFrozenHotCocoaMakerText.text = "Get it!";
+			}
+		}
+	}
+		
+	if(Game.frostTheSnowmanUnlocked == 0 && Unibiller.Initialised)
+	{
+		if(Unibiller.GetPurchasableItemById(GlobalObject.frostTheSnowman) == null)
+		{
+			purchaseFrostTheSnowmanText.text = "Get it!";
+		}
+		else
+		{
+			string temptext = Unibiller.GetPurchasableItemById(GlobalObject.frostTheSnowman).localizedPriceString;
+			if(temptext != null)
+			{
+				purchaseFrostTheSnowmanText.text = temptext;
+			}
+			else
+			{
+				purchaseFrostTheSnowmanText.text = "Get it!";
+			}
+		}
+	}
+
+		if(Game.noAdsUnlocked == 0 && Unibiller.Initialised)
+		{
+			if(Unibiller.GetPurchasableItemById(GlobalObject.noAdvertisement) == null)
+			{
+				purchaseNoAdsText.text = "Get it!";
+			}
+			else
+			{
+				string temptext = Unibiller.GetPurchasableItemById(GlobalObject.noAdvertisement).localizedPriceString;
+				if(temptext != null)
+				{
+					purchaseNoAdsText.text = temptext;
+				}
+				else
+				{
+					purchaseNoAdsText.text = "Get it!";
+				}
+			}
+		}
+	}
+	public  void RefreshButtonText (){
+		RefreshPrices ();
+		if(Game.IsEverythingPurchased())
+		{
+			purchaseBuyAllText.text = "Owned";
+			purchaseBuyAllButton.GetComponent<Collider>().enabled = false;
+		}
+		
+		if(Game.frozenHotCocoaMakerUnlocked == 1)
+		{
+			UISprite tempSprite = mysteryBackground.GetComponent<UISprite>();
+			tempSprite.spriteName = "FrozenHotCocoa";
+			mysteryQuestionMark.SetActive(false);
+			purchaseFrozenHotCocoaMakerText.text = "Owned";
+			purchaseFrozenHotCocoaMakerButton.GetComponent<Collider>().enabled = false;
+		}
+		if(Game.sodaSlushieMakerUnlocked == 1)
+		{
+			purchaseSodaSlushMakerText.text = "Owned";
+			purchaseSodaSlushMakerButton.GetComponent<Collider>().enabled = false;
+		}
+		if(Game.frostTheSnowmanUnlocked == 1)
+		{
+			purchaseFrostTheSnowmanText.text = "Owned";
+			purchaseFrostTheSnowmanButton.GetComponent<Collider>().enabled = false;
+		}
+		if(Game.iceFishingUnlocked == 1)
+		{
+			purchaseIceFishingText.text = "Owned";
+			purchaseIceFishingButton.GetComponent<Collider>().enabled = false;
+		}
+		if(Game.noAdsUnlocked == 1)
+		{
+			purchaseNoAdsText.text = "Owned";
+			purchaseNoAdsButton.GetComponent<Collider>().enabled = false;
+		}
+	}
+	public void OnCloseButtonClicked()
+	{
+		isShown = false;
+		if(fromBoothSelectScreen)
+		{
+			MainMenuScreenHandler.instance.EnableScreen(MainMenuScreenHandler.MainMenuScreens.BoothSelectionScreen);
+		}
+		else
+		{
+			MainMenuScreenHandler.instance.EnableScreen(MainMenuScreenHandler.MainMenuScreens.MainScreen);
+		}
+	}
+}

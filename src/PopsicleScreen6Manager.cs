@@ -1,0 +1,95 @@
+using UnityEngine;
+
+public class PopsicleScreen6Manager : MonoBehaviour {
+
+	public GameObject toppingPrefab;
+	public Transform popsicle;
+	public Renderer popsicleMask;
+	
+	private GameObject pospicleShape;
+
+	private Texture2D toppingTex;
+	private float zDepth = -0.5f;
+
+	private bool PopsicleSet;
+
+	private bool isFinished;
+
+	private void Start () {
+        pospicleShape = GameObject.Find("PopsicleShape");
+		SelectionScreenScript.instance.backDrop.SetActive(true);
+		SelectionScreenScript.instance.scrollView.movement = UIScrollView.Movement.Vertical;
+		SelectionScreenScript.instance.scrollView.transform.localPosition = Vector2.zero;
+		SelectionScreenScript.instance.scrollView.GetComponent<UIPanel>().clipOffset = Vector2.zero;
+		
+		Invoke("InitParams",0.05f);
+	}
+
+	private void InitParams()
+	{
+		SelectionScreenScript.instance.scrollView.transform.localPosition = new Vector3(0,200,0);
+		SelectionScreenScript.instance.itemPopulationScript.startingPos.y = 0;
+		SelectionScreenScript.instance.itemPopulationScript.xGap = 170;
+		
+		popsicleMask.material.SetColor("_Color",FlavorSelectionScreenScript.instance.colors[FlavorSelectionScreenScript.instance.currentItemIndex]);
+		popsicleMask.material.SetTexture("_MaskTex",PopsicleMouldSelectionScreenScript.instance.maskTexture[PopsicleMouldSelectionScreenScript.instance.currentItemIndex]);
+		pospicleShape.GetComponent<Renderer>().material.mainTexture = PopsicleMouldSelectionScreenScript.instance.shapeTexture[PopsicleMouldSelectionScreenScript.instance.currentItemIndex];
+		pospicleShape.transform.localRotation = Quaternion.Euler(new Vector3(0,180,0));
+		
+		PopsicleToppingSelectionScreenScript.instance.scriptToInvokeWhenItemChanged = this;
+	
+		SelectionScreenScript.instance.SetPopsicleToppingScreen();
+		SelectionScreenScript.instance.BringItForward();
+		
+		Invoke("SetMysteryButton",0.2f);
+	}
+
+	private void SetMysteryButton()
+	{
+		GamePlayCommonGUI.instance.mysteryButton.SetActive(true);
+		GamePlayCommonGUI.instance.scriptToCallOnMysteryButtonClicked = PopsicleToppingSelectionScreenScript.instance;
+	}
+	
+	public void OnSelectionChanged()
+	{
+		toppingTex = PopsicleToppingSelectionScreenScript.instance.toppingTextures[PopsicleToppingSelectionScreenScript.instance.currentItemIndex];
+		
+		float X = toppingTex.width;
+		float Y = toppingTex.height;
+		
+		zDepth -= 0.001f;
+		GameObject tmp = (GameObject)Instantiate(toppingPrefab,Vector3.zero,Quaternion.identity);
+		tmp.transform.parent = popsicle;
+		tmp.transform.localScale = new Vector3((X/100),(Y/100),1);
+		tmp.GetComponent<Renderer>().material.mainTexture = toppingTex;
+		tmp.transform.localPosition = new Vector3(Random.Range(-0.5f,0.5f),Random.Range(-1,1),zDepth);
+
+		OnScreenDone();
+	}
+
+	private void Update()
+	{
+		if(!GamePlayCommonGUI.instance.nextScreenButton.activeSelf && isFinished && !PopsicleSet)
+		{
+			PopsicleSet = true;
+			popsicle.parent = null;
+			GameObject[] gos = GameObject.FindGameObjectsWithTag("PopsicleTopping");
+			for(int i = 0;i<gos.Length;i++)
+			{
+				gos[i].GetComponent<Collider>().enabled = false;
+				
+			}
+			popsicle.localScale = Vector3.zero;
+
+		}
+	}
+
+	private void OnScreenDone()
+	{
+		if(isFinished)
+			return;
+		
+		isFinished = true;
+		GamePlayCommonGUI.instance.OnScreenDone(false);
+	}
+}

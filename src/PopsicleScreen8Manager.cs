@@ -1,0 +1,71 @@
+using UnityEngine;
+using System.Collections;
+
+public class PopsicleScreen8Manager : MonoBehaviour {
+	#region Public Members
+	public static PopsicleScreen8Manager instance;
+    public GameObject maskCam;
+	#endregion
+	#region Private Members
+	private GameObject tmp;
+	#endregion
+
+	#region Initialization
+	private void Start ()
+	{
+		instance = this;
+        maskCam.GetComponent<Camera>().aspect = 0.667f;
+        if (TTCommon.Instance)
+            TTCommon.Instance.SetupCameras();
+        
+		InitializeDecorationScreen();
+		tmp = GameObject.Find("PopSicleObject");
+		tmp.transform.localScale = Vector3.zero;
+		tmp.GetComponent<Collider>().enabled = false;
+		tmp.transform.parent = this.transform;
+		StartCoroutine(SetPopsicle());
+	}
+
+	private IEnumerator SetPopsicle()
+	{
+		yield return new WaitForSeconds(1.1f);
+		iTween.ScaleTo(tmp,new Vector3(1.2f,1.2f,1.2f),0.5f);
+		yield return new WaitForSeconds(0.6f);
+		var popsicle = tmp.transform.GetChild(0);
+		popsicle.transform.localScale = new Vector3(1,1,1);
+		tmp.transform.localPosition = new Vector3(0,0,0);
+		popsicle.transform.localRotation = Quaternion.Euler(new Vector3(0,0,0));
+		yield return new WaitForSeconds(1.0f);
+		UnparentPopsicle();
+	}
+
+	private void UnparentPopsicle()
+	{
+		GameObject mouldMask = GameObject.Find("PopsicleMask");
+		mouldMask.transform.parent = this.transform;
+		GameObject[] gos = GameObject.FindGameObjectsWithTag("PopsicleTopping");
+		for(int i = 0;i<gos.Length;i++)
+		{
+			gos[i].transform.parent = this.transform;
+		}
+	}
+
+	
+	private void InitializeDecorationScreen()
+	{
+		SelectionScreenScript.instance.currentScreentype = SelectionScreenScript.CurrentScreenType.Decorations;
+		
+		SelectionScreenScript.instance.SetBackGroundScreen();
+		
+		SelectionScreenScript.instance.BringItForward();
+		GamePlayCommonGUI.instance.mysteryButton.SetActive(true);
+		GamePlayCommonGUI.instance.scriptToCallOnMysteryButtonClicked = BackGroundSelectionScreenScript.instance;	
+		GamePlayCommonGUI.instance.nextScreenType = GamePlayCommonGUI.ScreenType.Eating;
+
+		BackGroundSelectionScreenScript.instance.scriptToCallWhenItemChanged = this;
+		BackGroundSelectionScreenScript.instance.methodToCall = "OnScreenDone";
+		AudioManager.Play("maker_finished");
+	}
+	#endregion
+    
+}

@@ -1,0 +1,15 @@
+/*
+ * On Awake, sets the renderer material's _TintColor to the inspector color, alpha included.
+ */
+using UnityEngine;
+
+public class SetImageColor : MonoBehaviour {
+
+	public Color color;
+	
+	void Awake()
+    {
+        Color color1 = GetComponent<Renderer>().material.GetColor("_TintColor");
+		GetComponent<Renderer>().material.SetColor("_TintColor", color);
+	}
+}

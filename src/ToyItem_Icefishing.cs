@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class ToyItem_Icefishing : MonoBehaviour
+{
+	public static int noOfItemsGenerated = 0;
+	public int itemIndex;
+	
+	public GameObject mysteryImage;
+	public UISprite imageSprite;
+	public GameObject rack;
+	
+	public UILabel prizeName;
+	
+	void Start ()
+	{
+		rack.SetActive(false);
+		
+		itemIndex = noOfItemsGenerated++;
+		ApplySettings();
+	}
+	
+	public void ApplySettings()
+	{
+		if(Game.iceFishingPrizesUnlockedStatus[itemIndex] == 0)
+		{
+			mysteryImage.SetActive(true);
+			
+			imageSprite.spriteName = null;
+			prizeName.text = "Mystery";
+		}
+		else
+		{
+			mysteryImage.SetActive(false);
+			
+			imageSprite.spriteName = "P" + (itemIndex + 1);
+			prizeName.text = IceFishingPrizesScript.instance.prizeNames[itemIndex];
+		}
+		
+		if(itemIndex%3 == 0)
+		{
+			rack.SetActive(true);
+		}
+	}
+}
