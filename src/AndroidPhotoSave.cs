@@ -9,7 +9,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using P31RestKit;
 
 public class AndroidPhotoSave
 {

@@ -5,6 +5,7 @@
  * always applied after sound, so the sound switch never decides the music state.
  */
 using UnityEngine;
+using NormerixUtilityNetwork;
 
 public class AudioSettingsNGUI : MonoBehaviour 
 {

@@ -3,6 +3,7 @@ using Prime31;
 using TabTale.Plugins.PSDK;
 using TabTale;
 using Unibill;
+using NormerixUtilityNetwork;
 
 
 public class BoothItem: MonoBehaviour

@@ -173,7 +173,7 @@ public class EatingScreenScript : MonoBehaviour {
 		
 		if(Game.gameType == GameType.SodaSlushieMaker)Game.isSodaSlushieCompleted =1;
 		
-		if(Game.gameType == GameType.FrozenYogurtMaker)Game.isFrozenYogurtCompleted =1;
+		if(Game.gameType == GameType.FrozenYoghurtMaker)Game.isFrozenYogurtCompleted =1;
 		
 		if(Game.gameType == GameType.FrozenHotCocoaMaker)Game.isHotCocoaCompleted =1;
 		

@@ -4,7 +4,7 @@ using System.Collections;
 using Prime31;
 using System.IO;
 using Unibill;
-using TinyTeam.UI;
+using NormerixUtilityNetwork;
 
 public class GamePlayCommonGUI : MonoBehaviour
 {

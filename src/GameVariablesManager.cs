@@ -56,7 +56,7 @@ public class GameVariablesManager : SGFSingletonBehaviour
 			_currentDefinitionsTimestamp = -1L;
 		}
 		
-		SGFCoroutine<DefinitionFileData<GameVariableEntry>> gameVariableLoaderRoutine = GlobalObject.StartSGFCoroutine(
+		SGFCoroutine<DefinitionFileData<GameVariableEntry>> gameVariableLoaderRoutine = GlobalObject.StartSGFCoroutine<DefinitionFileData<GameVariableEntry>>(
 			this.LoadDefinitions<GameVariableEntry>(GameVariableDefinitionsFileKey, _currentDefinitionsTimestamp));
 		
 		yield return gameVariableLoaderRoutine.WaitForCompletion();

@@ -3,6 +3,7 @@ using System.Collections;
 using TabTale.Plugins.PSDK;
 using Unibill;
 using UnityEngine;
+using NormerixUtilityNetwork;
 
 public class GlobalObject : MonoBehaviour
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using NormerixUtilityNetwork;
 
 [System.Serializable]
 public class DraggableIngredients
@@ -69,7 +70,7 @@ public class IngredientAddingScreen : MonoBehaviour {
 				dryIngredientAddingSound.Play ();
 			}
 			
-			if (itemIndex == 0 && Game.gameType == GameType.FrozenYogurtMaker) {
+			if (itemIndex == 0 && Game.gameType == GameType.FrozenYoghurtMaker) {
 				GoalsManager.GetManager().ReportGoalAction (GoalActionID.Sugars, 1);
 			}
 			

@@ -3,6 +3,7 @@ using System;
 using Unibill;
 using TabTale.Plugins.PSDK;
 using Prime31;
+using NormerixUtilityNetwork;
 
 public class MainScreen : MonoBehaviour
 {
@@ -221,7 +222,7 @@ public class MainScreen : MonoBehaviour
 		{
 			if(GoalsManager.GetManager().GoalsLoaded)
 			{
-				GoalsManager.GetManager().ShowGoalPopup(GoalPopupMode.NewGoal,myCamera.gameObject);
+				GoalsManager.GetManager().ShowGoalPopup(GoalPopupMode.NEW_GOAL,myCamera.gameObject);
 			}
 		}
 	}

@@ -131,7 +131,7 @@ namespace NormerixUtilityNetwork {
 				_currentDefinitionsTimestamp = -1L;
 			}
 			
-			SGFCoroutine<DefinitionFileData<Goal>> goalLoaderRoutine = GlobalObject.StartSGFCoroutine(
+			SGFCoroutine<DefinitionFileData<Goal>> goalLoaderRoutine = GlobalObject.StartSGFCoroutine<DefinitionFileData<Goal>>(
 				this.LoadDefinitions<Goal>(GoalsDefinitionsFileKey, _currentDefinitionsTimestamp));
 			
 			yield return goalLoaderRoutine.WaitForCompletion();
