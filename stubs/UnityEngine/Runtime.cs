@@ -41,7 +41,7 @@ namespace UnityEngine
 		public static string persistentDataPath
 		{
 			get { return _persistentDataPath; }
-			set { _persistentDataPath = Path.GetFullPath(value); PlayerPrefs.Reload(); }
+			set { _persistentDataPath = Path.GetFullPath(value); Directory.CreateDirectory(_persistentDataPath); PlayerPrefs.Reload(); }
 		}
 		public static string streamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
