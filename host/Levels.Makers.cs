@@ -44,7 +44,15 @@ public static partial class Levels
 	{
 		GameObject screens = Scene.Root("ScreenManager", typeof(ScreenManager));
 		screens.GetComponent<ScreenManager>().folderName = folder;
-		Scene.Compose(new[] { Camera("Main Camera"), screens, Scene.Root("GamePlayCommonGUI", typeof(GamePlayCommonGUI)),
+		GameObject gui = Scene.Root("GamePlayCommonGUI", typeof(GamePlayCommonGUI));
+		GamePlayCommonGUI common = gui.GetComponent<GamePlayCommonGUI>();
+		// Start reads the cost labels inside these three.
+		common.skipButton = Scene.Child(gui, "skipButton");
+		common.mysteryButton = Scene.Child(gui, "mysteryButton");
+		common.decorationScreenGUI = Scene.Child(gui, "decorationScreenGUI");
+		foreach (GameObject holder in new[] { common.skipButton, common.mysteryButton, common.decorationScreenGUI })
+			Scene.Child(holder, "Cost", typeof(UILabel));
+		Scene.Compose(new[] { Camera("Main Camera"), screens, gui,
 			Scene.Root("SelectionScreen", typeof(SelectionScreenScript), typeof(PopulateItemsInScrollView)),
 			Scene.Root("ToolsManager", typeof(ToolsManager)), Scene.Root("ElationManager", typeof(ElationManager)) }
 			.Concat(Roots(selectionScripts)).ToArray());

@@ -88,8 +88,10 @@ public class GamePlayCommonGUI : MonoBehaviour
 			mysteryCostLabel = mysteryButton.GetComponentInChildren<UILabel>();
 			mysteryCostLabel.text = Variables.mysteryChocolateAmount.ToString();
 
+			decorationScreenGUI.SetActive(true);
 			decorationScreenMysteryCost =  decorationScreenGUI.GetComponentInChildren<UILabel>();
 			decorationScreenMysteryCost.text = Variables.mysteryDecorationAmount.ToString();
+			decorationScreenGUI.SetActive(false);
 
 			mysteryButton.SetActive(false);
 		}
