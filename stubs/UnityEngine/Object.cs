@@ -103,14 +103,6 @@ namespace UnityEngine
 		public void BroadcastMessage(string method, object value) { _gameObject.BroadcastMessage(method, value); }
 		public void BroadcastMessage(string method, SendMessageOptions options) { _gameObject.BroadcastMessage(method, null, options); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options) { _gameObject.BroadcastMessage(method, value, options); }
-
-		// Shortcuts Unity kept on Component.
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 	}
 
 	public class Behaviour : Component
@@ -283,13 +275,6 @@ namespace UnityEngine
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("BroadcastMessage " + method + " has no receiver!");
 		}
-
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public static GameObject Find(string name)
 		{
