@@ -10,7 +10,7 @@ public static partial class Levels
 		UnityPlayer.RegisterLevel("Main Menu", MainMenu);
 		UnityPlayer.RegisterAsset("Stores/CoinStoreScreen", () => Scene.Prefab("CoinStoreScreen", null, typeof(CoinStoreScript)));
 		UnityPlayer.RegisterAsset("Stores/MakerStoreScreen", () => Scene.Prefab("MakerStoreScreen", null, typeof(MakerStoreScript)));
-		UnityPlayer.RegisterAsset("GoalPopup", () => Scene.Prefab("GoalPopup", null, typeof(GoalPopup)));
+		UnityPlayer.RegisterAsset("GoalPopup", GoalPopupPrefab);
 		UnityPlayer.RegisterAsset("Panel - Rate", () => Scene.Prefab("Panel - Rate", null, typeof(RatePopupScript)));
 	}
 

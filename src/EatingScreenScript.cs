@@ -21,6 +21,7 @@ public class EatingScreenScript : MonoBehaviour {
 	void Start () {
 		
 		instance = this;
+		SetMakerCompletion();
 		
 		ResizableObject[] allToppings = FindObjectsOfType<ResizableObject>();
 		for(int i=0;i<allToppings.Length;i++)

@@ -292,6 +292,16 @@ public class GoalPopup : MonoBehaviour
 
 	private void GoToMaker(GameType type)
 	{
+		if(type == GameType.FrozenHotCocoaMaker && Game.frozenHotCocoaMakerUnlocked == 0 && !Game.IsEverythingPurchased())
+			InAppBridge.instance.InitiateProductPurchase(GlobalObject.frozenHotCocoaMaker, "Booth_Select");
+		else if(type == GameType.SodaSlushieMaker && Game.sodaSlushieMakerUnlocked == 0 && !Game.IsEverythingPurchased())
+			InAppBridge.instance.InitiateProductPurchase(GlobalObject.sodaSlushieMaker, "Booth_Select");
+		else
+		{
+			string[] levelNames = { "Frozen_Yoghurt_Maker", "Cold_Candy_Rocks_Maker", "Popsicle_Maker", "Frozen_Hot_Cocoa_Maker", "Soda_Slushie_Maker", "Icecream_Maker" };
+			Game.gameType = type;
+			Application.LoadLevel(levelNames[(int)type]);
+		}
 	}
 
 	private void RewardCoins()

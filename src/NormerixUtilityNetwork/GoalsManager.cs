@@ -41,6 +41,8 @@ namespace NormerixUtilityNetwork {
 
 		public Goal CurrentGoal { get; private set; } 
 
+		public bool CurrentGoalMet { get; private set; }
+
 		public bool readyToShowGoalPopup
 		{
 			get
@@ -178,6 +180,10 @@ namespace NormerixUtilityNetwork {
 
 		public void ShowGoalPopup(GoalPopupMode popupMode, GameObject parent)
 		{
+			if(CurrentGoalMet)
+				GoalPopup._ShowGoalPopup(GoalPopupMode.GOAL_COMPLETED, parent);
+			else if(readyToShowGoalPopup && GoalChallenges().Count > 0)
+				GoalPopup._ShowGoalPopup(popupMode, parent);
 		}
 
 		public void TrackMakerCompletion()
@@ -258,6 +264,16 @@ namespace NormerixUtilityNetwork {
 		#region OLD GOALS_METHODS
 		public void ReportGoalAction(GoalActionID goalActionType, int amount = 1)
 		{
+			Increment(goalActionType, amount);
+			if(goalActionType <= GoalActionID.IcecreamMaker)
+				TrackMakerCompletion();
+			if(CurrentGoal != null && CurrentGoal.goalActionID == goalActionType && Get(goalActionType) >= CurrentGoal.goalRequirement)
+				CurrentGoalMet = true;
+			if(goalActionType == GoalActionID.Challenges)
+			{
+				CurrentGoal = null;
+				CurrentGoalMet = false;
+			}
 		}
 		#region Local Progress Tracker
 
