@@ -237,7 +237,7 @@ public class Game : MonoBehaviour
 				currentGameName = "Icecream_Maker";
 				break;
 			case GameType.PopsiclesMaker:
-				currentGameName = "Cinnamon Rolls Maker";
+				currentGameName = "Popsicle_Maker";
 				break;
 			case GameType.FrozenHotCocoaMaker:
 				currentGameName = "Frozen_Hot_Cocoa_Maker";

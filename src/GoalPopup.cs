@@ -298,9 +298,8 @@ public class GoalPopup : MonoBehaviour
 			InAppBridge.instance.InitiateProductPurchase(GlobalObject.sodaSlushieMaker, "Booth_Select");
 		else
 		{
-			string[] levelNames = { "Frozen_Yoghurt_Maker", "Cold_Candy_Rocks_Maker", "Popsicle_Maker", "Frozen_Hot_Cocoa_Maker", "Soda_Slushie_Maker", "Icecream_Maker" };
 			Game.gameType = type;
-			Application.LoadLevel(levelNames[(int)type]);
+			Application.LoadLevel(Game.GetCurrentGameName());
 		}
 	}
 
