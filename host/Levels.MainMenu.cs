@@ -8,7 +8,7 @@ public static partial class Levels
 	static void RegisterMainMenu()
 	{
 		UnityPlayer.RegisterLevel("Main Menu", MainMenu);
-		UnityPlayer.RegisterAsset("Stores/CoinStoreScreen", () => Scene.Prefab("CoinStoreScreen", null, typeof(CoinStoreScript)));
+		UnityPlayer.RegisterAsset("Stores/CoinStoreScreen", () => Scene.Prefab("CoinStoreScreen", CoinStore, typeof(CoinStoreScript)));
 		UnityPlayer.RegisterAsset("Stores/MakerStoreScreen", () => Scene.Prefab("MakerStoreScreen", null, typeof(MakerStoreScript)));
 		UnityPlayer.RegisterAsset("GoalPopup", () => Scene.Prefab("GoalPopup", null, typeof(GoalPopup)));
 		UnityPlayer.RegisterAsset("Panel - Rate", () => Scene.Prefab("Panel - Rate", null, typeof(RatePopupScript)));
@@ -27,9 +27,26 @@ public static partial class Levels
 		generation.itemPrefab = UnityPlayer.Asset(() => Scene.Prefab("BoothItem", null, typeof(BoothItem)));
 		GameObject main = Scene.Root("Main Screen", typeof(MainScreen));
 		main.GetComponent<MainScreen>().myCamera = cam.transform;
-		Scene.Compose(cam, Scene.Root("MainMenu", typeof(MainMenuScreenHandler), typeof(RateItHandler)), main, booths,
-			Scene.Root("MakerStoreScreen", typeof(MakerStoreScript)),
-			Scene.Root("Settings Screen", typeof(SettingScreenScript), typeof(AudioSettingsNGUI)));
+		GameObject settings = Scene.Root("Settings Screen", typeof(SettingScreenScript), typeof(AudioSettingsNGUI));
+		settings.transform.position = new Vector3(20, 0, 0);
+		// The UI root that the rate popup looks up; the maker store waits inactive under it until opened.
+		GameObject menu = Scene.Root("MainMenu", typeof(MainMenuScreenHandler), typeof(RateItHandler));
+		menu.tag = "Root";
+		Scene.Root("MakerStoreScreen", typeof(MakerStoreScript)).transform.SetParent(menu.transform, false);
+		Scene.Compose(cam, menu, main, booths, settings);
+	}
+
+	// Each pack: the object tagged as SetPriceAmount looks it up, with its price label, and its coinText label.
+	static void CoinStore(GameObject store)
+	{
+		string[] packs = { "RollOfCoins", "ABag", "PiggyBank", "Basket", "Wagon", "TruckFull" };
+		for (int i = 0; i < packs.Length; i++)
+		{
+			GameObject pack = Scene.Child(store, packs[i]);
+			pack.tag = packs[i];
+			Scene.Child(pack, "Price", typeof(UILabel));
+			typeof(CoinStoreScript).GetField("coinText" + (i + 1)).SetValue(store.GetComponent<CoinStoreScript>(), Scene.Child(pack, "coinText" + (i + 1), typeof(UILabel)));
+		}
 	}
 
 }
