@@ -220,10 +220,12 @@ public class BoothItem: MonoBehaviour
 						{
 								TTCommon.Instance.ShowRewardedVideo();
 						}
+						return;
 				}
 				else if(gameType == GameType.MakerStoreBooth)
 				{
 					BoothSelectionScreen.instance.MakerStoreButtonClicked();
+					return;
 				}
 				else if(gameType == GameType.CoinStoreBooth)
 				{
