@@ -9,7 +9,7 @@ public static partial class Levels
 	{
 		UnityPlayer.RegisterLevel("Main Menu", MainMenu);
 		UnityPlayer.RegisterAsset("Stores/CoinStoreScreen", () => Scene.Prefab("CoinStoreScreen", CoinStore, typeof(CoinStoreScript)));
-		UnityPlayer.RegisterAsset("Stores/MakerStoreScreen", () => Scene.Prefab("MakerStoreScreen", null, typeof(MakerStoreScript)));
+		UnityPlayer.RegisterAsset("Stores/MakerStoreScreen", () => Scene.Prefab("MakerStoreScreen", MakerStore, typeof(MakerStoreScript)));
 		UnityPlayer.RegisterAsset("GoalPopup", () => Scene.Prefab("GoalPopup", null, typeof(GoalPopup)));
 		UnityPlayer.RegisterAsset("Panel - Rate", () => Scene.Prefab("Panel - Rate", null, typeof(RatePopupScript)));
 	}
@@ -32,7 +32,9 @@ public static partial class Levels
 		// The UI root that the rate popup looks up; the maker store waits inactive under it until opened.
 		GameObject menu = Scene.Root("MainMenu", typeof(MainMenuScreenHandler), typeof(RateItHandler));
 		menu.tag = "Root";
-		Scene.Root("MakerStoreScreen", typeof(MakerStoreScript)).transform.SetParent(menu.transform, false);
+		GameObject makerStore = Scene.Root("MakerStoreScreen", typeof(MakerStoreScript));
+		MakerStore(makerStore);
+		makerStore.transform.SetParent(menu.transform, false);
 		Scene.Compose(cam, menu, main, booths, settings);
 	}
 
@@ -45,8 +47,22 @@ public static partial class Levels
 			GameObject pack = Scene.Child(store, packs[i]);
 			pack.tag = packs[i];
 			Scene.Child(pack, "Price", typeof(UILabel));
-			typeof(CoinStoreScript).GetField("coinText" + (i + 1)).SetValue(store.GetComponent<CoinStoreScript>(), Scene.Child(pack, "coinText" + (i + 1), typeof(UILabel)));
+			Set(store.GetComponent<CoinStoreScript>(), "coinText" + (i + 1), Scene.Child(pack, "coinText" + (i + 1), typeof(UILabel)));
 		}
+	}
+
+	// RefreshButtonText turns off each owned item's button collider and shows the hot cocoa on the mystery background.
+	static void MakerStore(GameObject store)
+	{
+		MakerStoreScript script = store.GetComponent<MakerStoreScript>();
+		foreach (string item in new[] { "BuyAll", "IceFishing", "SodaSlushMaker", "FrozenHotCocoaMaker", "FrostTheSnowman", "NoAds" })
+			Set(script, "purchase" + item + "Button", Scene.Child(store, "purchase" + item + "Button", typeof(BoxCollider)));
+		Set(script, "mysteryBackground", Scene.Child(store, "mysteryBackground", typeof(UISprite)));
+	}
+
+	static void Set(Component script, string field, object value)
+	{
+		script.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(script, value);
 	}
 
 }

@@ -419,7 +419,7 @@ public class GamePlayCommonGUI : MonoBehaviour
 			return;
 		}
 
-		
+		InAppBridge.instance.InitiateProductPurchase(GlobalObject.buyAllMakers, "Maker");
 		GoalsManager.GetManager().ReportGoalAction(GoalActionID.StoreVisit, 1);
 	}
 	

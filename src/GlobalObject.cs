@@ -257,7 +257,7 @@ public class GlobalObject : MonoBehaviour
 
 			if (GamePlayCommonGUI.instance)
 				GamePlayCommonGUI.instance.UpdateCoinsGUIText();
-			else
+			else if (MainScreen.instance != null)
 				MainScreen.instance.UpdateCoinsGUIText();
 			
 			PlayerPrefs.SetInt("Coins Left", Game.noOfCoinsLeft);

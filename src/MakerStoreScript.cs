@@ -246,7 +246,11 @@ public class MakerStoreScript : MonoBehaviour
 	public void OnCloseButtonClicked()
 	{
 		isShown = false;
-		if(fromBoothSelectScreen)
+		if(GamePlayCommonGUI.instance)
+		{
+			Destroy(gameObject, 0.3f);
+		}
+		else if(fromBoothSelectScreen)
 		{
 			MainMenuScreenHandler.instance.EnableScreen(MainMenuScreenHandler.MainMenuScreens.BoothSelectionScreen);
 		}

@@ -65,6 +65,7 @@ public class RateItHandler : MonoBehaviour
 		{
 			GameObject rateItPopup = GameObject.Find("Panel - Rate(Clone)");
 			Destroy(rateItPopup);
+			isShown = false;
 		}
     }
 

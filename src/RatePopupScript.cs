@@ -37,6 +37,7 @@ public class RatePopupScript : MonoBehaviour
 		
 		RateItHandler.NeverShowPopupClicked();
 		Application.OpenURL(Variables.appStoreLink);
+		RateItHandler.isShown = false;
 		Destroy(gameObject);
 	}
 }
