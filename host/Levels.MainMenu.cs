@@ -25,17 +25,24 @@ public static partial class Levels
 		generation.noOfColumns = generation.totalNoOfItems;
 		generation.noOfRows = 1;
 		generation.itemPrefab = UnityPlayer.Asset(() => Scene.Prefab("BoothItem", null, typeof(BoothItem)));
+		// The music that the sound settings look up by tag and AudioOnOffScript by name.
+		GameObject music = Scene.Root("Main Menu Music", typeof(AudioSource));
+		music.tag = "Music";
+		AudioSource musicSource = music.GetComponent<AudioSource>();
+		musicSource.clip = new AudioClip { name = "Main Menu Music" };
 		GameObject main = Scene.Root("Main Screen", typeof(MainScreen));
 		main.GetComponent<MainScreen>().myCamera = cam.transform;
-		GameObject settings = Scene.Root("Settings Screen", typeof(SettingScreenScript), typeof(AudioSettingsNGUI));
+		main.GetComponent<MainScreen>().mainMenuMusic = musicSource;
+		GameObject settings = Scene.Root("Settings Screen", typeof(SettingScreenScript), typeof(AudioSettingsNGUI), typeof(AudioOnOffScript));
 		settings.transform.position = new Vector3(20, 0, 0);
+		settings.GetComponent<AudioOnOffScript>().themeMusic = musicSource;
 		// The UI root that the rate popup looks up; the maker store waits inactive under it until opened.
 		GameObject menu = Scene.Root("MainMenu", typeof(MainMenuScreenHandler), typeof(RateItHandler));
 		menu.tag = "Root";
 		GameObject makerStore = Scene.Root("MakerStoreScreen", typeof(MakerStoreScript));
 		MakerStore(makerStore);
 		makerStore.transform.SetParent(menu.transform, false);
-		Scene.Compose(cam, menu, main, booths, settings);
+		Scene.Compose(cam, music, menu, main, booths, settings);
 	}
 
 	// Each pack: the object tagged as SetPriceAmount looks it up, with its price label, and its coinText label.
