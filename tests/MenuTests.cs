@@ -54,4 +54,72 @@ public class MenuTests
 			Assert.Equal("Lock", Booth("003_SodaSlushieMaker").lockSprite.spriteName);
 		}
 	}
+
+	[Fact]
+	public void EachOpenBoothLoadsItsLevelAndTheBackKeyComesHome()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", Map, "wait 1");
+			foreach (var booth in new[] { (1, "Cold_Candy_Rocks_Maker"), (2, "Popsicle_Maker"), (3, "Icecream_Maker"), (5, "Frozen_Yoghurt_Maker"), (9, "MiniGame_SnowFight"), (11, "MiniGame_Bowling") })
+			{
+				f.Go("click BoothItem.ItemClicked " + booth.Item1, "wait 2");
+				Assert.Equal(booth.Item2, Application.loadedLevelName);
+				f.Go("back", "wait 2");
+				Assert.Equal("Main Menu", Application.loadedLevelName);
+				Assert.True(Shown("BoothSelectionScreen"));
+			}
+		}
+	}
+
+	[Fact]
+	public void LockedBoothsAskBillingWhichRefuses()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", Map, "wait 1", "click BoothItem.ItemClicked 4", "click BoothItem.ItemClicked 6", "click BoothItem.ItemClicked 8", "click BoothItem.ItemClicked 10", "wait 1");
+			foreach (string id in new[] { GlobalObject.sodaSlushieMaker, GlobalObject.frostTheSnowman, GlobalObject.frozenHotCocoaMaker, GlobalObject.iceFishing })
+				Assert.Equal(1, Count(f, "purchase of " + id + " failed"));
+			Assert.Equal(8, Count(f, "Analytics: Failed_Purchase"));
+			Assert.Equal("Main Menu", Application.loadedLevelName);
+			Assert.False(Game.sodaSlushieMakerUnlocked + Game.frostTheSnowmanUnlocked + Game.frozenHotCocoaMakerUnlocked + Game.iceFishingUnlocked > 0);
+			Assert.Equal("Lock", Booth("003_SodaSlushieMaker").lockSprite.spriteName);
+		}
+	}
+
+	[Fact]
+	public void APurchaseCompletedByTestCodeUnlocksItsBoothAndCreditsItsPack()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", Map, "wait 1");
+			GlobalObject.instance.PurchaseSuccessfulID(GlobalObject.coinPack2);
+			Assert.Equal("375", BoothSelectionScreen.instance.totalCoinsLeftText.text);
+			Assert.Equal(375, PlayerPrefs.GetInt("Coins Left"));
+			GlobalObject.instance.PurchaseSuccessfulID(GlobalObject.frozenHotCocoaMaker);
+			Assert.Equal("Booth_Frozenhotcocoa", Booth("007_FrozenHotCocoaMaker").imageSprite.spriteName);
+			GlobalObject.instance.PurchaseSuccessfulID(GlobalObject.sodaSlushieMaker);
+			Assert.Equal("Nothing", Booth("003_SodaSlushieMaker").lockSprite.spriteName);
+			f.Go("click BoothItem.ItemClicked 4", "wait 2");
+			Assert.Equal("Soda_Slushie_Maker", Application.loadedLevelName);
+			Assert.Equal(1, PlayerPrefs.GetInt("Soda Slushie Maker"));
+		}
+	}
+
+	[Fact]
+	public void BuyAllFromTheMenuTheMapAndAMakerAsksBillingForTheFullVersion()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", "click MainScreen.BuyAllButtonClicked", Map, "wait 1", "click BoothSelectionScreen.BuyAllButtonClicked",
+				"click BoothItem.ItemClicked 5", "wait 2", "click GamePlayCommonGUI.BuyAllButtonClicked", "wait 1");
+			Assert.Equal(3, Count(f, "purchase of " + GlobalObject.buyAllMakers + " failed"));
+			Assert.False(Game.IsEverythingPurchased());
+
+			f.Go("back", "wait 2");
+			GlobalObject.instance.PurchaseSuccessfulID(GlobalObject.buyAllMakers);
+			Assert.Equal("Nothing", Booth("009_IceFishing").lockSprite.spriteName);
+			Assert.False(Shown("012_MakerStoreBooth"));
+		}
+	}
 }
