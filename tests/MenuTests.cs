@@ -122,4 +122,93 @@ public class MenuTests
 			Assert.False(Shown("012_MakerStoreBooth"));
 		}
 	}
+
+	[Fact]
+	public void CoinStoreOpensWithSixPacksFromTheMenuAndTheMapBillingRefusesAndItCloses()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", "click MainScreen.CoinStoreButtonClicked", "wait 1");
+			string store = GameHost.Screen();
+			foreach (int coins in new[] { 130, 350, 750, 1600, 4500, 10000 })
+				Assert.Contains("[label \"" + coins + " Coins\"]", store);
+			for (int i = 1; i <= 6; i++)
+				f.Go("click CoinStoreScript.OnItem" + i + "Clicked");
+			Assert.Equal(1, Count(f, "purchase of " + GlobalObject.coinPack6 + " failed"));
+			Assert.Equal(6, Count(f, "Analytics: Coin_Store"));
+			Assert.Equal("25", MainScreen.instance.totalCoinsLeftText.text);
+			f.Go("click CoinStoreScript.OnCloseButtonClicked", "wait 1");
+			Assert.False(Shown("CoinStoreScreen(Clone)"));
+
+			f.Go(Map, "wait 1", "click BoothItem.ItemClicked 12", "wait 1");
+			Assert.True(Shown("CoinStoreScreen(Clone)"));
+			f.Go("click CoinStoreScript.OnCloseButtonClicked", "wait 1");
+			Assert.False(Shown("CoinStoreScreen(Clone)"));
+			Assert.False(CoinStoreScript.isShown);
+		}
+	}
+
+	[Fact]
+	public void CoinStoreOpensInAMakerWhenCoinsRunShortAndInAMiniGame()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", Map, "wait 1", "click BoothItem.ItemClicked 5", "wait 2", "click GamePlayCommonGUI.ShowCoinStore", "wait 1");
+			Assert.True(Shown("CoinStoreScreen(Clone)"));
+			f.Go("click CoinStoreScript.OnCloseButtonClicked", "wait 1");
+			Assert.False(Shown("CoinStoreScreen(Clone)"));
+			Game.noOfCoinsLeft = 1;
+			f.Go("click GamePlayCommonGUI.SkipButtonClicked", "wait 1");
+			Assert.True(Shown("CoinStoreScreen(Clone)"));
+			Assert.Equal(1, Game.noOfCoinsLeft);
+
+			f.Go("back", "wait 1", "back", "wait 2", "click BoothItem.ItemClicked 9", "wait 2", "click SnowFightGUIScript.OpenCoinStore", "wait 1");
+			Assert.True(Shown("CoinStoreScreen(Clone)"));
+			f.Go("click CoinStoreScript.OnItem4Clicked", "click CoinStoreScript.OnCloseButtonClicked", "wait 1");
+			Assert.Equal(1, Count(f, "purchase of " + GlobalObject.coinPack4 + " failed"));
+			Assert.False(Shown("CoinStoreScreen(Clone)"));
+			Assert.Equal("MiniGame_SnowFight", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void MakerStoreShowsItsFlagsAsksBillingRestoresNothingAndClosesBackToWhereItWasOpened()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", "click MainScreen.MakerStoreButtonClicked", "wait 1");
+			Assert.Equal(6, System.Text.RegularExpressions.Regex.Matches(GameHost.Screen(), "Text \\[label \"Get it!\"\\]").Count);
+			foreach (string buy in new[] { "OnBuyAllMakersButtonClicked", "PurchaseIceFishing", "PurchaseSodaSlushMaker", "PurchaseFrozenHotCocoaMaker", "PurchaseFrostTheSnowman", "PurchaseNoAds" })
+				f.Go("click MakerStoreScript." + buy);
+			Assert.Equal(6, Count(f, "Analytics: Main_Store"));
+			Assert.Equal(1, Count(f, "purchase of " + GlobalObject.noAdvertisement + " failed"));
+			f.Go("click MakerStoreScript.OnRestorePurchasesButtonPressed", "wait 1");
+			Assert.False(Game.IsEverythingPurchased() || Game.iceFishingUnlocked == 1);
+			f.Go("click MakerStoreScript.OnCloseButtonClicked", "wait 1");
+			Assert.True(Shown("Main Screen"));
+			Assert.False(Shown("MakerStoreScreen"));
+
+			f.Go(Map, "wait 1", "click BoothItem.ItemClicked 13", "wait 1");
+			GlobalObject.instance.PurchaseSuccessfulID(GlobalObject.frostTheSnowman);
+			Assert.Contains("purchaseFrostTheSnowmanText [label \"Owned\"]", GameHost.Screen());
+			f.Go("back", "wait 1");
+			Assert.True(Shown("BoothSelectionScreen"));
+			Assert.False(MakerStoreScript.isShown);
+		}
+	}
+
+	[Fact]
+	public void MakerStoreOpenedInAMakerClosesThere()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", Map, "wait 1", "click BoothItem.ItemClicked 5", "wait 2", "click GamePlayCommonGUI.ShowMakerStore", "wait 1");
+			Assert.Contains("purchaseIceFishingText [label \"Get it!\"]", GameHost.Screen());
+			f.Go("click MakerStoreScript.OnCloseButtonClicked", "wait 1");
+			Assert.False(Shown("MakerStoreScreen(Clone)"));
+			f.Go("click GamePlayCommonGUI.ShowMakerStore", "wait 1", "back", "wait 1");
+			Assert.False(Shown("MakerStoreScreen(Clone)"));
+			Assert.Equal("Frozen_Yoghurt_Maker", Application.loadedLevelName);
+		}
+	}
 }
