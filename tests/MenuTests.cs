@@ -189,6 +189,7 @@ public class MenuTests
 			Assert.False(Shown("MakerStoreScreen"));
 
 			f.Go(Map, "wait 1", "click BoothItem.ItemClicked 13", "wait 1");
+			Assert.Equal(0, Count(f, "couldn't be loaded"));
 			GlobalObject.instance.PurchaseSuccessfulID(GlobalObject.frostTheSnowman);
 			Assert.Contains("purchaseFrostTheSnowmanText [label \"Owned\"]", GameHost.Screen());
 			f.Go("back", "wait 1");
@@ -209,6 +210,26 @@ public class MenuTests
 			f.Go("click GamePlayCommonGUI.ShowMakerStore", "wait 1", "back", "wait 1");
 			Assert.False(Shown("MakerStoreScreen(Clone)"));
 			Assert.Equal("Frozen_Yoghurt_Maker", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void FreeCoinsFromTheMenuTheMapItsBoothAMakerAndAMiniGameAddFiveShownAndSaved()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", "click MainScreen.FreeCoinsClicked", "wait 1");
+			Assert.Equal("30", MainScreen.instance.totalCoinsLeftText.text);
+			f.Go(Map, "wait 1", "click BoothSelectionScreen.FreeCoinsClicked", "click BoothItem.ItemClicked 7", "wait 1");
+			Assert.Equal("40", BoothSelectionScreen.instance.totalCoinsLeftText.text);
+			Assert.Equal(0, Count(f, "couldn't be loaded"));
+			Assert.Equal("Thank You", Prime31.EtceteraAndroid.lastAlert[0]);
+			f.Go("click BoothItem.ItemClicked 5", "wait 2", "click GamePlayCommonGUI.FreeCoinsClicked", "wait 1");
+			Assert.Equal("45", GamePlayCommonGUI.instance.coinsAmount.text);
+			f.Go("back", "wait 2", "click BoothItem.ItemClicked 9", "wait 2", "click SnowFightGUIScript.OnGetCoinsButtonClicked", "wait 1");
+			Assert.Equal(50, Game.noOfCoinsLeft);
+			Assert.Equal(50, PlayerPrefs.GetInt("Coins Left"));
+			Assert.Equal(5, Count(f, "You've been awarded 5 coins"));
 		}
 	}
 }
