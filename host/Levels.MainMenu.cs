@@ -11,7 +11,7 @@ public static partial class Levels
 		UnityPlayer.RegisterAsset("Stores/CoinStoreScreen", () => Scene.Prefab("CoinStoreScreen", CoinStore, typeof(CoinStoreScript)));
 		UnityPlayer.RegisterAsset("Stores/MakerStoreScreen", () => Scene.Prefab("MakerStoreScreen", MakerStore, typeof(MakerStoreScript)));
 		UnityPlayer.RegisterAsset("GoalPopup", () => Scene.Prefab("GoalPopup", null, typeof(GoalPopup)));
-		UnityPlayer.RegisterAsset("Panel - Rate", () => Scene.Prefab("Panel - Rate", null, typeof(RatePopupScript)));
+		UnityPlayer.RegisterAsset("Panel - Rate", () => Scene.Prefab("Panel - Rate", RatePopup, typeof(RatePopupScript)));
 	}
 
 	static void MainMenu()
@@ -65,6 +65,14 @@ public static partial class Levels
 		foreach (string item in new[] { "BuyAll", "IceFishing", "SodaSlushMaker", "FrozenHotCocoaMaker", "FrostTheSnowman", "NoAds" })
 			Set(script, "purchase" + item + "Button", Scene.Child(store, "purchase" + item + "Button", typeof(BoxCollider)));
 		Set(script, "mysteryBackground", Scene.Child(store, "mysteryBackground", typeof(UISprite)));
+	}
+
+	// Start plays the popup's TweenScale; the "don't show again" tick starts unticked.
+	static void RatePopup(GameObject popup)
+	{
+		popup.AddComponent<TweenScale>();
+		popup.GetComponent<RatePopupScript>().checkSign = Scene.Child(popup, "checkSign");
+		popup.GetComponent<RatePopupScript>().checkSign.SetActive(false);
 	}
 
 	static void Set(Component script, string field, object value)

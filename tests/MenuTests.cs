@@ -10,6 +10,17 @@ public class MenuTests
 
 	static BoothItem Booth(string name) { return GameObject.Find(name).GetComponent<BoothItem>(); }
 
+	// A player that has booted the game this many times before.
+	static Fresh Booted(int boots, int neverShow = 0)
+	{
+		Fresh f = new Fresh(false);
+		PlayerPrefs.SetInt("Bootup Count", boots);
+		PlayerPrefs.SetInt("Never Show Popup", neverShow);
+		PlayerPrefs.Save();
+		f.Host = new GameHost(f.Data, f.Log);
+		return f;
+	}
+
 	static int Count(Fresh f, string text) { return f.Log.ToString().Split('\n').Count(l => l.Contains(text)); }
 
 	[Fact]
@@ -230,6 +241,116 @@ public class MenuTests
 			Assert.Equal(50, Game.noOfCoinsLeft);
 			Assert.Equal(50, PlayerPrefs.GetInt("Coins Left"));
 			Assert.Equal(5, Count(f, "You've been awarded 5 coins"));
+		}
+	}
+
+	[Fact]
+	public void SoundAndMusicSwitchesAreSavedMuteTheSourcesAndSwitchTheLabels()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", "click MainScreen.SettingsButtonClicked", "wait 1", "click AudioSettingsNGUI.SoundONOFFButtonClicked", "wait 1");
+			AudioSettingsNGUI settings = AudioSettingsNGUI.instance;
+			AudioSource music = GameObject.Find("Main Menu Music").GetComponent<AudioSource>();
+			Assert.Equal(0, PlayerPrefs.GetInt("Sound Status"));
+			Assert.Equal("Sound Off", settings.soundText.text);
+			Assert.False(settings.soundButton.value);
+			Assert.False(music.mute);
+			f.Go("click AudioSettingsNGUI.MusicONOFFButtonClicked", "wait 1");
+			Assert.Equal(0, PlayerPrefs.GetInt("Music Status"));
+			Assert.Equal("Music Off", settings.musicText.text);
+			Assert.True(music.mute);
+			f.Go("click AudioSettingsNGUI.SoundONOFFButtonClicked", "click AudioSettingsNGUI.MusicONOFFButtonClicked", "wait 1");
+			Assert.Equal("Sound On", settings.soundText.text);
+			Assert.Equal("Music On", settings.musicText.text);
+			Assert.False(music.mute);
+			Assert.Equal(1, PlayerPrefs.GetInt("Music Status"));
+
+			f.Go("click AudioOnOffScript.OnAudioButtonClicked", "wait 1");
+			Assert.Equal(0, PlayerPrefs.GetInt("Audio Status"));
+			Assert.Equal(0f, AudioListener.volume);
+			Assert.True(music.mute);
+			f.Go("click AudioOnOffScript.OnAudioButtonClicked", "wait 1");
+			Assert.Equal(1f, AudioListener.volume);
+			Assert.False(music.mute);
+		}
+	}
+
+	[Fact]
+	public void RateUsShowsOnTheTenthBootRateOpensTheStoreAndTheBackKeyWorksAgain()
+	{
+		using (Fresh f = Booted(9))
+		{
+			f.Go("wait 8");
+			Assert.True(Shown("Panel - Rate(Clone)"));
+			Assert.Equal(0, PlayerPrefs.GetInt("Bootup Count"));
+			f.Go("click RatePopupScript.RateButtonClicked", "wait 1");
+			Assert.False(Shown("Panel - Rate(Clone)"));
+			Assert.Contains(Variables.appStoreLink, Application.openedURLs);
+			Assert.Equal(1, PlayerPrefs.GetInt("Never Show Popup"));
+			f.Go("back");
+			Assert.Equal("Quit Game", Prime31.EtceteraAndroid.lastAlert[0]);
+		}
+	}
+
+	[Fact]
+	public void RateUsLaterWithTheTickNeverShowsAgain()
+	{
+		using (Fresh f = Booted(9))
+		{
+			f.Go("wait 8", "click RatePopupScript.DontShowMeAgainClicked", "click RatePopupScript.LaterButtonClicked", "wait 1");
+			Assert.False(Shown("Panel - Rate(Clone)"));
+			Assert.Equal(1, PlayerPrefs.GetInt("Never Show Popup"));
+		}
+		using (Fresh f = Booted(9, 1))
+		{
+			f.Go("wait 8");
+			Assert.False(Shown("Panel - Rate(Clone)"));
+			Assert.Equal(10, PlayerPrefs.GetInt("Bootup Count"));
+		}
+	}
+
+	[Fact]
+	public void BackKeyClosesTheRatePopupThenAsksToQuit()
+	{
+		using (Fresh f = Booted(9))
+		{
+			f.Go("wait 8", "back", "wait 1");
+			Assert.False(Shown("Panel - Rate(Clone)"));
+			Assert.Null(Prime31.EtceteraAndroid.lastAlert);
+			f.Go("back", "alert No", "wait 1");
+			Assert.Equal("Quit Game", Prime31.EtceteraAndroid.lastAlert[0]);
+			Assert.False(Application.hasQuit);
+			f.Go("back", "alert Yes");
+			Assert.True(Application.hasQuit);
+		}
+	}
+
+	[Fact]
+	public void BackKeyStepsOutOfTheSelectionPanelLeavesAMakerAndTheMap()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", Map, "wait 1", "click BoothItem.ItemClicked 5", "wait 2", "click SelectionScreenScript.BringItForward", "wait 1", "back", "wait 1");
+			Assert.False(SelectionScreenScript.instance.isShown);
+			Assert.Equal("Frozen_Yoghurt_Maker", Application.loadedLevelName);
+			f.Go("back", "wait 2");
+			Assert.True(Shown("BoothSelectionScreen"));
+			f.Go("back", "wait 1");
+			Assert.True(Shown("Main Screen"));
+			Assert.Null(Prime31.EtceteraAndroid.lastAlert);
+		}
+	}
+
+	[Fact]
+	public void MoreGamesPrivacyPolicyAndRateLinksReachTheShelfOrTheBrowser()
+	{
+		using (Fresh f = new Fresh())
+		{
+			f.Go("wait 8", "click MainScreen.OnSelterexRayButtonClicked", "click MainScreen.PrivacyPolicyClicked", "click MainScreen.RateButtonClicked",
+				Map, "wait 1", "click BoothSelectionScreen.OnEldaRioButtonClicked", "click BoothItem.ItemClicked 5", "wait 2", "click GamePlayCommonGUI.SelterexButtonClicked");
+			Assert.Equal(3, Count(f, "showing location moreApps"));
+			Assert.Equal(new[] { "http://www.gamestudio.example/privacy-policy/", Variables.appStoreLink }, Application.openedURLs);
 		}
 	}
 }
