@@ -1,6 +1,7 @@
 // The main menu level, the stores and the popups.
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Levels
@@ -77,7 +78,7 @@ public static partial class Levels
 
 	static void Set(Component script, string field, object value)
 	{
-		script.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(script, value);
+		script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(script, value);
 	}
 
 }
