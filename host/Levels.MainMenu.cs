@@ -1,6 +1,7 @@
 // The main menu level, the stores and the popups.
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Levels
@@ -8,10 +9,10 @@ public static partial class Levels
 	static void RegisterMainMenu()
 	{
 		UnityPlayer.RegisterLevel("Main Menu", MainMenu);
-		UnityPlayer.RegisterAsset("Stores/CoinStoreScreen", () => Scene.Prefab("CoinStoreScreen", null, typeof(CoinStoreScript)));
-		UnityPlayer.RegisterAsset("Stores/MakerStoreScreen", () => Scene.Prefab("MakerStoreScreen", null, typeof(MakerStoreScript)));
+		UnityPlayer.RegisterAsset("Stores/CoinStoreScreen", () => Scene.Prefab("CoinStoreScreen", CoinStore, typeof(CoinStoreScript)));
+		UnityPlayer.RegisterAsset("Stores/MakerStoreScreen", () => Scene.Prefab("MakerStoreScreen", MakerStore, typeof(MakerStoreScript)));
 		UnityPlayer.RegisterAsset("GoalPopup", GoalPopupPrefab);
-		UnityPlayer.RegisterAsset("Panel - Rate", () => Scene.Prefab("Panel - Rate", null, typeof(RatePopupScript)));
+		UnityPlayer.RegisterAsset("Panel - Rate", () => Scene.Prefab("Panel - Rate", RatePopup, typeof(RatePopupScript)));
 	}
 
 	static void MainMenu()
@@ -25,11 +26,59 @@ public static partial class Levels
 		generation.noOfColumns = generation.totalNoOfItems;
 		generation.noOfRows = 1;
 		generation.itemPrefab = UnityPlayer.Asset(() => Scene.Prefab("BoothItem", null, typeof(BoothItem)));
+		// The music that the sound settings look up by tag and AudioOnOffScript by name.
+		GameObject music = Scene.Root("Main Menu Music", typeof(AudioSource));
+		music.tag = "Music";
+		AudioSource musicSource = music.GetComponent<AudioSource>();
+		musicSource.clip = new AudioClip { name = "Main Menu Music" };
 		GameObject main = Scene.Root("Main Screen", typeof(MainScreen));
 		main.GetComponent<MainScreen>().myCamera = cam.transform;
-		Scene.Compose(cam, Scene.Root("MainMenu", typeof(MainMenuScreenHandler), typeof(RateItHandler)), main, booths,
-			Scene.Root("MakerStoreScreen", typeof(MakerStoreScript)),
-			Scene.Root("Settings Screen", typeof(SettingScreenScript), typeof(AudioSettingsNGUI)));
+		main.GetComponent<MainScreen>().mainMenuMusic = musicSource;
+		GameObject settings = Scene.Root("Settings Screen", typeof(SettingScreenScript), typeof(AudioSettingsNGUI), typeof(AudioOnOffScript));
+		settings.transform.position = new Vector3(20, 0, 0);
+		settings.GetComponent<AudioOnOffScript>().themeMusic = musicSource;
+		// The UI root that the rate popup looks up; the maker store waits inactive under it until opened.
+		GameObject menu = Scene.Root("MainMenu", typeof(MainMenuScreenHandler), typeof(RateItHandler));
+		menu.tag = "Root";
+		GameObject makerStore = Scene.Root("MakerStoreScreen", typeof(MakerStoreScript));
+		MakerStore(makerStore);
+		makerStore.transform.SetParent(menu.transform, false);
+		Scene.Compose(cam, music, menu, main, booths, settings);
+	}
+
+	// Each pack: the object tagged as SetPriceAmount looks it up, with its price label, and its coinText label.
+	static void CoinStore(GameObject store)
+	{
+		string[] packs = { "RollOfCoins", "ABag", "PiggyBank", "Basket", "Wagon", "TruckFull" };
+		for (int i = 0; i < packs.Length; i++)
+		{
+			GameObject pack = Scene.Child(store, packs[i]);
+			pack.tag = packs[i];
+			Scene.Child(pack, "Price", typeof(UILabel));
+			Set(store.GetComponent<CoinStoreScript>(), "coinText" + (i + 1), Scene.Child(pack, "coinText" + (i + 1), typeof(UILabel)));
+		}
+	}
+
+	// RefreshButtonText turns off each owned item's button collider and shows the hot cocoa on the mystery background.
+	static void MakerStore(GameObject store)
+	{
+		MakerStoreScript script = store.GetComponent<MakerStoreScript>();
+		foreach (string item in new[] { "BuyAll", "IceFishing", "SodaSlushMaker", "FrozenHotCocoaMaker", "FrostTheSnowman", "NoAds" })
+			Set(script, "purchase" + item + "Button", Scene.Child(store, "purchase" + item + "Button", typeof(BoxCollider)));
+		Set(script, "mysteryBackground", Scene.Child(store, "mysteryBackground", typeof(UISprite)));
+	}
+
+	// Start plays the popup's TweenScale; the "don't show again" tick starts unticked.
+	static void RatePopup(GameObject popup)
+	{
+		popup.AddComponent<TweenScale>();
+		popup.GetComponent<RatePopupScript>().checkSign = Scene.Child(popup, "checkSign");
+		popup.GetComponent<RatePopupScript>().checkSign.SetActive(false);
+	}
+
+	static void Set(Component script, string field, object value)
+	{
+		script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(script, value);
 	}
 
 }
