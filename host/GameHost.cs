@@ -35,7 +35,7 @@ public class GameHost
 		switch (w[0])
 		{
 			case "click":
-				Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 1);
+				Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 1, w.Length > 3 ? w[3] : null);
 				break;
 			case "mouse":
 				UnityPlayer.Pointer(w[1], F(w[2]), F(w[3]));
@@ -67,8 +67,9 @@ public class GameHost
 
 	static float F(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
-	/// <summary>A tap on the button that calls Type.Method on the n-th active instance of Type.</summary>
-	void Click(string handler, int n)
+	/// <summary>A tap on the button that calls Type.Method on the n-th active instance of Type; a
+	/// handler that takes the tapped button's Transform gets the active object named button.</summary>
+	void Click(string handler, int n, string button)
 	{
 		int dot = handler.LastIndexOf('.');
 		string typeName = handler.Substring(0, dot), method = handler.Substring(dot + 1);
@@ -87,7 +88,8 @@ public class GameHost
 			output.WriteLine("no handler " + handler);
 			return;
 		}
-		object[] args = m.GetParameters().Select(p => p.HasDefaultValue ? p.DefaultValue : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
+		object[] args = m.GetParameters().Select(p => p.HasDefaultValue ? p.DefaultValue : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType)
+			: p.ParameterType == typeof(Transform) && button != null ? GameObject.Find(button).transform : null).ToArray();
 		try
 		{
 			object r = m.Invoke(found[n - 1], args);

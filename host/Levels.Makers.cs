@@ -1,6 +1,8 @@
 // The six maker levels and their screen prefabs.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Levels
@@ -25,6 +27,33 @@ public static partial class Levels
 		typeof(BackGroundSelectionScreenScript), typeof(DrawOnSelectionScreenScript), typeof(ToppingsSelectionScreenScript),
 	};
 
+	// The item prefab that each selection list lays out, by the script and field holding it.
+	static readonly (Type owner, string field, Type item)[] items =
+	{
+		(typeof(SelectionScreenScript), "yoghurtCupItem", typeof(FrozenYoghurtCupItem)), (typeof(SelectionScreenScript), "yoghurtFlavorItem", typeof(FlavorItem)),
+		(typeof(SelectionScreenScript), "flavorItem", typeof(FlavorItem)), (typeof(SelectionScreenScript), "icecreamFlavorItem", typeof(IcecreamFlavorItem)),
+		(typeof(SelectionScreenScript), "sodaBottleItem", typeof(SodaBottleItem)), (typeof(SelectionScreenScript), "sodaGlassItem", typeof(SodaGlassItem)),
+		(typeof(SelectionScreenScript), "cocoaMugItem", typeof(FrozenHotCocoaMugItem)), (typeof(SelectionScreenScript), "whippedCream", typeof(WhippedCreamItem)),
+		(typeof(SelectionScreenScript), "popsicleMouldItem", typeof(PopsicleMouldItem)), (typeof(SelectionScreenScript), "popsicleToppingItem", typeof(PopsicleToppingItemScript)),
+		(typeof(BackGroundSelectionScreenScript), "backGroundItemPrefab", typeof(BackGroundItem)), (typeof(DrawOnSelectionScreenScript), "drawOnItemPrefab", typeof(DrawOnItem)),
+		(typeof(ToppingsSelectionScreenScript), "toppingItemPrefab", typeof(ToppingItem)),
+	};
+
+	// The arrays whose elements the code indexes, by the script and field holding each.
+	static readonly (Type owner, string field, int count)[] arrays =
+	{
+		(typeof(FlavorSelectionScreenScript), "colors", 12), (typeof(IcecreamFlavorSelectionScreenScript), "colors", 9),
+		(typeof(SodaBottleSelectionScreenScript), "sodaColor", 8), (typeof(PopsicleMouldSelectionScreenScript), "mouldMaskMeshes", 9),
+		(typeof(ElationManager), "elations", 1),
+	};
+
+	// What a screen's prefab carries beyond blanks: the parts the player taps, drags or tilts, where
+	// they are (world units from the screen's centre), and the callbacks the missing scene wired.
+	static readonly Dictionary<Type, Action<MonoBehaviour>> screenParts = new Dictionary<Type, Action<MonoBehaviour>>
+	{
+		[typeof(FYScreen2Manager)] = s => { Anim(s, "flowAnimation"); Tap(At(Part(s, "machineCollider"), 0, 1), s, "OnMachineStart"); Tool(s, "OnToolClicked"); },
+	};
+
 	static void RegisterMakers()
 	{
 		foreach (var m in makers)
@@ -34,10 +63,26 @@ public static partial class Levels
 			for (int i = 0; i < maker.screens.Length; i++)
 			{
 				Type screen = maker.screens[i];
-				UnityPlayer.RegisterAsset("_MakerPrefabs/" + maker.folder + "/" + (i + 1).ToString("00") + "_" + screen.Name, () => Scene.Prefab(screen.Name, null, screen));
+				bool decorating = i == maker.screens.Length - 1;
+				UnityPlayer.RegisterAsset("_MakerPrefabs/" + maker.folder + "/" + (i + 1).ToString("00") + "_" + screen.Name, () => Drawn(Scene.Prefab(screen.Name, go =>
+				{
+					MonoBehaviour s = (MonoBehaviour)go.GetComponent(screen);
+					Action<MonoBehaviour> parts;
+					if (screenParts.TryGetValue(screen, out parts)) parts(s);
+					// The dessert takes draw-ons where the player drags a finger.
+					if (decorating) Collider(Scene.Child(go, "Dessert", typeof(DrawOnGameObject)), 6, 6);
+				}, screen)));
 			}
 		}
-		UnityPlayer.RegisterAsset("_MakerPrefabs/EatingScreen", () => Scene.Prefab("EatingScreen", null, typeof(EatingScreenScript)));
+		UnityPlayer.RegisterAsset("_MakerPrefabs/EatingScreen", () => Drawn(Scene.Prefab("EatingScreen", go =>
+		{
+			EatingScreenScript e = go.GetComponent<EatingScreenScript>();
+			Collider(go, 6, 6);
+			Part(e, "myCamera", typeof(Camera));
+			Part(e, "myCamera2", typeof(Camera));
+			e.eatingMask = UnityPlayer.Asset(() => new GameObject("Bite") { tag = "Eating Mask" });
+			Fill(e, "confetties", 1);
+		}, typeof(EatingScreenScript))));
 	}
 
 	static void Maker(string folder)
@@ -47,14 +92,103 @@ public static partial class Levels
 		GameObject gui = Scene.Root("GamePlayCommonGUI", typeof(GamePlayCommonGUI));
 		GamePlayCommonGUI common = gui.GetComponent<GamePlayCommonGUI>();
 		// Start reads the cost labels inside these three.
-		common.skipButton = Scene.Child(gui, "skipButton");
-		common.mysteryButton = Scene.Child(gui, "mysteryButton");
-		common.decorationScreenGUI = Scene.Child(gui, "decorationScreenGUI");
-		foreach (GameObject holder in new[] { common.skipButton, common.mysteryButton, common.decorationScreenGUI })
-			Scene.Child(holder, "Cost", typeof(UILabel));
-		Scene.Compose(new[] { Camera("Main Camera"), screens, gui,
-			Scene.Root("SelectionScreen", typeof(SelectionScreenScript), typeof(PopulateItemsInScrollView)),
-			Scene.Root("ToolsManager", typeof(ToolsManager)), Scene.Root("ElationManager", typeof(ElationManager)) }
-			.Concat(Roots(selectionScripts)).ToArray());
+		foreach (string holder in new[] { "skipButton", "mysteryButton", "decorationScreenGUI" })
+			Scene.Child(Part(common, holder), "Cost", typeof(UILabel));
+		Part(common, "captureButton", typeof(BoxCollider));
+		// The decorating tabs, which the selection screen tells apart by name.
+		foreach (string tab in new[] { "Selection_Left_Button", "Selection_Center_Button", "Selection_Right_Button" })
+			Scene.Child(common.decorationScreenGUI, tab);
+		GameObject selection = Scene.Root("SelectionScreen", typeof(SelectionScreenScript), typeof(PopulateItemsInScrollView));
+		SelectionScreenScript list = selection.GetComponent<SelectionScreenScript>();
+		Part(list, "myButton", typeof(UITexture), typeof(TweenScale));
+		foreach (string tab in new[] { "backgroundTopTabGFX", "drawOnsTopTabGFX", "toppingsTopTabButtonGFX" })
+			Part(list, tab, typeof(UITexture));
+		selection.GetComponent<PopulateItemsInScrollView>().scrollView = Part(list, "scrollView", typeof(UIScrollView), typeof(SpringPanel), typeof(UIPanel)).GetComponent<UIScrollView>();
+		GameObject[] roots = new[] { Camera("Main Camera"), screens, gui, selection, Scene.Root("ToolsManager", typeof(ToolsManager)), Scene.Root("ElationManager", typeof(ElationManager)) }
+			.Concat(Roots(selectionScripts)).ToArray();
+		Func<Type, Component> own = t => roots.Select(r => r.GetComponent(t)).First(c => c != null);
+		foreach (var i in items)
+			Set(own(i.owner), i.field, UnityPlayer.Asset(() => Scene.Prefab(i.item.Name, null, i.item, typeof(UIDragScrollView))));
+		foreach (var a in arrays)
+			Fill(own(a.owner), a.field, a.count);
+		foreach (Type t in new[] { typeof(BackGroundSelectionScreenScript), typeof(DrawOnSelectionScreenScript), typeof(ToppingsSelectionScreenScript) })
+			Set(own(t), "itemsCount", 3);
+		// The picked background shows behind the dessert; draw-ons and toppings are drawn copies.
+		Part(own(typeof(BackGroundSelectionScreenScript)), "mainBackGround", typeof(MeshRenderer));
+		Set(own(typeof(DrawOnSelectionScreenScript)), "drawOnObjectPrefab", UnityPlayer.Asset(() => new GameObject("DrawOn", typeof(MeshRenderer))));
+		Set(own(typeof(ToppingsSelectionScreenScript)), "toppingObjectPrefab", UnityPlayer.Asset(() => new GameObject("Topping", typeof(MeshRenderer))));
+		Scene.Compose(roots);
+	}
+
+	// ---- helpers: the screens' parts ----
+
+	static FieldInfo Field(Type t, string name) { return t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic); }
+
+	static void Set(Component c, string field, object value) { Field(c.GetType(), field).SetValue(c, value); }
+
+	/// <summary>A child named after the field, carrying the types, put into that field.</summary>
+	static GameObject Part(Component c, string field, params Type[] types)
+	{
+		GameObject go = Scene.Child(c.gameObject, field, types);
+		Type t = Field(c.GetType(), field).FieldType;
+		Set(c, field, t == typeof(GameObject) ? go : t == typeof(Transform) ? go.transform : (object)(go.GetComponent(t) ?? go.AddComponent(t)));
+		return go;
+	}
+
+	static GameObject At(GameObject go, float x, float y)
+	{
+		go.transform.localPosition = new Vector3(x, y, 0);
+		return go;
+	}
+
+	static GameObject Collider(GameObject go, float w, float h)
+	{
+		(go.GetComponent<BoxCollider>() ?? go.AddComponent<BoxCollider>()).size = new Vector3(w, h, 1);
+		return go;
+	}
+
+	/// <summary>An array of n elements: children for objects, new assets or default values otherwise.</summary>
+	static void Fill(Component c, string field, int n)
+	{
+		Type e = Field(c.GetType(), field).FieldType.GetElementType();
+		Array a = Array.CreateInstance(e, n);
+		for (int i = 0; i < n; i++)
+			a.SetValue(e == typeof(GameObject) ? Scene.Child(c.gameObject, field + i) : e == typeof(Texture2D) ? new Texture2D(2, 2) : e.IsValueType ? null : Activator.CreateInstance(e), i);
+		Set(c, field, a);
+	}
+
+	/// <summary>The field's part plays a frame animation.</summary>
+	static void Anim(MonoBehaviour s, string field) { Fill(Part(s, field, typeof(PackedSprite)).GetComponent<PackedSprite>(), "animations", 1); }
+
+	/// <summary>A tap on the part calls the screen's method; releasing it calls the other.</summary>
+	static GameObject Tap(GameObject go, MonoBehaviour s, string down, string up = null)
+	{
+		MouseEventCallBack cb = go.AddComponent<MouseEventCallBack>();
+		cb.scriptToInvokeOnMouseDown = s;
+		cb.methodToInvokeOnMouseDown = down;
+		cb.scriptToInvokeOnMouseUp = up == null ? null : s;
+		cb.methodToInvokeOnMouseUp = up;
+		return Collider(go, 1, 1);
+	}
+
+	/// <summary>The screen offers the paid tool, which calls the screen's method.</summary>
+	static void Tool(MonoBehaviour s, string method)
+	{
+		SimpleScreenManager m = s.gameObject.AddComponent<SimpleScreenManager>();
+		m.showTool = true;
+		m.scriptToInvokeOnToolSelect = s;
+		m.toolMethodToCall = method;
+	}
+
+	/// <summary>Each part of a screen is a drawn quad (it carries a renderer); a script slot that the
+	/// scene left empty stays empty.</summary>
+	static GameObject Drawn(GameObject prefab)
+	{
+		foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true))
+			if (t.GetComponent<Renderer>() == null) t.gameObject.AddComponent<MeshRenderer>();
+		foreach (MonoBehaviour m in prefab.GetComponentsInChildren<MonoBehaviour>(true))
+			foreach (FieldInfo f in m.GetType().GetFields().Where(f => f.FieldType == typeof(MonoBehaviour)))
+				if (f.GetValue(m) != null && f.GetValue(m).GetType() == typeof(MonoBehaviour)) f.SetValue(m, null);
+		return prefab;
 	}
 }

@@ -33,5 +33,6 @@ public class CCRScreen10Manager : MonoBehaviour {
 			return;
 		
 		isFinished = true;		
+		GamePlayCommonGUI.instance.nextScreenButton.SetActive(true);
 	}
 }

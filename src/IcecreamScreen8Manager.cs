@@ -8,6 +8,7 @@ public class IcecreamScreen8Manager : MonoBehaviour {
 
 	void Start () {
 
+		isScooped = false;
 		icecreamColor = IcecreamFlavorSelectionScreenScript.instance.colors [IcecreamFlavorSelectionScreenScript.instance.currentItemIndex];
 		for (int i = 0; i < icecreamRenderers.Length; i++) {
 			icecreamRenderers [i].material.SetColor ("_TintColor", icecreamColor);

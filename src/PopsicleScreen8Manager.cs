@@ -8,6 +8,7 @@ public class PopsicleScreen8Manager : MonoBehaviour {
 	#endregion
 	#region Private Members
 	private GameObject tmp;
+	private bool isFinished;
 	#endregion
 
 	#region Initialization
@@ -65,6 +66,14 @@ public class PopsicleScreen8Manager : MonoBehaviour {
 		BackGroundSelectionScreenScript.instance.scriptToCallWhenItemChanged = this;
 		BackGroundSelectionScreenScript.instance.methodToCall = "OnScreenDone";
 		AudioManager.Play("maker_finished");
+	}
+
+	public void OnScreenDone()
+	{
+		if(isFinished)
+			return;
+		isFinished = true;
+		GamePlayCommonGUI.instance.nextScreenButton.SetActive(true);
 	}
 	#endregion
     

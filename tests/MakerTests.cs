@@ -1,0 +1,69 @@
+// The makers through the host: each maker from its first step to the eating screen, decorating,
+// eating and the photo, then the rules the steps rest on.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MakerTests
+{
+	const string Next = "click GamePlayCommonGUI.NextButtonClicked";
+
+	/// <summary>A fresh player on the booth map who enters the n-th booth.</summary>
+	static Fresh Booth(int n)
+	{
+		Fresh f = new Fresh();
+		f.Go("wait 8", "click MainScreen.PlayButtonClicked", "wait 1", "click BoothItem.ItemClicked " + n, "wait 3");
+		return f;
+	}
+
+	// The pointer at a world point: one world unit is 76.8 pixels from the centre (512, 384).
+	static string Mouse(string action, float x, float y) { return "mouse " + action + " " + (512 + 76.8f * x) + " " + (384 + 76.8f * y); }
+
+	static string[] Tap(float x, float y) { return new[] { Mouse("down", x, y), Mouse("up", x, y) }; }
+
+	/// <summary>Presses at one point, drags through the others in steps, and releases at the last.</summary>
+	static string[] Drag(params float[] xy)
+	{
+		string[] moves = Enumerable.Range(1, xy.Length / 2 - 1).SelectMany(i => new[] { Mouse("drag", xy[2 * i], xy[2 * i + 1]), "wait 0.2" }).ToArray();
+		return new[] { Mouse("down", xy[0], xy[1]) }.Concat(moves).Concat(new[] { Mouse("up", xy[xy.Length - 2], xy[xy.Length - 1]) }).ToArray();
+	}
+
+	static bool NextShown { get { return GamePlayCommonGUI.instance.nextScreenButton.activeSelf; } }
+
+	static Texture Shown(string part) { return GameObject.Find(part).GetComponent<Renderer>().material.mainTexture; }
+
+	/// <summary>The step is done when Next shows; Next then brings the following screen.</summary>
+	static void Done(Fresh f)
+	{
+		Assert.True(NextShown);
+		f.Go(Next, "wait 2");
+	}
+
+	/// <summary>A background on the decorating screen, then Next to the eating screen.</summary>
+	static void DecorateAndEat(Fresh f)
+	{
+		Assert.True(GamePlayCommonGUI.instance.decorationScreenGUI.activeSelf);
+		f.Go("click BackGroundItem.ItemClicked 2", "wait 1");
+		Done(f);
+		f.Go("wait 3");
+		Assert.NotNull(EatingScreenScript.instance);
+		Assert.True(GamePlayCommonGUI.instance.eatAgainButton.activeSelf);
+	}
+
+	[Fact]
+	public void FrozenYoghurtFromCupToEating()
+	{
+		using (Fresh f = Booth(5))
+		{
+			f.Go("click FrozenYoghurtCupItem.ItemClicked 3", "wait 1");
+			Done(f);
+			f.Go("click FlavorItem.ItemClicked 2", "wait 1");
+			Assert.False(NextShown);
+			f.Go(Tap(0, 1)).Go("wait 3");
+			Done(f);
+			DecorateAndEat(f);
+			Assert.Equal("FYC (3)", Shown("EatingScreen(Clone)/yoghurtCupFront").name);
+		}
+	}
+}
