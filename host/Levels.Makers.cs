@@ -51,7 +51,35 @@ public static partial class Levels
 	// they are (world units from the screen's centre), and the callbacks the missing scene wired.
 	static readonly Dictionary<Type, Action<MonoBehaviour>> screenParts = new Dictionary<Type, Action<MonoBehaviour>>
 	{
-		[typeof(FYScreen2Manager)] = s => { Anim(s, "flowAnimation"); Tap(At(Part(s, "machineCollider"), 0, 1), s, "OnMachineStart"); Tool(s, "OnToolClicked"); },
+		[typeof(FYScreen2Manager)] = s => { Anim(s, "flowAnimation"); Tap(At(Part(s, "machineCollider"), 0, 1), s, "OnMachineStart"); Tool(s, "OnToolClicked", "Choose a flavor"); },
+		[typeof(IcecreamScreen1Manager)] = s =>
+		{
+			Tilted(Part(s, "vanillaBottle"), -3, 2);
+			Set(s, "pouringAngle", 80f);
+			Set(s, "fillingSpeed", 1f);
+			Drag(Part(s, "fullEgg", typeof(EggCrackingScript), typeof(Rigidbody)), -3, -3).GetComponent<EggCrackingScript>().scriptToInvoke = s;
+			Collider(Scene.Child(s.gameObject, "Bowl"), 1, 1).GetComponent<BoxCollider>().isTrigger = true;
+			Adding(s, "OnDryIngredientsAdded", 3, -3);
+		},
+		[typeof(IcecreamScreen3Manager)] = s => { GameObject g = Part(s, "ingredient"); for (int i = 0; i < 5; i++) Scene.Child(g, "piece" + i); },
+		[typeof(IcecreamScreen4Manager)] = s => Mixing(s, "OnScreenDone", 3, -3),
+		[typeof(IcecreamScreen5Manager)] = s => Freezing(s, "bowl"),
+		[typeof(IcecreamScreen6Manager)] = s => { Tilted(Part(s, "bowl"), 0, 0); Set(s, "pouringAngle", 80f); },
+		[typeof(IcecreamScreen7Manager)] = s =>
+		{
+			Anim(s, "icemachineHandle");
+			Anim(s, "iceCubes");
+			Collider(At(Scene.Child(s.gameObject, "machine", typeof(MachineScript)), 0, 1), 1, 1);
+			Set(s, "speed", 0.5f);
+		},
+		[typeof(IcecreamScreen8Manager)] = s =>
+		{
+			ObjectScoopScript scoop = Drag(Scene.Child(s.gameObject, "scoop", typeof(ObjectScoopScript), typeof(Rigidbody)), 4, -3).GetComponent<ObjectScoopScript>();
+			Area(scoop, 0, 2);
+			Fill(scoop, "icecreams", 3);
+			for (int i = 0; i < 3; i++) Collider(At(Scene.Child(s.gameObject, "icecream"), 2 * i - 2, -3), 1, 1).GetComponent<BoxCollider>().isTrigger = true;
+		},
+		[typeof(IcecreamScreen9Manager)] = s => Part(s, "noneatLayerCamera", typeof(Camera)),
 	};
 
 	static void RegisterMakers()
@@ -153,7 +181,7 @@ public static partial class Levels
 		Type e = Field(c.GetType(), field).FieldType.GetElementType();
 		Array a = Array.CreateInstance(e, n);
 		for (int i = 0; i < n; i++)
-			a.SetValue(e == typeof(GameObject) ? Scene.Child(c.gameObject, field + i) : e == typeof(Texture2D) ? new Texture2D(2, 2) : e.IsValueType ? null : Activator.CreateInstance(e), i);
+			a.SetValue(e == typeof(GameObject) ? Scene.Child(c.transform.root.gameObject, field + i) : e == typeof(Texture2D) ? new Texture2D(2, 2) : e.IsValueType ? null : Activator.CreateInstance(e), i);
 		Set(c, field, a);
 	}
 
@@ -171,10 +199,69 @@ public static partial class Levels
 		return Collider(go, 1, 1);
 	}
 
-	/// <summary>The screen offers the paid tool, which calls the screen's method.</summary>
-	static void Tool(MonoBehaviour s, string method)
+	/// <summary>The part follows the player's finger over the screen; releasing it calls the method.</summary>
+	static GameObject Drag(GameObject go, float x, float y, MonoBehaviour s = null, string released = null)
+	{
+		MakeObjectDraggable d = go.GetComponent<MakeObjectDraggable>() ?? go.AddComponent<MakeObjectDraggable>();
+		d.minX = -6; d.maxX = 6; d.minY = -4.5f; d.maxY = 4.5f;
+		d.scriptToCallWhenMouseUp = s;
+		d.methodToInvokeWhenMouseUp = released;
+		Rigidbody body = go.GetComponent<Rigidbody>();
+		if (body != null) body.isKinematic = true;
+		return Collider(At(go, x, y), 1, 1);
+	}
+
+	/// <summary>The part leans with the device's tilt.</summary>
+	static GameObject Tilted(GameObject go, float x, float y)
+	{
+		go.AddComponent<TiltObject>();
+		return At(go, x, y);
+	}
+
+	/// <summary>The target area spans two units around (x, y).</summary>
+	static void Area(Component c, float x, float y)
+	{
+		Set(c, "topLeft", At(Scene.Child(c.transform.root.gameObject, "topLeft"), x - 1, y + 1).transform);
+		Set(c, "bottomRight", At(Scene.Child(c.transform.root.gameObject, "bottomRight"), x + 1, y - 1).transform);
+	}
+
+	/// <summary>A dry ingredient at (x, y) that counts once dropped in the bowl's area.</summary>
+	static void Adding(MonoBehaviour s, string finished, float x, float y)
+	{
+		IngredientAddingScreen a = s.gameObject.AddComponent<IngredientAddingScreen>();
+		a.scriptToCallWhenFinished = s;
+		a.methodToCallWhenFinished = finished;
+		Area(a, 0, 0);
+		a.ingredients = new[] { new DraggableIngredients { source = Drag(Scene.Child(s.gameObject, "dryIngredient"), x, y), target = Scene.Child(s.gameObject, "dryIngredientAdded") } };
+	}
+
+	/// <summary>A spoon at (x, y) that mixes while stirred in the bowl's area.</summary>
+	static void Mixing(MonoBehaviour s, string finished, float x, float y)
+	{
+		IngredientMixingScreen m = s.gameObject.AddComponent<IngredientMixingScreen>();
+		m.scriptToCallWhenFinished = s;
+		m.methodToCallWhenFinished = finished;
+		Area(m, 0, 0);
+		m.spoonDraggableScript = Drag(Part(m, "spoon"), x, y).GetComponent<MakeObjectDraggable>();
+	}
+
+	/// <summary>The container goes into the freezer's area, or the paid freeze gun sweeps over it.</summary>
+	static void Freezing(MonoBehaviour s, string container)
+	{
+		Area(s, 0, 0);
+		Part(s, "finalPos");
+		Set(s, "freezingDuration", 2f);
+		Drag(Part(s, container), -3, -3, s, "OnMouseUp");
+		Drag(Part(s, "freezeGun"), 3, -3);
+		Tool(s, "OnToolClicked", "Freeze it");
+	}
+
+	/// <summary>The screen shows its instruction, Skip and the paid tool, which calls the screen's method.</summary>
+	static void Tool(MonoBehaviour s, string method, string instruction)
 	{
 		SimpleScreenManager m = s.gameObject.AddComponent<SimpleScreenManager>();
+		m.instruction = instruction;
+		m.showSkipButton = true;
 		m.showTool = true;
 		m.scriptToInvokeOnToolSelect = s;
 		m.toolMethodToCall = method;
@@ -188,7 +275,11 @@ public static partial class Levels
 			if (t.GetComponent<Renderer>() == null) t.gameObject.AddComponent<MeshRenderer>();
 		foreach (MonoBehaviour m in prefab.GetComponentsInChildren<MonoBehaviour>(true))
 			foreach (FieldInfo f in m.GetType().GetFields().Where(f => f.FieldType == typeof(MonoBehaviour)))
-				if (f.GetValue(m) != null && f.GetValue(m).GetType() == typeof(MonoBehaviour)) f.SetValue(m, null);
+				if (f.GetValue(m) != null && f.GetValue(m).GetType() == typeof(MonoBehaviour))
+				{
+					UnityEngine.Object.DestroyImmediate(((MonoBehaviour)f.GetValue(m)).gameObject);
+					f.SetValue(m, null);
+				}
 		return prefab;
 	}
 }

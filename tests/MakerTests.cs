@@ -26,7 +26,14 @@ public class MakerTests
 	static string[] Drag(params float[] xy)
 	{
 		string[] moves = Enumerable.Range(1, xy.Length / 2 - 1).SelectMany(i => new[] { Mouse("drag", xy[2 * i], xy[2 * i + 1]), "wait 0.2" }).ToArray();
-		return new[] { Mouse("down", xy[0], xy[1]) }.Concat(moves).Concat(new[] { Mouse("up", xy[xy.Length - 2], xy[xy.Length - 1]) }).ToArray();
+		return new[] { Mouse("down", xy[0], xy[1]) }.Concat(moves).Concat(new[] { Mouse("up", xy[xy.Length - 2], xy[xy.Length - 1]), "wait 0.2" }).ToArray();
+	}
+
+	/// <summary>Picks up the part at (x, y) and stirs it to and fro over the centre for the seconds.</summary>
+	static string[] Stir(float x, float y, float seconds)
+	{
+		string[] moves = Enumerable.Range(0, (int)(seconds * 5)).SelectMany(i => new[] { Mouse("drag", i % 2 - 0.5f, 0), "wait 0.2" }).ToArray();
+		return new[] { Mouse("down", x, y) }.Concat(moves).Concat(new[] { Mouse("up", 0, 0), "wait 0.2" }).ToArray();
 	}
 
 	static bool NextShown { get { return GamePlayCommonGUI.instance.nextScreenButton.activeSelf; } }
@@ -64,6 +71,30 @@ public class MakerTests
 			Done(f);
 			DecorateAndEat(f);
 			Assert.Equal("FYC (3)", Shown("EatingScreen(Clone)/yoghurtCupFront").name);
+		}
+	}
+
+	[Fact]
+	public void IcecreamFromIngredientsToEating()
+	{
+		using (Fresh f = Booth(3))
+		{
+			f.Go("tilt -1 0 0", "wait 3", "tilt 0 0 0").Go(Drag(-3, -3, 0, 0)).Go("wait 2").Go(Drag(3, -3, 0, 0)).Go("wait 1");
+			Done(f);
+			f.Go("click IcecreamFlavorItem.ItemClicked 4", "wait 1");
+			Done(f);
+			f.Go(Stir(3, -3, 11)).Go("wait 1");
+			Done(f);
+			f.Go(Drag(-3, -3, 0, 0)).Go("wait 6");
+			Done(f);
+			f.Go("tilt -1 0 0", "wait 4", "tilt 0 0 0");
+			Done(f);
+			f.Go(Mouse("down", 0, 1), "wait 2", Mouse("up", 0, 1));
+			Done(f);
+			f.Go(Drag(4, -3, 2, -3, 0, 2)).Go(Drag(0, 2, 0, -3, 0, 2)).Go(Drag(0, 2, -2, -3, 0, 2));
+			Assert.Equal(3, Enumerable.Range(0, 3).Count(i => GameObject.Find("icecreams" + i) != null));
+			Done(f);
+			DecorateAndEat(f);
 		}
 	}
 }

@@ -516,6 +516,14 @@ namespace UnityEngine
 				foreach (object e in list) copy.Add(RemapValue(e, map));
 				return copy;
 			}
+			// A serializable class of the game's is copied with the object, its references re-pointed.
+			if (v != null && v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false) && v.GetType().Assembly != typeof(object).Assembly)
+			{
+				object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+				foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					f.SetValue(copy, RemapValue(f.GetValue(v), map));
+				return copy;
+			}
 			return v;
 		}
 
