@@ -80,6 +80,62 @@ public static partial class Levels
 			for (int i = 0; i < 3; i++) Collider(At(Scene.Child(s.gameObject, "icecream"), 2 * i - 2, -3), 1, 1).GetComponent<BoxCollider>().isTrigger = true;
 		},
 		[typeof(IcecreamScreen9Manager)] = s => Part(s, "noneatLayerCamera", typeof(Camera)),
+		[typeof(SSScreen3Manager)] = s => Freezing(s, "sodaBottle"),
+		[typeof(SSScreen5Manager)] = s => { Tilted(Part(s, "sodaBottle"), -2, 2); Set(s, "pouringAngle", 80f); Set(s, "speed", 0.5f); },
+		[typeof(SSScreen6Manager)] = s => { Area(s, 0, 0); Set(s, "spoonDraggableScript", Drag(Part(s, "spoon"), 3, -3).GetComponent<MakeObjectDraggable>()); },
+		[typeof(SSScreen7Manager)] = s => Part(s, "noneatLayerCamera", typeof(Camera)),
+		[typeof(CCRScreen1Manager)] = s =>
+		{
+			Tilted(Part(s, "waterBottle"), -3, 2);
+			Tilted(Part(s, "cornSyrupBottle"), 3, 2);
+			Scene.Child(Part(s, "targetLiquidWater"), "fill", typeof(PackedSprite));
+			Scene.Child(Part(s, "targetLiquidCornSyrup"), "fill", typeof(PackedSprite));
+			Set(s, "pouringAngle", 80f);
+			Set(s, "fillingSpeed", 1f);
+			Adding(s, "OnDryIngredientsAdded", 3, -3);
+		},
+		[typeof(CCRScreen3Manager)] = s => Tilted(Part(s, "flavorBag"), -2, 2),
+		[typeof(CCRScreen4Manager)] = s => Mixing(s.gameObject.AddComponent<SimpleScreenManager>(), "OnScreenDone", 3, -3),
+		[typeof(CCRScreen5Manager)] = s => { Tilted(Part(s, "bowl"), -2, 2); Pivoted(s, "bowlMix"); },
+		[typeof(CCRScreen6Manager)] = s => { Area(s, 0, 0); Drag(Part(s, "spatula"), 3, -3); Pivoted(s, "mixtureBlob"); },
+		[typeof(CCRScreen7Manager)] = s => Freezing(s, "bowl"),
+		[typeof(CCRScreen8Manager)] = s => { Area(s, 0, 0); Collider(s.gameObject, 2, 2); Set(s, "crackTexturePrefab", Quad("Crack")); },
+		[typeof(CCRScreen9Manager)] = s => { Area(s, 0, 0); Drag(Part(s, "stickDragScript"), 3, -3); },
+		[typeof(PopsicleScreen1Manager)] = s => Tilted(Part(s, "flavorBag"), -2, 2),
+		[typeof(PopsicleScreen2Manager)] = s =>
+		{
+			Tap(Tilted(Part(s, "honeyBottle"), -3, 2), s, "OnHoneyMouseDown", "OnHoneyMouseUp");
+			Tap(Tilted(Part(s, "waterBottle"), 3, 2), s, "OnWaterMouseDown", "OnWaterMouseUp");
+			Set(s, "speed", 0.5f);
+		},
+		[typeof(PopsicleScreen3Manager)] = s => { Tap(At(Part(s, "button", typeof(TweenScale)), 0, -2), s, "OnMachineStart"); Tool(s, "OnToolClicked", "Blend it"); },
+		[typeof(PopsicleScreen5Manager)] = s => Tilted(Part(s, "jar"), -2, 2),
+		// The popsicle leaves its screen and is found by name on the next ones.
+		[typeof(PopsicleScreen6Manager)] = s =>
+		{
+			GameObject popsicle = Part(s, "popsicle");
+			popsicle.name = "PopsicleFinal";
+			Scene.Child(popsicle, "PopsicleShape");
+			Set(s, "toppingPrefab", UnityPlayer.Asset(() => new GameObject("PopsicleTopping", typeof(MeshRenderer), typeof(BoxCollider)) { tag = "PopsicleTopping" }));
+		},
+		[typeof(PopsicleScreen7Manager)] = s =>
+		{
+			Freezing(s, "bowl").name = "PopSicleObject";
+			Part(s, "mouldMask", typeof(MeshFilter)).name = "PopsicleMask";
+			Part(s, "maskCamera", typeof(Camera));
+		},
+		[typeof(PopsicleScreen8Manager)] = s => Part(s, "maskCam", typeof(Camera)),
+		[typeof(FHCScreen1Manager)] = s => { Area(s, 0, 0); Drag(Part(s, "chocolateBlock"), 3, -3); Set(s, "grateSpeed", 0.5f); },
+		[typeof(FHCScreen2Manager)] = s =>
+		{
+			Tap(Tilted(Part(s, "vanillaBottle"), -3, 2), s, "OnVanillaMouseDown", "OnVanillaMouseUp");
+			Tap(Tilted(Part(s, "milkBottle"), 3, 2), s, "OnMilkMouseDown", "OnMilkMouseUp");
+			Set(s, "speed", 0.5f);
+		},
+		[typeof(FHCScreen4Manager)] = s => Tilted(Part(s, "flavorBag"), -2, 2),
+		[typeof(FHCScreen5Manager)] = s => Mixing(s.gameObject.AddComponent<SimpleScreenManager>(), "OnScreenDone", 3, -3),
+		[typeof(FHCScreen7Manager)] = s => { Tilted(Part(s, "bowl"), -2, 2); Pivoted(s, "bowlMix"); },
+		[typeof(FHCScreen9Manager)] = s => Part(s, "maskCam", typeof(Camera)),
 	};
 
 	static void RegisterMakers()
@@ -109,6 +165,7 @@ public static partial class Levels
 			Part(e, "myCamera", typeof(Camera));
 			Part(e, "myCamera2", typeof(Camera));
 			e.eatingMask = UnityPlayer.Asset(() => new GameObject("Bite") { tag = "Eating Mask" });
+			e.confettiPrefab = Quad("Confetti");
 			Fill(e, "confetties", 1);
 		}, typeof(EatingScreenScript))));
 	}
@@ -143,8 +200,8 @@ public static partial class Levels
 			Set(own(t), "itemsCount", 3);
 		// The picked background shows behind the dessert; draw-ons and toppings are drawn copies.
 		Part(own(typeof(BackGroundSelectionScreenScript)), "mainBackGround", typeof(MeshRenderer));
-		Set(own(typeof(DrawOnSelectionScreenScript)), "drawOnObjectPrefab", UnityPlayer.Asset(() => new GameObject("DrawOn", typeof(MeshRenderer))));
-		Set(own(typeof(ToppingsSelectionScreenScript)), "toppingObjectPrefab", UnityPlayer.Asset(() => new GameObject("Topping", typeof(MeshRenderer))));
+		Set(own(typeof(DrawOnSelectionScreenScript)), "drawOnObjectPrefab", Quad("DrawOn"));
+		Set(own(typeof(ToppingsSelectionScreenScript)), "toppingObjectPrefab", Quad("Topping"));
 		Scene.Compose(roots);
 	}
 
@@ -218,6 +275,12 @@ public static partial class Levels
 		return At(go, x, y);
 	}
 
+	/// <summary>The field's part hangs from a pivot of its own, which the screen scales.</summary>
+	static void Pivoted(MonoBehaviour s, string field) { Part(s, field).transform.SetParent(Scene.Child(s.gameObject, field + "Pivot").transform, false); }
+
+	/// <summary>A prefab drawn as a quad.</summary>
+	static GameObject Quad(string name) { return UnityPlayer.Asset(() => new GameObject(name, typeof(MeshRenderer))); }
+
 	/// <summary>The target area spans two units around (x, y).</summary>
 	static void Area(Component c, float x, float y)
 	{
@@ -246,14 +309,14 @@ public static partial class Levels
 	}
 
 	/// <summary>The container goes into the freezer's area, or the paid freeze gun sweeps over it.</summary>
-	static void Freezing(MonoBehaviour s, string container)
+	static GameObject Freezing(MonoBehaviour s, string container)
 	{
 		Area(s, 0, 0);
 		Part(s, "finalPos");
 		Set(s, "freezingDuration", 2f);
-		Drag(Part(s, container), -3, -3, s, "OnMouseUp");
 		Drag(Part(s, "freezeGun"), 3, -3);
 		Tool(s, "OnToolClicked", "Freeze it");
+		return Drag(Part(s, container), -3, -3, s, "OnMouseUp");
 	}
 
 	/// <summary>The screen shows its instruction, Skip and the paid tool, which calls the screen's method.</summary>

@@ -9,12 +9,13 @@ public class MakerTests
 {
 	const string Next = "click GamePlayCommonGUI.NextButtonClicked";
 
-	/// <summary>A fresh player on the booth map who enters the n-th booth.</summary>
-	static Fresh Booth(int n)
+	/// <summary>A fresh player on the booth map who enters the n-th booth, owning its maker if bought.</summary>
+	static Fresh Booth(int n, bool bought = false)
 	{
 		Fresh f = new Fresh();
-		f.Go("wait 8", "click MainScreen.PlayButtonClicked", "wait 1", "click BoothItem.ItemClicked " + n, "wait 3");
-		return f;
+		f.Go("wait 8", "click MainScreen.PlayButtonClicked", "wait 1");
+		if (bought) Game.sodaSlushieMakerUnlocked = Game.frozenHotCocoaMakerUnlocked = 1;
+		return f.Go("click BoothItem.ItemClicked " + n, "wait 3");
 	}
 
 	// The pointer at a world point: one world unit is 76.8 pixels from the centre (512, 384).
@@ -35,6 +36,10 @@ public class MakerTests
 		string[] moves = Enumerable.Range(0, (int)(seconds * 5)).SelectMany(i => new[] { Mouse("drag", i % 2 - 0.5f, 0), "wait 0.2" }).ToArray();
 		return new[] { Mouse("down", x, y) }.Concat(moves).Concat(new[] { Mouse("up", 0, 0), "wait 0.2" }).ToArray();
 	}
+
+	static string[] Tilt(float seconds) { return new[] { "tilt -1 0 0", "wait " + seconds, "tilt 0 0 0" }; }
+
+	static string[] Hold(float x, float y, float seconds) { return new[] { Mouse("down", x, y), "wait " + seconds, Mouse("up", x, y), "wait 0.2" }; }
 
 	static bool NextShown { get { return GamePlayCommonGUI.instance.nextScreenButton.activeSelf; } }
 
@@ -93,6 +98,100 @@ public class MakerTests
 			Done(f);
 			f.Go(Drag(4, -3, 2, -3, 0, 2)).Go(Drag(0, 2, 0, -3, 0, 2)).Go(Drag(0, 2, -2, -3, 0, 2));
 			Assert.Equal(3, Enumerable.Range(0, 3).Count(i => GameObject.Find("icecreams" + i) != null));
+			Done(f);
+			DecorateAndEat(f);
+		}
+	}
+
+	[Fact]
+	public void ColdCandyRocksFromLiquidsToEating()
+	{
+		using (Fresh f = Booth(1))
+		{
+			f.Go(Tilt(4)).Go(Drag(3, -3, 0, 0)).Go("wait 1");
+			Done(f);
+			f.Go("click FlavorItem.ItemClicked 3", "wait 1").Go(Tilt(7));
+			Done(f);
+			f.Go(Stir(3, -3, 11));
+			Done(f);
+			f.Go(Tilt(4));
+			Done(f);
+			f.Go(Stir(3, -3, 11));
+			Done(f);
+			f.Go(Drag(-3, -3, 0, 0)).Go("wait 6");
+			Done(f);
+			for (int i = 0; i < 6; i++) f.Go(Tap(0.1f * i - 0.3f, 0));
+			Done(f);
+			f.Go(Stir(3, -3, 6));
+			Done(f);
+			DecorateAndEat(f);
+		}
+	}
+
+	[Fact]
+	public void PopsicleFromFlavourToEating()
+	{
+		using (Fresh f = Booth(2))
+		{
+			f.Go("click FlavorItem.ItemClicked 3", "wait 1").Go(Tilt(7));
+			Done(f);
+			f.Go("tilt -1 0 0", "wait 2").Go(Hold(-3, 2, 2)).Go(Hold(3, 2, 2)).Go("tilt 0 0 0");
+			Done(f);
+			f.Go(Tap(0, -2)).Go("wait 11");
+			Done(f);
+			f.Go("click PopsicleMouldItem.ItemClicked 2", "wait 2");
+			Done(f);
+			f.Go(Tilt(12));
+			Done(f);
+			f.Go("click PopsicleToppingItemScript.ItemClicked 1", "wait 2");
+			Done(f);
+			f.Go("wait 1").Go(Drag(-3, -3, 0, 0)).Go("wait 6");
+			Done(f);
+			f.Go("wait 3");
+			DecorateAndEat(f);
+			Assert.NotNull(GameObject.Find("EatingScreen(Clone)/PopsicleTopping(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void SodaSlushieFromBottleToEating()
+	{
+		using (Fresh f = Booth(4, true))
+		{
+			f.Go("wait 1", "click SodaBottleItem.ItemClicked 2", "wait 1");
+			Done(f);
+			f.Go("wait 1.5", "tilt 2 0 0", "wait 2.5", "tilt 0 0 0", "click SSScreen2Manager.OnButtonPressed", "wait 2.5", "click SSScreen2Manager.OnButtonPressed", "wait 2.5");
+			Done(f);
+			f.Go(Drag(-3, -3, 0, 0)).Go("wait 6");
+			Done(f);
+			f.Go("click SodaGlassItem.ItemClicked 3", "wait 1");
+			Done(f);
+			f.Go(Tilt(4));
+			Done(f);
+			f.Go(Stir(3, -3, 2));
+			Done(f);
+			DecorateAndEat(f);
+		}
+	}
+
+	[Fact]
+	public void FrozenHotCocoaFromGratingToEating()
+	{
+		using (Fresh f = Booth(8, true))
+		{
+			f.Go(Stir(3, -3, 3));
+			Done(f);
+			f.Go("tilt -1 0 0", "wait 2").Go(Hold(-3, 2, 2)).Go(Hold(3, 2, 3)).Go("tilt 0 0 0");
+			Done(f);
+			f.Go("click FlavorItem.ItemClicked 3", "wait 1").Go(Tilt(7));
+			Done(f);
+			f.Go(Stir(3, -3, 11));
+			Done(f);
+			f.Go("click FrozenHotCocoaMugItem.ItemClicked 2", "wait 1");
+			Done(f);
+			f.Go(Tilt(10));
+			Done(f);
+			f.Go("click WhippedCreamItem.ItemClicked 2", "wait 1");
 			Done(f);
 			DecorateAndEat(f);
 		}
