@@ -179,7 +179,8 @@ public static partial class Levels
 		// Start reads the cost labels inside these three.
 		foreach (string holder in new[] { "skipButton", "mysteryButton", "decorationScreenGUI" })
 			Scene.Child(Part(common, holder), "Cost", typeof(UILabel));
-		Part(common, "captureButton", typeof(BoxCollider));
+		// The camera button sits in a corner of the screen, clear of the dessert.
+		At(Part(common, "captureButton", typeof(BoxCollider)), 6, -4);
 		// The decorating tabs, which the selection screen tells apart by name.
 		foreach (string tab in new[] { "Selection_Left_Button", "Selection_Center_Button", "Selection_Right_Button" })
 			Scene.Child(common.decorationScreenGUI, tab);

@@ -196,4 +196,51 @@ public class MakerTests
 			DecorateAndEat(f);
 		}
 	}
+
+	/// <summary>Frozen yoghurt up to its decorating screen.</summary>
+	static Fresh Decorating()
+	{
+		Fresh f = Booth(5);
+		f.Go("click FrozenYoghurtCupItem.ItemClicked 1", "wait 1", Next, "wait 2", "click FlavorItem.ItemClicked 1", "wait 1").Go(Tap(0, 1)).Go("wait 3", Next, "wait 2");
+		return f;
+	}
+
+	[Fact]
+	public void DecoratingPutsTheBackgroundDrawOnsAndToppingsOnTheDessert()
+	{
+		using (Fresh f = Decorating())
+		{
+			f.Go("click BackGroundItem.ItemClicked 2", "wait 1");
+			Assert.Equal("2", BackGroundSelectionScreenScript.instance.mainBackGround.GetComponent<Renderer>().material.mainTexture.name);
+			f.Go("click SelectionScreenScript.OnDecorSelectionButtonClicked 1 Selection_Center_Button", "wait 2", "click DrawOnItem.ItemClicked 3", "wait 2");
+			Assert.Contains("[sprite 3]", GameHost.Screen());
+			f.Go(Drag(0, 0, 0.7f, 0, 1.4f, 0));
+			Assert.Equal(3, ScreenManager.instance.currentScreenObject.transform.Cast<Transform>().Count(t => t.name == "DrawOn(Clone)"));
+			f.Go("click SelectionScreenScript.OnDecorSelectionButtonClicked 1 Selection_Right_Button", "wait 2", "click ToppingItem.ItemClicked 1", "wait 2");
+			Assert.NotNull(GameObject.Find("FYScreen3Manager(Clone)/Topping(Clone)"));
+			Done(f);
+			f.Go("wait 3");
+			Assert.NotNull(GameObject.Find("EatingScreen(Clone)/Topping(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void EatingTakesBitesEatAgainRestoresThePhotoIsSavedAndHomeCountsThePlay()
+	{
+		using (Fresh f = Decorating())
+		{
+			DecorateAndEat(f);
+			f.Go(Tap(0, 0)).Go(Tap(0.3f, 0.3f));
+			Assert.Equal(2, Object.FindObjectsOfType<GameObject>().Count(g => g.CompareTag("Eating Mask")));
+			f.Go("click GamePlayCommonGUI.EatAgainButtonClicked", "wait 1");
+			Assert.DoesNotContain(Object.FindObjectsOfType<GameObject>(), g => g.CompareTag("Eating Mask"));
+			Assert.NotNull(GameObject.Find("EatingScreen(Clone)(Clone)/yoghurtCupFront"));
+			f.Go("click GamePlayCommonGUI.CaptureButtonClicked", "wait 1");
+			Assert.Single(Directory.GetFiles(Path.Combine(f.Data, "Gallery"), "*.png"));
+			Assert.True(GamePlayCommonGUI.instance.captureButton.activeSelf);
+			f.Go("click GamePlayCommonGUI.HomeButtonClickedEatScreen", "wait 2");
+			Assert.Equal("Main Menu", Application.loadedLevelName);
+			Assert.Equal(1, ValPlayerPrefs.GetInt("MakerGamePlayCount", 0));
+		}
+	}
 }
