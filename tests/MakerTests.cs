@@ -243,4 +243,77 @@ public class MakerTests
 			Assert.Equal(1, ValPlayerPrefs.GetInt("MakerGamePlayCount", 0));
 		}
 	}
+
+	[Fact]
+	public void SkipSpendsCoinsOrOpensTheCoinStore()
+	{
+		using (Fresh f = Booth(5))
+		{
+			f.Go("click FrozenYoghurtCupItem.ItemClicked 1", "wait 1", Next, "wait 2");
+			Assert.True(GamePlayCommonGUI.instance.skipButton.activeSelf);
+			Game.noOfCoinsLeft = Variables.skipAmount - 1;
+			f.Go("click GamePlayCommonGUI.SkipButtonClicked", "wait 1");
+			Assert.Equal(Variables.skipAmount - 1, Game.noOfCoinsLeft);
+			Assert.True(GamePlayCommonGUI.instance.isCoinStoreActive);
+			Assert.NotNull(Fresh.Find<FYScreen2Manager>());
+			Game.noOfCoinsLeft = 25;
+			f.Go("click GamePlayCommonGUI.SkipButtonClicked", "wait 2");
+			Assert.Equal(25 - Variables.skipAmount, Game.noOfCoinsLeft);
+			Assert.NotNull(Fresh.Find<FYScreen3Manager>());
+			Assert.True(GamePlayCommonGUI.instance.decorationScreenGUI.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void MysteryItemAndToolCostCoinsOrOpenTheCoinStore()
+	{
+		using (Fresh f = Booth(5))
+		{
+			FYScreen1Manager cup = Fresh.Find<FYScreen1Manager>();
+			Game.noOfCoinsLeft = Variables.mysteryFlavorAmount - 1;
+			f.Go("click GamePlayCommonGUI.MisteryButtonClicked", "wait 1");
+			Assert.False(cup.yoghurtCup.activeSelf);
+			Assert.True(GamePlayCommonGUI.instance.isCoinStoreActive);
+			Game.noOfCoinsLeft = 25;
+			f.Go("click GamePlayCommonGUI.MisteryButtonClicked", "wait 1");
+			Assert.Equal(25 - Variables.mysteryFlavorAmount, Game.noOfCoinsLeft);
+			Assert.True(cup.yoghurtCup.activeSelf);
+			Assert.StartsWith("FYC (", cup.yoghurtCup.GetComponent<Renderer>().material.mainTexture.name);
+			Done(f);
+
+			FYScreen2Manager machine = Fresh.Find<FYScreen2Manager>();
+			Assert.True(ToolsManager.instance.gameObject.activeSelf);
+			Game.noOfCoinsLeft = Variables.superMixerAmount - 1;
+			f.Go("click ToolsManager.ToolClicked", "wait 1");
+			Assert.Equal(Variables.superMixerAmount - 1, Game.noOfCoinsLeft);
+			Assert.False(machine.advanceMachine.activeSelf);
+			Game.noOfCoinsLeft = 25;
+			f.Go("click ToolsManager.ToolClicked", "wait 1");
+			Assert.Equal(25 - Variables.superMixerAmount, Game.noOfCoinsLeft);
+			Assert.True(machine.advanceMachine.activeSelf);
+			Assert.False(machine.normalMachine.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void PouringNeedsTheBottlePastItsAngleAndADropCountsOnlyInTheBowl()
+	{
+		using (Fresh f = Booth(3))
+		{
+			IcecreamScreen1Manager s = Fresh.Find<IcecreamScreen1Manager>();
+			f.Go("tilt -0.1 0 0", "wait 3");
+			Assert.Equal(0f, s.targetLiquidVanilla.localScale.y);
+			Assert.True(s.vanillaBottle.activeSelf);
+			f.Go(Tilt(3));
+			Assert.False(s.vanillaBottle.activeSelf);
+
+			f.Go(Drag(3, -3, 2, 2)).Go("wait 1");
+			Assert.NotNull(GameObject.Find("IcecreamScreen1Manager(Clone)/dryIngredient"));
+			f.Go(Drag(2, 2, 0, 0)).Go("wait 1");
+			Assert.Null(GameObject.Find("IcecreamScreen1Manager(Clone)/dryIngredient"));
+			Assert.False(NextShown);
+			f.Go(Drag(-3, -3, 0, 0)).Go("wait 2");
+			Assert.True(NextShown);
+		}
+	}
 }
