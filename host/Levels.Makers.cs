@@ -58,7 +58,7 @@ public static partial class Levels
 			Set(s, "pouringAngle", 80f);
 			Set(s, "fillingSpeed", 1f);
 			Drag(Part(s, "fullEgg", typeof(EggCrackingScript), typeof(Rigidbody)), -3, -3).GetComponent<EggCrackingScript>().scriptToInvoke = s;
-			Collider(Scene.Child(s.gameObject, "Bowl"), 1, 1).GetComponent<BoxCollider>().isTrigger = true;
+			Trigger(Scene.Child(s.gameObject, "Bowl"), 1);
 			Adding(s, "OnDryIngredientsAdded", 3, -3);
 		},
 		[typeof(IcecreamScreen3Manager)] = s => { GameObject g = Part(s, "ingredient"); for (int i = 0; i < 5; i++) Scene.Child(g, "piece" + i); },
@@ -77,7 +77,7 @@ public static partial class Levels
 			ObjectScoopScript scoop = Drag(Scene.Child(s.gameObject, "scoop", typeof(ObjectScoopScript), typeof(Rigidbody)), 4, -3).GetComponent<ObjectScoopScript>();
 			Area(scoop, 0, 2);
 			Fill(scoop, "icecreams", 3);
-			for (int i = 0; i < 3; i++) Collider(At(Scene.Child(s.gameObject, "icecream"), 2 * i - 2, -3), 1, 1).GetComponent<BoxCollider>().isTrigger = true;
+			for (int i = 0; i < 3; i++) Trigger(At(Scene.Child(s.gameObject, "icecream"), 2 * i - 2, -3), 1);
 		},
 		[typeof(IcecreamScreen9Manager)] = s => Part(s, "noneatLayerCamera", typeof(Camera)),
 		[typeof(SSScreen3Manager)] = s => Freezing(s, "sodaBottle"),
@@ -95,11 +95,25 @@ public static partial class Levels
 			Adding(s, "OnDryIngredientsAdded", 3, -3);
 		},
 		[typeof(CCRScreen3Manager)] = s => Tilted(Part(s, "flavorBag"), -2, 2),
-		[typeof(CCRScreen4Manager)] = s => Mixing(s.gameObject.AddComponent<SimpleScreenManager>(), "OnScreenDone", 3, -3),
+		[typeof(CCRScreen4Manager)] = s => Mixing(Skippable(s), "OnScreenDone", 3, -3),
 		[typeof(CCRScreen5Manager)] = s => { Tilted(Part(s, "bowl"), -2, 2); Pivoted(s, "bowlMix"); },
 		[typeof(CCRScreen6Manager)] = s => { Area(s, 0, 0); Drag(Part(s, "spatula"), 3, -3); Pivoted(s, "mixtureBlob"); },
 		[typeof(CCRScreen7Manager)] = s => Freezing(s, "bowl"),
-		[typeof(CCRScreen8Manager)] = s => { Area(s, 0, 0); Collider(s.gameObject, 2, 2); Set(s, "crackTexturePrefab", Quad("Crack")); },
+		[typeof(CCRScreen8Manager)] = s =>
+		{
+			Area(s, 0, 0);
+			Collider(s.gameObject, 2, 2);
+			Set(s, "crackTexturePrefab", Quad("Crack"));
+			// The paid hammer: its tip, off the handle's centre, cracks the candy at six spots.
+			Collider(At(Scene.Child(Drag(Part(s, "hammer", typeof(Rigidbody)), 3, -3), "HammerTip"), -0.3f, -0.3f), 0.2f, 0.2f);
+			for (int i = 0; i < 6; i++)
+			{
+				GameObject spot = Trigger(At(Scene.Child(s.gameObject, "spot", typeof(HammerHitScript)), i % 3 * 0.6f - 0.6f, i / 3 * 0.8f - 0.4f), 0.4f);
+				spot.tag = "HammerCollider";
+				spot.GetComponent<BoxCollider>().enabled = false;
+			}
+			Tool(s, "OnToolClicked", "Crack it");
+		},
 		[typeof(CCRScreen9Manager)] = s => { Area(s, 0, 0); Drag(Part(s, "stickDragScript"), 3, -3); },
 		[typeof(PopsicleScreen1Manager)] = s => Tilted(Part(s, "flavorBag"), -2, 2),
 		[typeof(PopsicleScreen2Manager)] = s =>
@@ -133,7 +147,7 @@ public static partial class Levels
 			Set(s, "speed", 0.5f);
 		},
 		[typeof(FHCScreen4Manager)] = s => Tilted(Part(s, "flavorBag"), -2, 2),
-		[typeof(FHCScreen5Manager)] = s => Mixing(s.gameObject.AddComponent<SimpleScreenManager>(), "OnScreenDone", 3, -3),
+		[typeof(FHCScreen5Manager)] = s => Mixing(Skippable(s), "OnScreenDone", 3, -3),
 		[typeof(FHCScreen7Manager)] = s => { Tilted(Part(s, "bowl"), -2, 2); Pivoted(s, "bowlMix"); },
 		[typeof(FHCScreen9Manager)] = s => Part(s, "maskCam", typeof(Camera)),
 	};
@@ -233,6 +247,12 @@ public static partial class Levels
 		return go;
 	}
 
+	static GameObject Trigger(GameObject go, float size)
+	{
+		Collider(go, size, size).GetComponent<BoxCollider>().isTrigger = true;
+		return go;
+	}
+
 	/// <summary>An array of n elements: children for objects, new assets or default values otherwise.</summary>
 	static void Fill(Component c, string field, int n)
 	{
@@ -320,12 +340,19 @@ public static partial class Levels
 		return Drag(Part(s, container), -3, -3, s, "OnMouseUp");
 	}
 
+	/// <summary>The screen shows its instruction and Skip.</summary>
+	static SimpleScreenManager Skippable(MonoBehaviour s)
+	{
+		SimpleScreenManager m = s.gameObject.AddComponent<SimpleScreenManager>();
+		m.showSkipButton = true;
+		return m;
+	}
+
 	/// <summary>The screen shows its instruction, Skip and the paid tool, which calls the screen's method.</summary>
 	static void Tool(MonoBehaviour s, string method, string instruction)
 	{
-		SimpleScreenManager m = s.gameObject.AddComponent<SimpleScreenManager>();
+		SimpleScreenManager m = Skippable(s);
 		m.instruction = instruction;
-		m.showSkipButton = true;
 		m.showTool = true;
 		m.scriptToInvokeOnToolSelect = s;
 		m.toolMethodToCall = method;

@@ -120,7 +120,10 @@ public class MakerTests
 			Done(f);
 			f.Go(Drag(-3, -3, 0, 0)).Go("wait 6");
 			Done(f);
-			for (int i = 0; i < 6; i++) f.Go(Tap(0.1f * i - 0.3f, 0));
+			for (int i = 0; i < 3; i++) f.Go(Tap(0.1f * i - 0.3f, 0));
+			Assert.False(NextShown);
+			f.Go("click ToolsManager.ToolClicked", "wait 1").Go(Drag(3, -3, 0.9f, -0.1f, 0.3f, -0.1f, -0.3f, -0.1f));
+			Assert.Equal(25 - Variables.superMixerAmount, Game.noOfCoinsLeft);
 			Done(f);
 			f.Go(Stir(3, -3, 6));
 			Done(f);
@@ -162,7 +165,8 @@ public class MakerTests
 			Done(f);
 			f.Go("wait 1.5", "tilt 2 0 0", "wait 2.5", "tilt 0 0 0", "click SSScreen2Manager.OnButtonPressed", "wait 2.5", "click SSScreen2Manager.OnButtonPressed", "wait 2.5");
 			Done(f);
-			f.Go(Drag(-3, -3, 0, 0)).Go("wait 6");
+			f.Go("click ToolsManager.ToolClicked", "wait 1").Go(Stir(3, -3, 2)).Go("wait 4");
+			Assert.Equal(25 - Variables.superMixerAmount, Game.noOfCoinsLeft);
 			Done(f);
 			f.Go("click SodaGlassItem.ItemClicked 3", "wait 1");
 			Done(f);
