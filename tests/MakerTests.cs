@@ -95,8 +95,11 @@ public class MakerTests
 			f.Go("tilt -1 0 0", "wait 4", "tilt 0 0 0");
 			Done(f);
 			f.Go(Mouse("down", 0, 1), "wait 2", Mouse("up", 0, 1));
+			IcecreamScreen8Manager.isScooped = true; // as an earlier ice cream left it, mid-scoop
 			Done(f);
-			f.Go(Drag(4, -3, 2, -3, 0, 2)).Go(Drag(0, 2, 0, -3, 0, 2)).Go(Drag(0, 2, -2, -3, 0, 2));
+			f.Go(Drag(4, -3, 2, -3, 0, 2));
+			Assert.Equal(2, ScreenManager.instance.currentScreenObject.transform.Cast<Transform>().Count(t => t.name == "icecream" && t.gameObject.activeSelf));
+			f.Go(Drag(0, 2, 0, -3, 0, 2)).Go(Drag(0, 2, -2, -3, 0, 2));
 			Assert.Equal(3, Enumerable.Range(0, 3).Count(i => GameObject.Find("icecreams" + i) != null));
 			Done(f);
 			DecorateAndEat(f);
