@@ -76,6 +76,12 @@ public class MenuTests
 			{
 				f.Go("click BoothItem.ItemClicked " + booth.Item1, "wait 2");
 				Assert.Equal(booth.Item2, Application.loadedLevelName);
+				// In a maker the first back closes the open selection panel.
+				if (SelectionScreenScript.instance != null && SelectionScreenScript.instance.isShown)
+				{
+					f.Go("back", "wait 1");
+					Assert.Equal(booth.Item2, Application.loadedLevelName);
+				}
 				f.Go("back", "wait 2");
 				Assert.Equal("Main Menu", Application.loadedLevelName);
 				Assert.True(Shown("BoothSelectionScreen"));
@@ -237,7 +243,7 @@ public class MenuTests
 			Assert.Equal("Thank You", Prime31.EtceteraAndroid.lastAlert[0]);
 			f.Go("click BoothItem.ItemClicked 5", "wait 2", "click GamePlayCommonGUI.FreeCoinsClicked", "wait 1");
 			Assert.Equal("45", GamePlayCommonGUI.instance.coinsAmount.text);
-			f.Go("back", "wait 2", "click BoothItem.ItemClicked 9", "wait 2", "click SnowFightGUIScript.OnGetCoinsButtonClicked", "wait 1");
+			f.Go("back", "wait 1", "back", "wait 2", "click BoothItem.ItemClicked 9", "wait 2", "click SnowFightGUIScript.OnGetCoinsButtonClicked", "wait 1");
 			Assert.Equal(50, Game.noOfCoinsLeft);
 			Assert.Equal(50, PlayerPrefs.GetInt("Coins Left"));
 			Assert.Equal(5, Count(f, "You've been awarded 5 coins"));
