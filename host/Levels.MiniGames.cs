@@ -1,25 +1,59 @@
-// The four mini-game levels.
+// The four mini-game levels: each its GUI script, its game script and its prizes script, and the
+// least more that their jobs need (the physics they use, positions, a tag or name looked up).
 using System;
-using System.Linq;
 using UnityEngine;
 
 public static partial class Levels
 {
-	// Each mini-game: its GUI script, its game script and its prizes script.
-	static readonly (string level, Type[] scripts)[] miniGames =
-	{
-		("MiniGame_IceFishing", new[] { typeof(IceFishingGUIScript), typeof(IceFishingScript), typeof(IceFishingPrizesScript) }),
-		("MiniGame_SnowFight", new[] { typeof(SnowFightGUIScript), typeof(SnowBallScript), typeof(SnowFightPrizesScript) }),
-		("MiniGame_Bowling", new[] { typeof(PenguinBowlingGUIScript), typeof(BowlingScript), typeof(BowlingPrizesScript) }),
-		("MiniGame_FrostSnowman", new[] { typeof(SnowmanGUIScript), typeof(SnowManScript), typeof(SnowmanFrostingPrizesScript) }),
-	};
-
 	static void RegisterMiniGames()
 	{
-		foreach (var g in miniGames)
-		{
-			var game = g;
-			UnityPlayer.RegisterLevel(game.level, () => Scene.Compose(new[] { Camera("Main Camera") }.Concat(Roots(game.scripts)).ToArray()));
-		}
+		UnityPlayer.RegisterLevel("MiniGame_Bowling", Bowling);
+	}
+
+	/// <summary>The GUI script: Get More Plays pulses (TweenScale), My Toys holds the toy shelf and its item prefab.</summary>
+	static GameObject MiniGameGUI(Type gui, Type toyItem)
+	{
+		GameObject root = Scene.Root(gui.Name, gui);
+		Component script = root.GetComponent(gui);
+		gui.GetField("getMorePlaysButton").SetValue(script, Scene.Child(root, "getMorePlaysButton", typeof(TweenScale)));
+		gui.GetField("toyCollectionScreen").SetValue(script, Scene.Child(root, "toyCollectionScreen"));
+		((GameObject)gui.GetField("toyCollectionScreen").GetValue(script)).AddComponent<MyToysPopulateScript>();
+		gui.GetField("toyItemPrefab").SetValue(script, UnityPlayer.Asset(() => Scene.Prefab(toyItem.Name, null, toyItem, typeof(UIDragScrollView))));
+		return root;
+	}
+
+	static GameObject Body(string name, Vector3 position, Type collider, params Type[] scripts)
+	{
+		GameObject go = Scene.Root(name, scripts);
+		go.transform.position = position;
+		go.AddComponent(collider);
+		return go;
+	}
+
+	static GameObject Box(string name, Vector3 position, Vector3 size, bool trigger = false)
+	{
+		GameObject go = Body(name, position, typeof(BoxCollider));
+		go.GetComponent<BoxCollider>().size = size;
+		go.GetComponent<BoxCollider>().isTrigger = trigger;
+		return go;
+	}
+
+	/// <summary>A rigidbody that waits (kinematic, no gravity) until the game throws it.</summary>
+	static Rigidbody Held(GameObject go)
+	{
+		Rigidbody rb = go.AddComponent<Rigidbody>();
+		rb.isKinematic = true;
+		rb.useGravity = false;
+		return rb;
+	}
+
+	// The ball rolls up the alley (+z) to the pins; a miss falls to the ground.
+	static void Bowling()
+	{
+		GameObject ball = Body("Ball", Vector3.zero, typeof(SphereCollider), typeof(BowlingScript));
+		ball.GetComponent<BowlingScript>().ball = Held(ball);
+		Scene.Compose(Camera("MainCamera"), MiniGameGUI(typeof(PenguinBowlingGUIScript), typeof(ToyItem_Bowling)), ball,
+			Scene.Root("BowlingPrizesScript", typeof(BowlingPrizesScript)),
+			Box("Bowling Pin", new Vector3(0, 0, 20), new Vector3(2, 2, 5)), Box("Ground", new Vector3(0, -6, 150), new Vector3(200, 1, 400)));
 	}
 }
