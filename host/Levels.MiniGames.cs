@@ -8,6 +8,16 @@ public static partial class Levels
 	static void RegisterMiniGames()
 	{
 		UnityPlayer.RegisterLevel("MiniGame_Bowling", Bowling);
+		UnityPlayer.RegisterLevel("MiniGame_SnowFight", SnowFight);
+	}
+
+	/// <summary>The camera of the throwing and tilting games looks down -z (screen left is world +x), as their borders and throws imply.</summary>
+	static GameObject Facing()
+	{
+		GameObject cam = Camera("Main Camera");
+		cam.transform.position = new Vector3(0, 0, 10);
+		cam.transform.rotation = Quaternion.Euler(0, 180, 0);
+		return cam;
 	}
 
 	/// <summary>The GUI script: Get More Plays pulses (TweenScale), My Toys holds the toy shelf and its item prefab.</summary>
@@ -55,5 +65,18 @@ public static partial class Levels
 		Scene.Compose(Camera("MainCamera"), MiniGameGUI(typeof(PenguinBowlingGUIScript), typeof(ToyItem_Bowling)), ball,
 			Scene.Root("BowlingPrizesScript", typeof(BowlingPrizesScript)),
 			Box("Bowling Pin", new Vector3(0, 0, 20), new Vector3(2, 2, 5)), Box("Ground", new Vector3(0, -6, 150), new Vector3(200, 1, 400)));
+	}
+
+	// The snowball flies away from the camera (-z) over the kid, who pops up in front of it; a miss lands on the ground.
+	static void SnowFight()
+	{
+		GameObject ball = Body("SnowBall", new Vector3(0, -3, 0), typeof(SphereCollider), typeof(SnowBallScript));
+		ball.GetComponent<SnowBallScript>().ball = Held(ball);
+		GameObject kid = Box("Kid", new Vector3(0, 0, -4), Vector3.one, true);
+		KidPopUpScript pop = kid.AddComponent<KidPopUpScript>();
+		pop.hitTexture = Scene.Child(kid, "hitTexture", typeof(MeshRenderer));
+		pop.whackTextures = new[] { new Texture2D(2, 2) };
+		Scene.Compose(Facing(), MiniGameGUI(typeof(SnowFightGUIScript), typeof(ToyItem_SnowFight)), ball, kid,
+			Scene.Root("SnowFightPrizesScript", typeof(SnowFightPrizesScript)), Box("Ground", new Vector3(0, -8, -15), new Vector3(60, 1, 60)));
 	}
 }
