@@ -9,6 +9,7 @@ public static partial class Levels
 	{
 		UnityPlayer.RegisterLevel("MiniGame_Bowling", Bowling);
 		UnityPlayer.RegisterLevel("MiniGame_SnowFight", SnowFight);
+		UnityPlayer.RegisterLevel("MiniGame_FrostSnowman", FrostSnowman);
 	}
 
 	/// <summary>The camera of the throwing and tilting games looks down -z (screen left is world +x), as their borders and throws imply.</summary>
@@ -78,5 +79,18 @@ public static partial class Levels
 		pop.whackTextures = new[] { new Texture2D(2, 2) };
 		Scene.Compose(Facing(), MiniGameGUI(typeof(SnowFightGUIScript), typeof(ToyItem_SnowFight)), ball, kid,
 			Scene.Root("SnowFightPrizesScript", typeof(SnowFightPrizesScript)), Box("Ground", new Vector3(0, -8, -15), new Vector3(60, 1, 60)));
+	}
+
+	// The snowman stands apart from the cloud, whose snowfall (a trigger) reaches down to it; it melts in 5 s outside.
+	static void FrostSnowman()
+	{
+		GameObject snowman = Box("Snowman", new Vector3(-3, -2.5f, 0), new Vector3(1, 2, 1));
+		Held(snowman);
+		snowman.AddComponent<SnowManScript>().snowmanAnimations = Scene.Child(snowman, "snowmanAnimations", typeof(PackedSprite)).GetComponent<PackedSprite>();
+		snowman.GetComponent<SnowManScript>().snowmanAnimations.animations = new[] { new UVAnimation { name = "Melt", frameCount = 25, framerate = 5 } };
+		GameObject cloud = Box("Cloud", new Vector3(0, 2, 0), new Vector3(3, 8, 1), true);
+		cloud.AddComponent<CloudTranslationScript>();
+		Scene.Compose(Facing(), MiniGameGUI(typeof(SnowmanGUIScript), typeof(ToyItem_FrostTheSnowman)), snowman, cloud,
+			Scene.Root("SnowmanFrostingPrizesScript", typeof(SnowmanFrostingPrizesScript)));
 	}
 }

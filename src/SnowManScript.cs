@@ -37,6 +37,7 @@ public class SnowManScript : MonoBehaviour {
 		
 		startTime = Time.time;
 		snowmanMelted = false;
+		isGameFinished = false;
 		tiltdeviceHelp.SetActive(true);
 	}
 	

@@ -5,10 +5,14 @@ using Xunit;
 public class MiniGameTests
 {
 	// The booth map's mini-game booths: 9 snowball fight, 10 ice fishing, 11 penguin bowling, 6 frost the snowman.
-	static Fresh Enter(int booth)
+	// The two locked games are entered as bought (the maker store's purchase refresh is not this area's).
+	static Fresh Enter(int booth, bool bought = false)
 	{
 		Fresh f = new Fresh();
-		f.Go("wait 8", "click MainScreen.PlayButtonClicked", "wait 1", "click BoothItem.ItemClicked " + booth, "wait 2");
+		Random.seed = 1;
+		f.Go("wait 8", "click MainScreen.PlayButtonClicked", "wait 1");
+		if (bought) Game.iceFishingUnlocked = Game.frostTheSnowmanUnlocked = 1;
+		f.Go("click BoothItem.ItemClicked " + booth, "wait 2");
 		return f;
 	}
 
@@ -44,6 +48,42 @@ public class MiniGameTests
 			Assert.True(SnowFightGUIScript.instance.tapToStartButton.activeSelf);
 			Assert.True(SnowFightPrizesScript.instance.gameObject.activeSelf);
 			Assert.Equal(1, System.Linq.Enumerable.Sum(Game.snowBallFightPrizesUnlockedStatus));
+		}
+	}
+
+	[Fact]
+	public void FrostTheSnowmanMeltingEndsEachRoundAndSurvivingUnderTheCloudSavesAPrize()
+	{
+		using (Fresh f = Enter(6, true))
+		{
+			Transform snowman = SnowManScript.instance.transform, cloud = GameObject.Find("Cloud").transform;
+			// Tilting away from the cloud (back past it when cornered) melts the snowman, which ends the round
+			// at the next second, without a prize.
+			System.Action melt = () =>
+			{
+				float tilt = cloud.position.x > snowman.position.x ? 0.5f : -0.5f;
+				f.Go("click SnowmanGUIScript.OnTapToStartButtonClicked");
+				for (int i = 0; i < 250 && !SnowManScript.instance.snowmanMelted; i++)
+				{
+					if (Mathf.Abs(snowman.position.x) > 6f && Mathf.Abs(cloud.position.x - snowman.position.x) < 3f && tilt * snowman.position.x < 0) tilt = -tilt;
+					f.Go("tilt " + tilt.ToString(CultureInfo.InvariantCulture) + " 0 0", "wait 0.1");
+				}
+				f.Go("tilt 0 0 0", "wait 1.1");
+				Assert.True(SnowManScript.instance.snowmanMelted);
+				Assert.Equal(Game.GameState.Finish, Game.gameState);
+				Assert.True(SnowmanGUIScript.instance.tapToStartButton.activeSelf);
+				Assert.False(SnowmanFrostingPrizesScript.instance.gameObject.activeSelf);
+			};
+			melt();
+			melt();
+
+			// Taps that keep it under the cloud for the 30 s round.
+			f.Go("click SnowmanGUIScript.OnTapToStartButtonClicked");
+			for (int i = 0; i < 320; i++)
+				f.Go("mouse down " + At(new Vector3(cloud.position.x, snowman.position.y, 0)), "mouse up " + At(cloud.position), "wait 0.07");
+			Assert.False(SnowManScript.instance.snowmanMelted);
+			Assert.True(SnowmanFrostingPrizesScript.instance.gameObject.activeSelf);
+			Assert.Equal(1, System.Linq.Enumerable.Sum(PlayerPrefsX.GetIntArray("Snowman Frosting Prizes UnlockedStatus", 0, 12)));
 		}
 	}
 }
