@@ -10,6 +10,7 @@ public static partial class Levels
 		UnityPlayer.RegisterLevel("MiniGame_Bowling", Bowling);
 		UnityPlayer.RegisterLevel("MiniGame_SnowFight", SnowFight);
 		UnityPlayer.RegisterLevel("MiniGame_FrostSnowman", FrostSnowman);
+		UnityPlayer.RegisterLevel("MiniGame_IceFishing", IceFishing);
 	}
 
 	/// <summary>The camera of the throwing and tilting games looks down -z (screen left is world +x), as their borders and throws imply.</summary>
@@ -92,5 +93,35 @@ public static partial class Levels
 		cloud.AddComponent<CloudTranslationScript>();
 		Scene.Compose(Facing(), MiniGameGUI(typeof(SnowmanGUIScript), typeof(ToyItem_FrostTheSnowman)), snowman, cloud,
 			Scene.Root("SnowmanFrostingPrizesScript", typeof(SnowmanFrostingPrizesScript)));
+	}
+
+	// The line hangs from the bear; its hook point, at the line's end, carries the hook down to a fish
+	// swimming across the column, and to an obstacle (held in place by its movement's bounds) below.
+	static void IceFishing()
+	{
+		GameObject bear = Scene.Root("IceFishingScript", typeof(IceFishingScript));
+		IceFishingScript fishing = bear.GetComponent<IceFishingScript>();
+		fishing.fishingLine = Scene.Child(bear, "fishingLine").transform;
+		fishing.fishingLine.localPosition = new Vector3(0, 3, 0);
+		fishing.hookPoint = Scene.Child(fishing.fishingLine.gameObject, "hookPoint").transform;
+		fishing.hookPoint.localPosition = new Vector3(0, -1, 0);
+		fishing.polarBearHandAnimation = Scene.Child(bear, "polarBearHandAnimation", typeof(PackedSprite)).GetComponent<PackedSprite>();
+		fishing.polarBearHandAnimation.animations = new[] { new UVAnimation() };
+		GameObject hook = Body("Hook", new Vector3(0, 2, 0), typeof(SphereCollider), typeof(HookScript));
+		hook.GetComponent<Collider>().isTrigger = true;
+		Held(hook);
+		fishing.hook = hook.transform;
+		GameObject fish = Box("Fish Pivot", new Vector3(0, -2.5f, 0), new Vector3(1.5f, 1, 1));
+		RandomFishScript swim = fish.AddComponent<RandomFishScript>();
+		swim.translate = true;
+		swim.distance = 3;
+		Scene.Child(fish, "Fish", typeof(PackedSprite)).GetComponent<PackedSprite>().animations = new[] { new UVAnimation(), new UVAnimation() };
+		GameObject obstacle = Box("Obstacle", new Vector3(0, -4, 0), Vector3.one);
+		obstacle.tag = "IF_Obstacles";
+		Held(obstacle);
+		RandomSpaceMovement drift = obstacle.AddComponent<RandomSpaceMovement>();
+		drift.maxY = drift.minY = -4;
+		Scene.Compose(Camera("Main Camera"), MiniGameGUI(typeof(IceFishingGUIScript), typeof(ToyItem_Icefishing)), bear, hook, fish, obstacle,
+			Scene.Root("IceFishingPrizesScript", typeof(IceFishingPrizesScript)));
 	}
 }

@@ -86,4 +86,31 @@ public class MiniGameTests
 			Assert.Equal(1, System.Linq.Enumerable.Sum(PlayerPrefsX.GetIntArray("Snowman Frosting Prizes UnlockedStatus", 0, 12)));
 		}
 	}
+
+	[Fact]
+	public void IceFishingCatchesAFishForALockedPrizeAndAnObstacleRestarts()
+	{
+		using (Fresh f = Enter(10, true))
+		{
+			Assert.False(IceFishingGUIScript.instance.playsLeftBlock.activeSelf);
+			f.Go("click IceFishingGUIScript.OnTapToStartButtonClicked", "wait 0.6");
+			Transform fish = Fresh.Find<RandomFishScript>().transform;
+			while (Mathf.Abs(fish.position.x) > 0.4f) f.Go("wait 0.05");
+			// Holding lowers the line until the hook takes the fish; releasing reels it in.
+			f.Go("mouse down 100 700");
+			for (int i = 0; i < 60 && fish.parent == null; i++) f.Go("wait 0.05");
+			f.Go("mouse up 100 700", "wait 2.5");
+			Assert.True(IceFishingPrizesScript.instance.gameObject.activeSelf);
+			Assert.Equal(1, System.Linq.Enumerable.Sum(Game.iceFishingPrizesUnlockedStatus));
+
+			f.Go("click IceFishingPrizesScript.HidePrizePopup", "wait 1", "click IceFishingGUIScript.OnTapToStartButtonClicked", "wait 0.6");
+			fish = Fresh.Find<RandomFishScript>().transform;
+			while (Mathf.Abs(fish.position.x) < 2.3f) f.Go("wait 0.05");
+			f.Go("mouse down 100 700", "wait 2", "mouse up 100 700");
+			Assert.Equal("Hook", GameObject.FindWithTag("IF_Obstacles").transform.parent.name);
+			f.Go("wait 1.5");
+			Assert.True(IceFishingGUIScript.instance.tapToStartButton.activeSelf);
+			Assert.Equal(1, System.Linq.Enumerable.Sum(Game.iceFishingPrizesUnlockedStatus));
+		}
+	}
 }
