@@ -5,13 +5,13 @@ using Xunit;
 public class MiniGameTests
 {
 	// The booth map's mini-game booths: 9 snowball fight, 10 ice fishing, 11 penguin bowling, 6 frost the snowman.
-	// The two locked games are entered as bought (the maker store's purchase refresh is not this area's).
-	static Fresh Enter(int booth, bool bought = false)
+	// The settings to play with are set on the booth map, after the saved ones are loaded.
+	static Fresh Enter(int booth, System.Action settings = null)
 	{
 		Fresh f = new Fresh();
 		Random.seed = 1;
 		f.Go("wait 8", "click MainScreen.PlayButtonClicked", "wait 1");
-		if (bought) Game.iceFishingUnlocked = Game.frostTheSnowmanUnlocked = 1;
+		if (settings != null) settings();
 		f.Go("click BoothItem.ItemClicked " + booth, "wait 2");
 		return f;
 	}
@@ -28,7 +28,16 @@ public class MiniGameTests
 		f.Go("mouse down " + At(from.position), "mouse up " + At(from.position + direction * 3));
 	}
 
-	static bool Shown(string name) { GameObject go = GameObject.Find(name); return go != null && go.activeInHierarchy; }
+	// The two locked games are entered as bought (the maker store's purchase refresh is not this area's).
+	static void Bought() { Game.iceFishingUnlocked = Game.frostTheSnowmanUnlocked = 1; }
+
+	/// <summary>Tap to Start, then a swipe of the ball after its rise: straight up the alley, or aside.</summary>
+	static void Bowl(Fresh f, float aside)
+	{
+		f.Go("click PenguinBowlingGUIScript.OnTapToStartButtonClicked", "wait 0.6");
+		Swipe(f, BowlingScript.instance.transform, new Vector3(aside, 1, 0).normalized);
+		f.Go("wait 2.5");
+	}
 
 	[Fact]
 	public void SnowFightRoundSpendsAPlayScoresASwipedHitAndEndsWithAPrize()
@@ -54,7 +63,7 @@ public class MiniGameTests
 	[Fact]
 	public void FrostTheSnowmanMeltingEndsEachRoundAndSurvivingUnderTheCloudSavesAPrize()
 	{
-		using (Fresh f = Enter(6, true))
+		using (Fresh f = Enter(6, Bought))
 		{
 			Transform snowman = SnowManScript.instance.transform, cloud = GameObject.Find("Cloud").transform;
 			// Tilting away from the cloud (back past it when cornered) melts the snowman, which ends the round
@@ -90,7 +99,7 @@ public class MiniGameTests
 	[Fact]
 	public void IceFishingCatchesAFishForALockedPrizeAndAnObstacleRestarts()
 	{
-		using (Fresh f = Enter(10, true))
+		using (Fresh f = Enter(10, Bought))
 		{
 			Assert.False(IceFishingGUIScript.instance.playsLeftBlock.activeSelf);
 			f.Go("click IceFishingGUIScript.OnTapToStartButtonClicked", "wait 0.6");
@@ -111,6 +120,87 @@ public class MiniGameTests
 			f.Go("wait 1.5");
 			Assert.True(IceFishingGUIScript.instance.tapToStartButton.activeSelf);
 			Assert.Equal(1, System.Linq.Enumerable.Sum(Game.iceFishingPrizesUnlockedStatus));
+		}
+	}
+
+	[Fact]
+	public void BowlingSpendsAPlayAndAPinHitShowsItsPrizeWhileAMissRestarts()
+	{
+		using (Fresh f = Enter(11))
+		{
+			Bowl(f, 0);
+			Assert.Equal("9", PenguinBowlingGUIScript.instance.playsLeft.text);
+			Assert.True(BowlingPrizesScript.instance.gameObject.activeSelf);
+			int prize = System.Array.IndexOf(Game.bowlingPrizesUnlockedStatus, 1);
+			Assert.Equal(BowlingPrizesScript.instance.prizeNames[prize], BowlingPrizesScript.instance.prizeName.text);
+			f.Go("click BowlingPrizesScript.HidePrizePopup", "wait 1");
+			Assert.True(PenguinBowlingGUIScript.instance.tapToStartButton.activeSelf);
+
+			Bowl(f, 1);
+			Assert.True(PenguinBowlingGUIScript.instance.tapToStartButton.activeSelf);
+			Assert.Equal("8", PenguinBowlingGUIScript.instance.playsLeft.text);
+			Assert.False(BowlingPrizesScript.instance.gameObject.activeSelf);
+			Assert.Equal(1, System.Linq.Enumerable.Sum(Game.bowlingPrizesUnlockedStatus));
+		}
+	}
+
+	[Fact]
+	public void GetMorePlaysIsRefusedWithoutEnoughCoinsAndElseBuysPlaysAndStarts()
+	{
+		using (Fresh f = Enter(11, () => { Game.bowlingPlaysLeft = 0; Game.noOfCoinsLeft = 4; }))
+		{
+			PenguinBowlingGUIScript gui = PenguinBowlingGUIScript.instance;
+			f.Go("click PenguinBowlingGUIScript.OnTapToStartButtonClicked");
+			Assert.Equal("0", gui.playsLeft.text);
+			Assert.True(gui.tapToStartButton.activeSelf);
+			Assert.True(gui.getMorePlaysButton.GetComponent<TweenScale>().enabled);
+			// Short of coins, the player is offered a video, which rewards 5 coins.
+			Assert.Equal(9, Game.noOfCoinsLeft);
+
+			f.Go("alert OK", "click PenguinBowlingGUIScript.OnGetMorePlaysButtonClicked");
+			Assert.Equal("4", gui.totalGameCoinsAmount.text);
+			Assert.Equal("7", gui.playsLeft.text);
+			Assert.False(gui.tapToStartButton.activeSelf);
+			Assert.Equal(4, PlayerPrefs.GetInt("Coins Left"));
+			Assert.Equal(7, PlayerPrefs.GetInt("Penguin Bowling Plays Left"));
+		}
+	}
+
+	[Fact]
+	public void MyToysShowsTheTwelvePrizesByNameOrAsMysteryAndClosesBackToTheGame()
+	{
+		using (Fresh f = Enter(11, () => Game.bowlingPrizesUnlockedStatus[2] = 1))
+		{
+			f.Go("click PenguinBowlingGUIScript.OnMyToysButtonClicked", "wait 0.5");
+			string shelf = GameHost.Screen();
+			Assert.Equal(12, Object.FindObjectsOfType<ToyItem_Bowling>().Length);
+			Assert.Contains("prizeName [label \"Chatter Teeth\"]", shelf);
+			Assert.Equal(11, shelf.Split("[label \"Mystery\"]").Length - 1);
+			f.Go("click PenguinBowlingGUIScript.OnMyToysCloseButtonClicked", "wait 0.5");
+			Assert.Empty(Object.FindObjectsOfType<ToyItem_Bowling>());
+			Assert.False(PenguinBowlingGUIScript.instance.toyCollectionScreen.activeSelf);
+			Assert.True(PenguinBowlingGUIScript.instance.tapToStartButton.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void HomeReturnsToTheBoothMapAndPlaysAndPrizesAreThereOnTheNextStart()
+	{
+		using (Fresh f = Enter(11))
+		{
+			Bowl(f, 0);
+			// The prize is saved with the next start.
+			f.Go("click BowlingPrizesScript.HidePrizePopup", "wait 1", "click PenguinBowlingGUIScript.OnTapToStartButtonClicked");
+			f.Go("click PenguinBowlingGUIScript.OnHomeButtonClicked", "wait 2");
+			Assert.True(BoothSelectionScreen.instance.gameObject.activeInHierarchy);
+			f.Go("quit");
+
+			Game.bowlingPlaysLeft = 10;
+			Game.bowlingPrizesUnlockedStatus = new int[12];
+			f.Host = new GameHost(f.Data, f.Log);
+			f.Go("wait 8");
+			Assert.Equal(8, Game.bowlingPlaysLeft);
+			Assert.Equal(1, System.Linq.Enumerable.Sum(Game.bowlingPrizesUnlockedStatus));
 		}
 	}
 }
