@@ -28,8 +28,9 @@ public static partial class Levels
 		GameObject root = Scene.Root(gui.Name, gui);
 		Component script = root.GetComponent(gui);
 		gui.GetField("getMorePlaysButton").SetValue(script, Scene.Child(root, "getMorePlaysButton", typeof(TweenScale)));
-		gui.GetField("toyCollectionScreen").SetValue(script, Scene.Child(root, "toyCollectionScreen"));
-		((GameObject)gui.GetField("toyCollectionScreen").GetValue(script)).AddComponent<MyToysPopulateScript>();
+		GameObject shelf = Scene.Child(root, "toyCollectionScreen");
+		shelf.AddComponent<MyToysPopulateScript>();
+		gui.GetField("toyCollectionScreen").SetValue(script, shelf);
 		gui.GetField("toyItemPrefab").SetValue(script, UnityPlayer.Asset(() => Scene.Prefab(toyItem.Name, null, toyItem, typeof(UIDragScrollView))));
 		return root;
 	}
@@ -59,7 +60,7 @@ public static partial class Levels
 		return rb;
 	}
 
-	// The ball rolls up the alley (+z) to the pins; a miss falls to the ground.
+	// The ball rolls up the alley (+z) to the pins; a miss falls to the ground. BowlingScript finds its camera as "MainCamera".
 	static void Bowling()
 	{
 		GameObject ball = Body("Ball", Vector3.zero, typeof(SphereCollider), typeof(BowlingScript));
