@@ -9,7 +9,7 @@ public class MiniGameTests
 	static Fresh Enter(int booth, System.Action settings = null)
 	{
 		Fresh f = new Fresh();
-		Random.seed = 1;
+		Random.seed = 1; // the kids, the fish and the cloud move alike on every run
 		f.Go("wait 8", "click MainScreen.PlayButtonClicked", "wait 1");
 		if (settings != null) settings();
 		f.Go("click BoothItem.ItemClicked " + booth, "wait 2");
