@@ -55,7 +55,7 @@ public static partial class Levels
 			GameObject pack = Scene.Child(store, packs[i]);
 			pack.tag = packs[i];
 			Scene.Child(pack, "Price", typeof(UILabel));
-			Set(store.GetComponent<CoinStoreScript>(), "coinText" + (i + 1), Scene.Child(pack, "coinText" + (i + 1), typeof(UILabel)));
+			Scene.Set(store.GetComponent<CoinStoreScript>(), "coinText" + (i + 1), Scene.Child(pack, "coinText" + (i + 1), typeof(UILabel)));
 		}
 	}
 
@@ -64,8 +64,8 @@ public static partial class Levels
 	{
 		MakerStoreScript script = store.GetComponent<MakerStoreScript>();
 		foreach (string item in new[] { "BuyAll", "IceFishing", "SodaSlushMaker", "FrozenHotCocoaMaker", "FrostTheSnowman", "NoAds" })
-			Set(script, "purchase" + item + "Button", Scene.Child(store, "purchase" + item + "Button", typeof(BoxCollider)));
-		Set(script, "mysteryBackground", Scene.Child(store, "mysteryBackground", typeof(UISprite)));
+			Scene.Set(script, "purchase" + item + "Button", Scene.Child(store, "purchase" + item + "Button", typeof(BoxCollider)));
+		Scene.Set(script, "mysteryBackground", Scene.Child(store, "mysteryBackground", typeof(UISprite)));
 	}
 
 	// Start plays the popup's TweenScale; the "don't show again" tick starts unticked.
@@ -74,11 +74,6 @@ public static partial class Levels
 		popup.AddComponent<TweenScale>();
 		popup.GetComponent<RatePopupScript>().checkSign = Scene.Child(popup, "checkSign");
 		popup.GetComponent<RatePopupScript>().checkSign.SetActive(false);
-	}
-
-	static void Set(Component script, string field, object value)
-	{
-		script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(script, value);
 	}
 
 }

@@ -55,8 +55,8 @@ public static partial class Levels
 		[typeof(IcecreamScreen1Manager)] = s =>
 		{
 			Tilted(Part(s, "vanillaBottle"), -3, 2);
-			Assign(s, "pouringAngle", 80f);
-			Assign(s, "fillingSpeed", 1f);
+			Scene.Set(s, "pouringAngle", 80f);
+			Scene.Set(s, "fillingSpeed", 1f);
 			Drag(Part(s, "fullEgg", typeof(EggCrackingScript), typeof(Rigidbody)), -3, -3).GetComponent<EggCrackingScript>().scriptToInvoke = s;
 			Trigger(Scene.Child(s.gameObject, "Bowl"), 1);
 			Adding(s, "OnDryIngredientsAdded", 3, -3);
@@ -64,13 +64,13 @@ public static partial class Levels
 		[typeof(IcecreamScreen3Manager)] = s => { GameObject g = Part(s, "ingredient"); for (int i = 0; i < 5; i++) Scene.Child(g, "piece" + i); },
 		[typeof(IcecreamScreen4Manager)] = s => Mixing(s, "OnScreenDone", 3, -3),
 		[typeof(IcecreamScreen5Manager)] = s => Freezing(s, "bowl"),
-		[typeof(IcecreamScreen6Manager)] = s => { Tilted(Part(s, "bowl"), 0, 0); Assign(s, "pouringAngle", 80f); },
+		[typeof(IcecreamScreen6Manager)] = s => { Tilted(Part(s, "bowl"), 0, 0); Scene.Set(s, "pouringAngle", 80f); },
 		[typeof(IcecreamScreen7Manager)] = s =>
 		{
 			Anim(s, "icemachineHandle");
 			Anim(s, "iceCubes");
 			Collider(At(Scene.Child(s.gameObject, "machine", typeof(MachineScript)), 0, 1), 1, 1);
-			Assign(s, "speed", 0.5f);
+			Scene.Set(s, "speed", 0.5f);
 		},
 		[typeof(IcecreamScreen8Manager)] = s =>
 		{
@@ -81,8 +81,8 @@ public static partial class Levels
 		},
 		[typeof(IcecreamScreen9Manager)] = s => Part(s, "noneatLayerCamera", typeof(Camera)),
 		[typeof(SSScreen3Manager)] = s => Freezing(s, "sodaBottle"),
-		[typeof(SSScreen5Manager)] = s => { Tilted(Part(s, "sodaBottle"), -2, 2); Assign(s, "pouringAngle", 80f); Assign(s, "speed", 0.5f); },
-		[typeof(SSScreen6Manager)] = s => { Area(s, 0, 0); Assign(s, "spoonDraggableScript", Drag(Part(s, "spoon"), 3, -3).GetComponent<MakeObjectDraggable>()); },
+		[typeof(SSScreen5Manager)] = s => { Tilted(Part(s, "sodaBottle"), -2, 2); Scene.Set(s, "pouringAngle", 80f); Scene.Set(s, "speed", 0.5f); },
+		[typeof(SSScreen6Manager)] = s => { Area(s, 0, 0); Scene.Set(s, "spoonDraggableScript", Drag(Part(s, "spoon"), 3, -3).GetComponent<MakeObjectDraggable>()); },
 		[typeof(SSScreen7Manager)] = s => Part(s, "noneatLayerCamera", typeof(Camera)),
 		[typeof(CCRScreen1Manager)] = s =>
 		{
@@ -90,8 +90,8 @@ public static partial class Levels
 			Tilted(Part(s, "cornSyrupBottle"), 3, 2);
 			Scene.Child(Part(s, "targetLiquidWater"), "fill", typeof(PackedSprite));
 			Scene.Child(Part(s, "targetLiquidCornSyrup"), "fill", typeof(PackedSprite));
-			Assign(s, "pouringAngle", 80f);
-			Assign(s, "fillingSpeed", 1f);
+			Scene.Set(s, "pouringAngle", 80f);
+			Scene.Set(s, "fillingSpeed", 1f);
 			Adding(s, "OnDryIngredientsAdded", 3, -3);
 		},
 		[typeof(CCRScreen3Manager)] = s => Tilted(Part(s, "flavorBag"), -2, 2),
@@ -103,7 +103,7 @@ public static partial class Levels
 		{
 			Area(s, 0, 0);
 			Collider(s.gameObject, 2, 2);
-			Assign(s, "crackTexturePrefab", Quad("Crack"));
+			Scene.Set(s, "crackTexturePrefab", Quad("Crack"));
 			// The paid hammer: its tip, off the handle's centre, cracks the candy at six spots.
 			Collider(At(Scene.Child(Drag(Part(s, "hammer", typeof(Rigidbody)), 3, -3), "HammerTip"), -0.3f, -0.3f), 0.2f, 0.2f);
 			for (int i = 0; i < 6; i++)
@@ -120,7 +120,7 @@ public static partial class Levels
 		{
 			Tap(Tilted(Part(s, "honeyBottle"), -3, 2), s, "OnHoneyMouseDown", "OnHoneyMouseUp");
 			Tap(Tilted(Part(s, "waterBottle"), 3, 2), s, "OnWaterMouseDown", "OnWaterMouseUp");
-			Assign(s, "speed", 0.5f);
+			Scene.Set(s, "speed", 0.5f);
 		},
 		[typeof(PopsicleScreen3Manager)] = s => { Tap(At(Part(s, "button", typeof(TweenScale)), 0, -2), s, "OnMachineStart"); Tool(s, "OnToolClicked", "Blend it"); },
 		[typeof(PopsicleScreen5Manager)] = s => Tilted(Part(s, "jar"), -2, 2),
@@ -130,7 +130,7 @@ public static partial class Levels
 			GameObject popsicle = Part(s, "popsicle");
 			popsicle.name = "PopsicleFinal";
 			Scene.Child(popsicle, "PopsicleShape");
-			Assign(s, "toppingPrefab", UnityPlayer.Asset(() => new GameObject("PopsicleTopping", typeof(MeshRenderer), typeof(BoxCollider)) { tag = "PopsicleTopping" }));
+			Scene.Set(s, "toppingPrefab", UnityPlayer.Asset(() => new GameObject("PopsicleTopping", typeof(MeshRenderer), typeof(BoxCollider)) { tag = "PopsicleTopping" }));
 		},
 		[typeof(PopsicleScreen7Manager)] = s =>
 		{
@@ -139,12 +139,12 @@ public static partial class Levels
 			Part(s, "maskCamera", typeof(Camera));
 		},
 		[typeof(PopsicleScreen8Manager)] = s => Part(s, "maskCam", typeof(Camera)),
-		[typeof(FHCScreen1Manager)] = s => { Area(s, 0, 0); Drag(Part(s, "chocolateBlock"), 3, -3); Assign(s, "grateSpeed", 0.5f); },
+		[typeof(FHCScreen1Manager)] = s => { Area(s, 0, 0); Drag(Part(s, "chocolateBlock"), 3, -3); Scene.Set(s, "grateSpeed", 0.5f); },
 		[typeof(FHCScreen2Manager)] = s =>
 		{
 			Tap(Tilted(Part(s, "vanillaBottle"), -3, 2), s, "OnVanillaMouseDown", "OnVanillaMouseUp");
 			Tap(Tilted(Part(s, "milkBottle"), 3, 2), s, "OnMilkMouseDown", "OnMilkMouseUp");
-			Assign(s, "speed", 0.5f);
+			Scene.Set(s, "speed", 0.5f);
 		},
 		[typeof(FHCScreen4Manager)] = s => Tilted(Part(s, "flavorBag"), -2, 2),
 		[typeof(FHCScreen5Manager)] = s => Mixing(Skippable(s), "OnScreenDone", 3, -3),
@@ -208,30 +208,26 @@ public static partial class Levels
 			.Concat(Roots(selectionScripts)).ToArray();
 		Func<Type, Component> own = t => roots.Select(r => r.GetComponent(t)).First(c => c != null);
 		foreach (var i in items)
-			Assign(own(i.owner), i.field, UnityPlayer.Asset(() => Scene.Prefab(i.item.Name, null, i.item, typeof(UIDragScrollView))));
+			Scene.Set(own(i.owner), i.field, UnityPlayer.Asset(() => Scene.Prefab(i.item.Name, null, i.item, typeof(UIDragScrollView))));
 		foreach (var a in arrays)
 			Fill(own(a.owner), a.field, a.count);
 		foreach (Type t in new[] { typeof(BackGroundSelectionScreenScript), typeof(DrawOnSelectionScreenScript), typeof(ToppingsSelectionScreenScript) })
-			Assign(own(t), "itemsCount", 3);
+			Scene.Set(own(t), "itemsCount", 3);
 		// The picked background shows behind the dessert; draw-ons and toppings are drawn copies.
 		Part(own(typeof(BackGroundSelectionScreenScript)), "mainBackGround", typeof(MeshRenderer));
-		Assign(own(typeof(DrawOnSelectionScreenScript)), "drawOnObjectPrefab", Quad("DrawOn"));
-		Assign(own(typeof(ToppingsSelectionScreenScript)), "toppingObjectPrefab", Quad("Topping"));
+		Scene.Set(own(typeof(DrawOnSelectionScreenScript)), "drawOnObjectPrefab", Quad("DrawOn"));
+		Scene.Set(own(typeof(ToppingsSelectionScreenScript)), "toppingObjectPrefab", Quad("Topping"));
 		Scene.Compose(roots);
 	}
 
 	// ---- helpers: the screens' parts ----
 
-	static FieldInfo Field(Type t, string name) { return t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic); }
-
-	static void Assign(Component c, string field, object value) { Field(c.GetType(), field).SetValue(c, value); }
-
 	/// <summary>A child named after the field, carrying the types, put into that field.</summary>
 	static GameObject Part(Component c, string field, params Type[] types)
 	{
 		GameObject go = Scene.Child(c.gameObject, field, types);
-		Type t = Field(c.GetType(), field).FieldType;
-		Assign(c, field, t == typeof(GameObject) ? go : t == typeof(Transform) ? go.transform : (object)(go.GetComponent(t) ?? go.AddComponent(t)));
+		Type t = Scene.Field(c.GetType(), field).FieldType;
+		Scene.Set(c, field, t == typeof(GameObject) ? go : t == typeof(Transform) ? go.transform : (object)(go.GetComponent(t) ?? go.AddComponent(t)));
 		return go;
 	}
 
@@ -256,11 +252,11 @@ public static partial class Levels
 	/// <summary>An array of n elements: children for objects, new assets or default values otherwise.</summary>
 	static void Fill(Component c, string field, int n)
 	{
-		Type e = Field(c.GetType(), field).FieldType.GetElementType();
+		Type e = Scene.Field(c.GetType(), field).FieldType.GetElementType();
 		Array a = Array.CreateInstance(e, n);
 		for (int i = 0; i < n; i++)
 			a.SetValue(e == typeof(GameObject) ? Scene.Child(c.transform.root.gameObject, field + i) : e == typeof(Texture2D) ? new Texture2D(2, 2) : e.IsValueType ? null : Activator.CreateInstance(e), i);
-		Assign(c, field, a);
+		Scene.Set(c, field, a);
 	}
 
 	/// <summary>The field's part plays a frame animation.</summary>
@@ -305,8 +301,8 @@ public static partial class Levels
 	/// <summary>The target area spans two units around (x, y).</summary>
 	static void Area(Component c, float x, float y)
 	{
-		Assign(c, "topLeft", At(Scene.Child(c.transform.root.gameObject, "topLeft"), x - 1, y + 1).transform);
-		Assign(c, "bottomRight", At(Scene.Child(c.transform.root.gameObject, "bottomRight"), x + 1, y - 1).transform);
+		Scene.Set(c, "topLeft", At(Scene.Child(c.transform.root.gameObject, "topLeft"), x - 1, y + 1).transform);
+		Scene.Set(c, "bottomRight", At(Scene.Child(c.transform.root.gameObject, "bottomRight"), x + 1, y - 1).transform);
 	}
 
 	/// <summary>A dry ingredient at (x, y) that counts once dropped in the bowl's area.</summary>
@@ -334,7 +330,7 @@ public static partial class Levels
 	{
 		Area(s, 0, 0);
 		Part(s, "finalPos");
-		Assign(s, "freezingDuration", 2f);
+		Scene.Set(s, "freezingDuration", 2f);
 		Drag(Part(s, "freezeGun"), 3, -3);
 		Tool(s, "OnToolClicked", "Freeze it");
 		return Drag(Part(s, container), -3, -3, s, "OnMouseUp");
@@ -358,19 +354,11 @@ public static partial class Levels
 		m.toolMethodToCall = method;
 	}
 
-	/// <summary>Each part of a screen is a drawn quad (it carries a renderer); a script slot that the
-	/// scene left empty stays empty.</summary>
+	/// <summary>Each part of a screen is a drawn quad: it carries a renderer.</summary>
 	static GameObject Drawn(GameObject prefab)
 	{
 		foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true))
 			if (t.GetComponent<Renderer>() == null) t.gameObject.AddComponent<MeshRenderer>();
-		foreach (MonoBehaviour m in prefab.GetComponentsInChildren<MonoBehaviour>(true))
-			foreach (FieldInfo f in m.GetType().GetFields().Where(f => f.FieldType == typeof(MonoBehaviour)))
-				if (f.GetValue(m) != null && f.GetValue(m).GetType() == typeof(MonoBehaviour))
-				{
-					UnityEngine.Object.DestroyImmediate(((MonoBehaviour)f.GetValue(m)).gameObject);
-					f.SetValue(m, null);
-				}
 		return prefab;
 	}
 }

@@ -27,11 +27,11 @@ public static partial class Levels
 	{
 		GameObject root = Scene.Root(gui.Name, gui);
 		Component script = root.GetComponent(gui);
-		gui.GetField("getMorePlaysButton").SetValue(script, Scene.Child(root, "getMorePlaysButton", typeof(TweenScale)));
+		Scene.Set(script, "getMorePlaysButton", Scene.Child(root, "getMorePlaysButton", typeof(TweenScale)));
 		GameObject shelf = Scene.Child(root, "toyCollectionScreen");
 		shelf.AddComponent<MyToysPopulateScript>();
-		gui.GetField("toyCollectionScreen").SetValue(script, shelf);
-		gui.GetField("toyItemPrefab").SetValue(script, UnityPlayer.Asset(() => Scene.Prefab(toyItem.Name, null, toyItem, typeof(UIDragScrollView))));
+		Scene.Set(script, "toyCollectionScreen", shelf);
+		Scene.Set(script, "toyItemPrefab", UnityPlayer.Asset(() => Scene.Prefab(toyItem.Name, null, toyItem, typeof(UIDragScrollView))));
 		return root;
 	}
 

@@ -46,7 +46,7 @@ public static class Scene
 				else if (typeof(IList).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface) value = Activator.CreateInstance(t);
 				else if (t == typeof(GameObject)) value = Child(script.gameObject, f.Name);
 				else if (t == typeof(Transform)) value = Child(script.gameObject, f.Name).transform;
-				else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+				else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(MonoBehaviour))
 				{
 					Component own = t.Assembly == game ? all.FirstOrDefault(c => c.GetType() == t) : null;
 					if (own == null)
@@ -74,6 +74,11 @@ public static class Scene
 				if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized)
 					yield return f;
 	}
+
+	public static FieldInfo Field(Type type, string name) { return type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic); }
+
+	/// <summary>Sets a script's field (serialized fields are often private) to what the missing scene holds.</summary>
+	public static void Set(object script, string field, object value) { Field(script.GetType(), field).SetValue(script, value); }
 
 	/// <summary>A prefab: built outside the scene, composed, kept for Resources.Load.</summary>
 	public static GameObject Prefab(string name, Action<GameObject> build, params Type[] scripts)
