@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal bool dontDestroyOnLoad;
 		string _name = "";
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public HideFlags hideFlags { get; set; }
 
 		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -28,7 +27,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && destroyed); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-		public int GetInstanceID() { return base.GetHashCode(); }
 
 		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
@@ -38,8 +36,6 @@ namespace UnityEngine
 			if (!IsNull(obj))
 				UnityPlayer.ScheduleDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) UnityPlayer.DestroyNow(obj); }
-		public static void DestroyObject(Object obj) { Destroy(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			if (IsNull(obj)) return;
@@ -72,9 +68,6 @@ namespace UnityEngine
 		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 	}
-
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
@@ -119,7 +112,6 @@ namespace UnityEngine
 					UnityPlayer.Refresh(_gameObject);
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && _gameObject != null && _gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -137,7 +129,6 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { UnityPlayer.StopCoroutines(this, c => c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { UnityPlayer.StopCoroutines(this, c => c == routine); }
 		public void StopCoroutine(string methodName) { UnityPlayer.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopAllCoroutines() { UnityPlayer.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { UnityPlayer.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { UnityPlayer.AddInvoke(this, methodName, time, repeatRate); }
@@ -146,7 +137,6 @@ namespace UnityEngine
 		public bool IsInvoking() { return UnityPlayer.IsInvoking(this, null); }
 		public bool IsInvoking(string methodName) { return UnityPlayer.IsInvoking(this, methodName); }
 		public static void print(object message) { Debug.Log(message); }
-		public bool useGUILayout { get; set; }
 	}
 
 	public sealed class GameObject : Object
@@ -187,12 +177,6 @@ namespace UnityEngine
 		{
 			if (_activeSelf == value) return;
 			_activeSelf = value;
-			UnityPlayer.Refresh(this);
-		}
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform t in transform.SelfAndDescendants())
-				t.gameObject._activeSelf = value;
 			UnityPlayer.Refresh(this);
 		}
 		public bool CompareTag(string t) { return _tag == t; }
@@ -298,17 +282,8 @@ namespace UnityEngine
 		{
 			return UnityPlayer.SceneObjects().Where(g => g.activeInHierarchy && g._tag == tag).ToArray();
 		}
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshFilter>();
-			go.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>(); else go.AddComponent<BoxCollider>();
-			return go;
-		}
 	}
 
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class YieldInstruction { }
 	public class CustomYieldInstruction : IEnumerator
@@ -342,8 +317,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation { get; set; }
-		public int priority { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }

@@ -129,13 +129,10 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : BoxCollider { }
-	public class CapsuleCollider : SphereCollider { }
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public float mass = 1f;
 		public float drag;
 		public bool useGravity = true;
@@ -150,9 +147,6 @@ namespace UnityEngine
 			else velocity += force;
 		}
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void Sleep() { velocity = Vector3.zero; }
-		public void WakeUp() { }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 	}
 
@@ -201,16 +195,6 @@ namespace UnityEngine
 		{
 			RaycastHit hit;
 			return Raycast(new Ray(origin, direction), out hit, maxDistance);
-		}
-		public static RaycastHit[] RaycastAll(Ray ray)
-		{
-			List<RaycastHit> hits = new List<RaycastHit>();
-			foreach (Collider c in Colliders())
-			{
-				RaycastHit h;
-				if (c.Raycast(ray, out h, Mathf.Infinity)) hits.Add(h);
-			}
-			return hits.OrderBy(h => h.distance).ToArray();
 		}
 
 		internal static void Reset() { touching.Clear(); gravity = new Vector3(0, -9.81f, 0); }

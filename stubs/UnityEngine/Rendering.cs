@@ -23,29 +23,21 @@ namespace UnityEngine
 		public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; props = new Dictionary<string, object>(source.props); name = source.name; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { object v; return props.TryGetValue("_MainTex#scale", out v) ? (Vector2)v : Vector2.one; } set { props["_MainTex#scale"] = value; } }
 		public void SetColor(string name, Color c) { props[name] = c; }
 		public Color GetColor(string name) { object v; return props.TryGetValue(name, out v) && v is Color ? (Color)v : Color.white; }
 		public void SetTexture(string name, Texture t) { props[name] = t; }
 		public Texture GetTexture(string name) { object v; return props.TryGetValue(name, out v) ? v as Texture : null; }
 		public void SetTextureOffset(string name, Vector2 o) { props[name + "#offset"] = o; }
-		public Vector2 GetTextureOffset(string name) { object v; return props.TryGetValue(name + "#offset", out v) ? (Vector2)v : Vector2.zero; }
 		public void SetFloat(string name, float f) { props[name] = f; }
 		public float GetFloat(string name) { object v; return props.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		public bool HasProperty(string name) { return props.ContainsKey(name); }
 	}
 
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
 	}
 
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
 	public class Texture2D : Texture
@@ -58,13 +50,9 @@ namespace UnityEngine
 			this.height = height;
 			pixels = Enumerable.Repeat(Color.clear, width * height).ToArray();
 		}
-		public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
-		public void Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; }
 		/// <summary>The screen is not drawn here: what is read is black.</summary>
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
@@ -125,7 +113,6 @@ namespace UnityEngine
 	{
 		Material _material;
 		public bool enabled = true;
-		public int sortingOrder { get; set; }
 		public Material material
 		{
 			get
@@ -135,48 +122,26 @@ namespace UnityEngine
 			}
 			set { _material = value; }
 		}
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
-	public class LineRenderer : Renderer { }
 
-	public class Mesh : Object
-	{
-		public Vector3[] vertices { get; set; } = new Vector3[0];
-		public Vector2[] uv { get; set; } = new Vector2[0];
-		public int[] triangles { get; set; } = new int[0];
-		public Color[] colors { get; set; } = new Color[0];
-		public Bounds bounds { get; set; }
-		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; }
-		public void RecalculateBounds() { }
-		public void RecalculateNormals() { }
-	}
+	public class Mesh : Object { }
 
 	public class MeshFilter : Component
 	{
 		Mesh _mesh;
 		public Mesh mesh { get { if (_mesh == null) _mesh = new Mesh(); return _mesh; } set { _mesh = value; } }
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	public class TextMesh : Component
 	{
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
-		public int fontSize { get; set; }
-		public float characterSize { get; set; } = 1f;
-		public TextAnchor anchor { get; set; }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
@@ -187,8 +152,6 @@ namespace UnityEngine
 		public float farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
-		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public RenderTexture targetTexture;
 
@@ -204,13 +167,11 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 		public float pixelWidth { get { return pixelRect.width; } }
 		public float pixelHeight { get { return pixelRect.height; } }
 		float _aspect = -1f;
 		public float aspect { get { return _aspect > 0 ? _aspect : pixelWidth / pixelHeight; } set { _aspect = value; } }
-		public void ResetAspect() { _aspect = -1f; }
 
 		// The half extents of the view at a distance in front of the camera.
 		Vector2 HalfSize(float distance)
@@ -241,8 +202,6 @@ namespace UnityEngine
 			if (orthographic) return new Ray(near, transform.forward);
 			return new Ray(transform.position, near - transform.position);
 		}
-		public Ray ViewportPointToRay(Vector3 v) { return ScreenPointToRay(ViewportToScreenPoint(v)); }
-		public void Render() { }
 		Matrix4x4? _projection;
 		public Matrix4x4 projectionMatrix
 		{
@@ -267,21 +226,15 @@ namespace UnityEngine
 	{
 		bool playing;
 		public bool enableEmission { get; set; } = true;
-		public float emissionRate { get; set; } = 10f;
 		public bool loop { get; set; } = true;
-		public bool playOnAwake { get; set; } = true;
 		public float duration { get; set; } = 5f;
-		public Color startColor { get; set; } = Color.white;
-		public int particleCount { get { return playing && enableEmission ? 1 : 0; } }
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
 		public void Play() { playing = true; }
 		public void Play(bool withChildren) { Play(); }
 		public void Stop() { playing = false; }
 		public void Stop(bool withChildren) { Stop(); }
 		public void Pause() { playing = false; }
 		public void Clear() { }
-		public void Emit(int count) { }
 	}
 
 	public class AnimationClip : Object
@@ -298,7 +251,6 @@ namespace UnityEngine
 		public float length { get { return clip.length; } }
 	}
 
-	public enum PlayMode { StopSameLayer, StopAll = 4 }
 	public enum WrapMode { Default, Once, Loop, PingPong = 4, ClampForever = 8 }
 
 	public class Animation : Behaviour
@@ -306,7 +258,6 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		float endsAt = -1f;
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		public AnimationState this[string name]
 		{
@@ -318,7 +269,6 @@ namespace UnityEngine
 			}
 		}
 		public bool isPlaying { get { return endsAt >= 0 && (wrapMode == WrapMode.Loop || Time.time < endsAt); } }
-		public bool IsPlaying(string name) { return isPlaying; }
 		public bool Play() { return Play(clip != null ? clip.name : "default"); }
 		public bool Play(string name)
 		{
@@ -326,20 +276,14 @@ namespace UnityEngine
 			endsAt = Time.time + length;
 			return true;
 		}
-		public bool Play(PlayMode mode) { return Play(); }
 		public void Stop() { endsAt = -1f; }
 		public void Stop(string name) { Stop(); }
-		public void Rewind() { }
-		public void Sample() { }
-		public AnimationState CrossFade(string name) { Play(name); return this[name]; }
-		public void AddClip(AnimationClip c, string name) { states[name] = new AnimationState { name = name, clip = c }; }
 	}
 
 	public class AudioClip : Object
 	{
 		/// <summary>The sound is not here: a placeholder clip lasts one second.</summary>
 		public float length { get; set; } = 1f;
-		public int samples { get { return (int)(length * frequency); } }
 		public int frequency { get { return 44100; } }
 	}
 
@@ -351,17 +295,12 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool playOnAwake = true;
-		public bool ignoreListenerVolume;
 		public bool isPlaying { get { return startedAt >= 0 && clip != null && (loop || Time.time < startedAt + clip.length); } }
 		public float time { get { return isPlaying ? Time.time - startedAt : 0f; } }
 		public void Play() { startedAt = Time.time; }
 		public void Play(ulong delay) { Play(); }
-		public void PlayDelayed(float delay) { startedAt = Time.time + delay; }
 		public void Stop() { startedAt = -1f; }
 		public void Pause() { startedAt = -1f; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
 	}
@@ -382,7 +321,6 @@ namespace UnityEngine
 		}
 		public void Call(string method, params object[] args) { Debug.Log("Android: " + className + "." + method); }
 		public T Call<T>(string method, params object[] args) { Debug.Log("Android: " + className + "." + method); return default(T); }
-		public void CallStatic(string method, params object[] args) { Debug.Log("Android: " + className + "." + method); }
 		public T CallStatic<T>(string method, params object[] args) { Debug.Log("Android: " + className + "." + method); return default(T); }
 		public T Get<T>(string field) { return default(T); }
 		public T GetStatic<T>(string field) { Debug.Log("Android: " + className + "." + field); return default(T); }
@@ -395,14 +333,5 @@ namespace UnityEngine
 		public AndroidJavaClass(string className) : base(className) { }
 	}
 
-	public static class AndroidJNI
-	{
-		public static IntPtr FindClass(string name) { Debug.Log("AndroidJNI.FindClass " + name); return IntPtr.Zero; }
-		public static void AttachCurrentThread() { }
-	}
 
-	public static class Handheld
-	{
-		public static void Vibrate() { Debug.Log("Vibrate"); }
-	}
 }

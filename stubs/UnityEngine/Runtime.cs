@@ -15,10 +15,8 @@ namespace UnityEngine
 		static float _deltaTime;
 		public static float time { get; private set; }
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : _deltaTime; } }
-		public static float unscaledDeltaTime { get { return frame; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 		internal static void BeginFrame()
@@ -49,13 +47,9 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return true; } }
-		public static string version { get { return "1.0"; } }
 		public static int targetFrameRate { get; set; }
-		public static bool runInBackground { get; set; }
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; } = "";
-		public static bool isLoadingLevel { get { return false; } }
 		/// <summary>Set once Quit was called; the host ends its loop.</summary>
 		public static bool hasQuit { get; private set; }
 		/// <summary>Every URL the game opened, in order.</summary>
@@ -70,9 +64,6 @@ namespace UnityEngine
 		}
 		public static void LoadLevel(string name) { UnityPlayer.LoadLevel(name, false); }
 		public static void LoadLevel(int index) { UnityPlayer.LoadLevel(UnityPlayer.LevelName(index), false); }
-		public static AsyncOperation LoadLevelAsync(string name) { return UnityPlayer.LoadLevel(name, false); }
-		public static AsyncOperation LoadLevelAsync(int index) { return UnityPlayer.LoadLevel(UnityPlayer.LevelName(index), false); }
-		public static void LoadLevelAdditive(string name) { UnityPlayer.LoadLevel(name, true); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return UnityPlayer.LoadLevel(name, true); }
 		internal static void Reset() { hasQuit = false; openedURLs.Clear(); loadedLevel = 0; loadedLevelName = ""; }
 	}
@@ -89,9 +80,6 @@ namespace UnityEngine
 		public static void LogError(object message) { output("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { output("Exception: " + e); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
 	}
 
 	public static class Resources
@@ -182,48 +170,24 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public struct Touch
-	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
-	}
 
 	public static class Input
 	{
 		internal static bool held, down, up;
-		static Vector3 _lastPosition;
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; set; }
 		public static Vector3 acceleration { get; set; } = new Vector3(0, 0, -1);
-		public static bool multiTouchEnabled { get; set; }
-		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static int touchCount { get { return held || down || up ? 1 : 0; } }
-		public static Touch GetTouch(int index)
-		{
-			Vector2 delta = mousePosition - _lastPosition;
-			TouchPhase phase = down ? TouchPhase.Began : up ? TouchPhase.Ended : delta.sqrMagnitude > 0 ? TouchPhase.Moved : TouchPhase.Stationary;
-			return new Touch { fingerId = 0, position = mousePosition, deltaPosition = delta, phase = phase, tapCount = 1 };
-		}
-		public static Touch[] touches { get { return touchCount > 0 ? new[] { GetTouch(0) } : new Touch[0]; } }
 		/// <summary>The host presses a key for the coming frame.</summary>
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysDown.Contains(key); }
-		public static bool anyKeyDown { get { return keysDown.Count > 0 || down; } }
 		internal static void EndFrame()
 		{
 			down = false;
 			up = false;
 			keysDown.Clear();
-			_lastPosition = mousePosition;
 		}
 		internal static void Reset() { held = down = up = false; keysDown.Clear(); mousePosition = Vector3.zero; acceleration = new Vector3(0, 0, -1); }
 	}
@@ -233,29 +197,18 @@ namespace UnityEngine
 		public static int width { get; set; } = 1024;
 		public static int height { get; set; } = 768;
 		public static float dpi { get { return 160f; } }
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout { get; set; }
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; }
-		public static bool autorotateToLandscapeRight { get; set; }
-		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
 	}
 
 	public static class SystemInfo
 	{
 		public static int systemMemorySize { get { return 2048; } }
 		public static string processorType { get { return "ARMv7 VFPv3 NEON"; } }
-		public static string deviceUniqueIdentifier { get { return "host-device"; } }
-		public static string deviceModel { get { return "Host"; } }
-		public static string operatingSystem { get { return "Android OS (host)"; } }
 	}
 
 	public static class QualitySettings
 	{
 		public static int currentLevel { get; private set; } = 5;
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { currentLevel = index; }
-		public static int GetQualityLevel() { return currentLevel; }
 	}
 
 	public struct LayerMask
@@ -268,7 +221,6 @@ namespace UnityEngine
 			if (i < 0) { names.Add(name); i = names.Count - 1; }
 			return i;
 		}
-		public static string LayerToName(int layer) { return layer < names.Count ? names[layer] : ""; }
 		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	}
