@@ -7,8 +7,6 @@ using UnityEngine;
 
 public static partial class Levels
 {
-	public static readonly string[] MakerLevels = { "Frozen_Yoghurt_Maker", "Icecream_Maker", "Soda_Slushie_Maker", "Cold_Candy_Rocks_Maker", "Popsicle_Maker", "Frozen_Hot_Cocoa_Maker" };
-
 	public static Type FindType(string name)
 	{
 		foreach (System.Reflection.Assembly a in new[] { typeof(Game).Assembly, typeof(UILabel).Assembly, typeof(GameObject).Assembly })
