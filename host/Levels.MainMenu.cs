@@ -34,7 +34,7 @@ public static partial class Levels
 		GameObject main = Scene.Root("Main Screen", typeof(MainScreen));
 		main.GetComponent<MainScreen>().myCamera = cam.transform;
 		main.GetComponent<MainScreen>().mainMenuMusic = musicSource;
-		GameObject settings = Scene.Root("Settings Screen", typeof(SettingScreenScript), typeof(AudioSettingsNGUI), typeof(AudioOnOffScript));
+		GameObject settings = Scene.Root("Settings Screen", typeof(SettingScreenScript), typeof(AudioOnOffScript), typeof(AudioSettingsNGUI));
 		settings.transform.position = new Vector3(20, 0, 0);
 		settings.GetComponent<AudioOnOffScript>().themeMusic = musicSource;
 		// The UI root that the rate popup looks up; the maker store waits inactive under it until opened.

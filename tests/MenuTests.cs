@@ -283,6 +283,23 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void MusicOffStaysOffAtTheNextStart()
+	{
+		using (Fresh f = new Fresh(false))
+		{
+			PlayerPrefs.SetInt("Music Status", 0);
+			PlayerPrefs.Save();
+			f.Host = new GameHost(f.Data, f.Log);
+			f.Go("wait 8");
+			AudioSource music = GameObject.Find("Main Menu Music").GetComponent<AudioSource>();
+			Assert.Equal("Music Off", AudioSettingsNGUI.instance.musicText.text);
+			Assert.True(music.mute);
+			f.Go("click MainScreen.SettingsButtonClicked", "wait 1", "click AudioSettingsNGUI.MusicONOFFButtonClicked", "wait 1");
+			Assert.False(music.mute);
+		}
+	}
+
+	[Fact]
 	public void RateUsShowsOnTheTenthBootRateOpensTheStoreAndTheBackKeyWorksAgain()
 	{
 		using (Fresh f = Booted(9))
