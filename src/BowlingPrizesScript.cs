@@ -40,6 +40,7 @@ public class BowlingPrizesScript : MonoBehaviour {
 		AudioManager.Play("celebration");
 		gameObject.SetActive (true);
 		Game.bowlingPrizesUnlockedStatus[prizeIndex]=1;
+		Game.SaveGameSettings();
 	}
 
 	public void HidePrizePopup() {

@@ -45,6 +45,7 @@ public class IceFishingPrizesScript : MonoBehaviour {
 		AudioManager.Play("celebration");
 		gameObject.SetActive(true);
 		Game.iceFishingPrizesUnlockedStatus[index]=1;
+		Game.SaveGameSettings();
 	}
 
 	public void HidePrizePopup ()

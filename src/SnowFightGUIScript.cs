@@ -77,6 +77,8 @@ public class SnowFightGUIScript : MonoBehaviour
         
 		tapToStartButton.SetActive(false);
 		Game.gameState = Game.GameState.Playing;
+		SnowBallScript.instance.score=0;
+		UpdateScoreText(0);
 	
 		// Prevents a second countdown chain from running at the same time.
 		if(!_timerIsRunning)

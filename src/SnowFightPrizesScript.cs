@@ -45,6 +45,7 @@ public class SnowFightPrizesScript : MonoBehaviour
         AudioManager.Play("celebration");
         gameObject.SetActive(true);
         Game.snowBallFightPrizesUnlockedStatus[index] = 1;
+        Game.SaveGameSettings();
     }
 
     public void HidePrizePopup()

@@ -39,23 +39,42 @@ public class MiniGameTests
 		f.Go("wait 2.5");
 	}
 
+	/// <summary>Waits for the ball to be back at its start and the kid up, then swipes the ball in line with the kid.</summary>
+	static void ThrowAtKid(Fresh f)
+	{
+		while (!SnowBallScript.instance.ball.isKinematic) f.Go("wait 0.05");
+		f.Go("wait 0.6");
+		Transform kid = Fresh.Find<KidPopUpScript>().transform;
+		while (kid.position.y < 2f) f.Go("wait 0.05");
+		// The ball reaches the kid's row after a third of a second, 3 units sideways at most.
+		float x = Mathf.Clamp(kid.position.x / 3f, -1f, 1f);
+		Swipe(f, SnowBallScript.instance.transform, new Vector3(x, Mathf.Sqrt(1f - x * x), 0f));
+		f.Go("wait 1");
+	}
+
 	[Fact]
-	public void SnowFightRoundSpendsAPlayScoresASwipedHitAndEndsWithAPrize()
+	public void SnowFightRoundSpendsAPlayScoresEachSwipedHitAndEndsWithAPrizeOnlyForItsOwnHits()
 	{
 		using (Fresh f = Enter(9))
 		{
 			f.Go("click SnowFightGUIScript.OnTapToStartButtonClicked");
 			Assert.Equal("4", SnowFightGUIScript.instance.playsLeft.text);
-			Transform kid = Fresh.Find<KidPopUpScript>().transform;
-			while (kid.position.y < 2f) f.Go("wait 0.05");
-			// The ball reaches the kid's row after a third of a second, 3 units sideways at most.
-			float x = Mathf.Clamp(kid.position.x / 3f, -1f, 1f);
-			Swipe(f, SnowBallScript.instance.transform, new Vector3(x, Mathf.Sqrt(1f - x * x), 0f));
-			f.Go("wait 1");
+			ThrowAtKid(f);
 			Assert.Equal("01", SnowFightGUIScript.instance.scoreText.text);
+			ThrowAtKid(f);
+			Assert.Equal("02", SnowFightGUIScript.instance.scoreText.text);
 			f.Go("wait 31");
 			Assert.True(SnowFightGUIScript.instance.tapToStartButton.activeSelf);
 			Assert.True(SnowFightPrizesScript.instance.gameObject.activeSelf);
+			Assert.Equal(1, System.Linq.Enumerable.Sum(PlayerPrefsX.GetIntArray("SnowBall Fight Prizes UnlockedStatus", 0, 12)));
+
+			// A round with no throw scores nothing and wins nothing.
+			f.Go("click SnowFightPrizesScript.HidePrizePopup", "click SnowFightGUIScript.OnTapToStartButtonClicked");
+			Assert.Equal("00", SnowFightGUIScript.instance.scoreText.text);
+			f.Go("wait 32");
+			Assert.True(SnowFightGUIScript.instance.tapToStartButton.activeSelf);
+			Assert.False(SnowFightPrizesScript.instance.gameObject.activeSelf);
+			Assert.Equal(0, SnowBallScript.instance.score);
 			Assert.Equal(1, System.Linq.Enumerable.Sum(Game.snowBallFightPrizesUnlockedStatus));
 		}
 	}
@@ -110,7 +129,7 @@ public class MiniGameTests
 			for (int i = 0; i < 60 && fish.parent == null; i++) f.Go("wait 0.05");
 			f.Go("mouse up 100 700", "wait 2.5");
 			Assert.True(IceFishingPrizesScript.instance.gameObject.activeSelf);
-			Assert.Equal(1, System.Linq.Enumerable.Sum(Game.iceFishingPrizesUnlockedStatus));
+			Assert.Equal(1, System.Linq.Enumerable.Sum(PlayerPrefsX.GetIntArray("Ice Fishing Prizes UnlockedStatus", 0, 12)));
 
 			f.Go("click IceFishingPrizesScript.HidePrizePopup", "wait 1", "click IceFishingGUIScript.OnTapToStartButtonClicked", "wait 0.6");
 			fish = Fresh.Find<RandomFishScript>().transform;
@@ -189,8 +208,8 @@ public class MiniGameTests
 		using (Fresh f = Enter(11))
 		{
 			Bowl(f, 0);
-			// The prize is saved with the next start.
-			f.Go("click BowlingPrizesScript.HidePrizePopup", "wait 1", "click PenguinBowlingGUIScript.OnTapToStartButtonClicked");
+			// The prize is saved as soon as it is won.
+			Assert.Equal(1, System.Linq.Enumerable.Sum(PlayerPrefsX.GetIntArray("Bowling Prizes UnlockedStatus", 0, 12)));
 			f.Go("click PenguinBowlingGUIScript.OnHomeButtonClicked", "wait 2");
 			Assert.True(BoothSelectionScreen.instance.gameObject.activeInHierarchy);
 			f.Go("quit");
@@ -199,7 +218,7 @@ public class MiniGameTests
 			Game.bowlingPrizesUnlockedStatus = new int[12];
 			f.Host = new GameHost(f.Data, f.Log);
 			f.Go("wait 8");
-			Assert.Equal(8, Game.bowlingPlaysLeft);
+			Assert.Equal(9, Game.bowlingPlaysLeft);
 			Assert.Equal(1, System.Linq.Enumerable.Sum(Game.bowlingPrizesUnlockedStatus));
 		}
 	}

@@ -136,7 +136,9 @@ namespace UnityEngine
 		public float mass = 1f;
 		public float drag;
 		public bool useGravity = true;
-		public bool isKinematic;
+		bool kinematic;
+		/// <summary>A kinematic body moves by its transform alone: its velocity is zero, as in Unity.</summary>
+		public bool isKinematic { get { return kinematic; } set { kinematic = value; if (value) velocity = Vector3.zero; } }
 		public RigidbodyConstraints constraints;
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
