@@ -51,7 +51,13 @@ public static partial class Levels
 	// they are (world units from the screen's centre), and the callbacks the missing scene wired.
 	static readonly Dictionary<Type, Action<MonoBehaviour>> screenParts = new Dictionary<Type, Action<MonoBehaviour>>
 	{
-		[typeof(FYScreen2Manager)] = s => { Anim(s, "flowAnimation"); Tap(At(Part(s, "machineCollider"), 0, 1), s, "OnMachineStart"); Tool(s, "OnToolClicked", "Choose a flavor"); },
+		// The machine that the player taps waits disabled until a flavour is picked.
+		[typeof(FYScreen2Manager)] = s =>
+		{
+			Anim(s, "flowAnimation");
+			Tap(At(Part(s, "machineCollider", typeof(BoxCollider)), 0, 1), s, "OnMachineStart").GetComponent<Collider>().enabled = false;
+			Tool(s, "OnToolClicked", "Choose a flavor");
+		},
 		[typeof(IcecreamScreen1Manager)] = s =>
 		{
 			Tilted(Part(s, "vanillaBottle"), -3, 2);
@@ -82,7 +88,12 @@ public static partial class Levels
 		[typeof(IcecreamScreen9Manager)] = s => Part(s, "noneatLayerCamera", typeof(Camera)),
 		[typeof(SSScreen3Manager)] = s => Freezing(s, "sodaBottle"),
 		[typeof(SSScreen5Manager)] = s => { Tilted(Part(s, "sodaBottle"), -2, 2); Scene.Set(s, "pouringAngle", 80f); Scene.Set(s, "speed", 0.5f); },
-		[typeof(SSScreen6Manager)] = s => { Area(s, 0, 0); Scene.Set(s, "spoonDraggableScript", Drag(Part(s, "spoon"), 3, -3).GetComponent<MakeObjectDraggable>()); },
+		[typeof(SSScreen6Manager)] = s =>
+		{
+			Area(s, 0, 0);
+			Scene.Set(s, "spoonDraggableScript", Drag(Part(s, "spoon"), 3, -3).GetComponent<MakeObjectDraggable>());
+			Tool(s, "SetTool", "Mix it up");
+		},
 		[typeof(SSScreen7Manager)] = s => Part(s, "noneatLayerCamera", typeof(Camera)),
 		[typeof(CCRScreen1Manager)] = s =>
 		{
@@ -97,7 +108,7 @@ public static partial class Levels
 		[typeof(CCRScreen3Manager)] = s => Tilted(Part(s, "flavorBag"), -2, 2),
 		[typeof(CCRScreen4Manager)] = s => Mixing(Skippable(s), "OnScreenDone", 3, -3),
 		[typeof(CCRScreen5Manager)] = s => { Tilted(Part(s, "bowl"), -2, 2); Pivoted(s, "bowlMix"); },
-		[typeof(CCRScreen6Manager)] = s => { Area(s, 0, 0); Drag(Part(s, "spatula"), 3, -3); Pivoted(s, "mixtureBlob"); },
+		[typeof(CCRScreen6Manager)] = s => { Area(s, 0, 0); Drag(Part(s, "spatula"), 3, -3); Pivoted(s, "mixtureBlob"); Tool(s, "SetTool", "Spread it"); },
 		[typeof(CCRScreen7Manager)] = s => Freezing(s, "bowl"),
 		[typeof(CCRScreen8Manager)] = s =>
 		{
@@ -315,7 +326,7 @@ public static partial class Levels
 		a.ingredients = new[] { new DraggableIngredients { source = Drag(Scene.Child(s.gameObject, "dryIngredient"), x, y), target = Scene.Child(s.gameObject, "dryIngredientAdded") } };
 	}
 
-	/// <summary>A spoon at (x, y) that mixes while stirred in the bowl's area.</summary>
+	/// <summary>A spoon at (x, y) that mixes while stirred in the bowl's area; the paid super mixer (MixingScript) takes its place.</summary>
 	static void Mixing(MonoBehaviour s, string finished, float x, float y)
 	{
 		IngredientMixingScreen m = s.gameObject.AddComponent<IngredientMixingScreen>();
@@ -323,6 +334,9 @@ public static partial class Levels
 		m.methodToCallWhenFinished = finished;
 		Area(m, 0, 0);
 		m.spoonDraggableScript = Drag(Part(m, "spoon"), x, y).GetComponent<MakeObjectDraggable>();
+		MixingScript mixer = s.gameObject.AddComponent<MixingScript>();
+		Part(mixer, "toolImage").SetActive(false);
+		Tool(mixer, "SetTool", "Mix it up");
 	}
 
 	/// <summary>The container goes into the freezer's area, or the paid freeze gun sweeps over it.</summary>
@@ -339,7 +353,7 @@ public static partial class Levels
 	/// <summary>The screen shows its instruction and Skip.</summary>
 	static SimpleScreenManager Skippable(MonoBehaviour s)
 	{
-		SimpleScreenManager m = s.gameObject.AddComponent<SimpleScreenManager>();
+		SimpleScreenManager m = s.GetComponent<SimpleScreenManager>() ?? s.gameObject.AddComponent<SimpleScreenManager>();
 		m.showSkipButton = true;
 		return m;
 	}

@@ -70,6 +70,10 @@ public class MakerTests
 		{
 			f.Go("click FrozenYoghurtCupItem.ItemClicked 3", "wait 1");
 			Done(f);
+			// The machine dispenses nothing before a flavour is picked.
+			f.Go(Tap(0, 1)).Go("wait 3");
+			Assert.False(Fresh.Find<FYScreen2Manager>().flowAnimation.gameObject.activeSelf);
+			Assert.False(NextShown);
 			f.Go("click FlavorItem.ItemClicked 2", "wait 1");
 			Assert.False(NextShown);
 			f.Go(Tap(0, 1)).Go("wait 3");
@@ -88,6 +92,8 @@ public class MakerTests
 			Done(f);
 			f.Go("click IcecreamFlavorItem.ItemClicked 4", "wait 1");
 			Done(f);
+			f.Go("wait 1");
+			Assert.False(NextShown);
 			f.Go(Stir(3, -3, 11)).Go("wait 1");
 			Done(f);
 			f.Go(Drag(-3, -3, 0, 0)).Go("wait 6");
@@ -115,18 +121,27 @@ public class MakerTests
 			Done(f);
 			f.Go("click FlavorItem.ItemClicked 3", "wait 1").Go(Tilt(7));
 			Done(f);
-			f.Go(Stir(3, -3, 11));
+			// The paid super mixer takes the spoon's place and mixes twice as fast; the super spatula spreads twice as fast.
+			MixingScript mixer = Fresh.Find<MixingScript>();
+			f.Go("click ToolsManager.ToolClicked", "wait 1");
+			Assert.False(mixer.spoonImage.activeSelf);
+			Assert.True(mixer.toolImage.activeSelf);
+			f.Go(Stir(3, -3, 6));
 			Done(f);
 			f.Go(Tilt(4));
 			Done(f);
-			f.Go(Stir(3, -3, 11));
+			CCRScreen6Manager spreading = Fresh.Find<CCRScreen6Manager>();
+			f.Go("click ToolsManager.ToolClicked", "wait 1");
+			Assert.True(spreading.superSpatula.activeSelf);
+			Assert.False(spreading.normalSpatula.activeSelf);
+			f.Go(Stir(3, -3, 6));
 			Done(f);
 			f.Go(Drag(-3, -3, 0, 0)).Go("wait 6");
 			Done(f);
 			for (int i = 0; i < 3; i++) f.Go(Tap(0.1f * i - 0.3f, 0));
 			Assert.False(NextShown);
 			f.Go("click ToolsManager.ToolClicked", "wait 1").Go(Drag(3, -3, 0.9f, -0.1f, 0.3f, -0.1f, -0.3f, -0.1f));
-			Assert.Equal(25 - Variables.superMixerAmount, Game.noOfCoinsLeft);
+			Assert.Equal(25 - 3 * Variables.superMixerAmount, Game.noOfCoinsLeft);
 			Done(f);
 			f.Go(Stir(3, -3, 6));
 			Done(f);
@@ -175,6 +190,11 @@ public class MakerTests
 			Done(f);
 			f.Go(Tilt(4));
 			Done(f);
+			SSScreen6Manager mixing = Fresh.Find<SSScreen6Manager>();
+			f.Go("click ToolsManager.ToolClicked", "wait 1");
+			Assert.Equal(25 - 2 * Variables.superMixerAmount, Game.noOfCoinsLeft);
+			Assert.True(mixing.mixingMachine.activeSelf);
+			Assert.False(mixing.normalSpoon.activeSelf);
 			f.Go(Stir(3, -3, 2));
 			Done(f);
 			DecorateAndEat(f);

@@ -77,17 +77,15 @@ namespace UnityEngine
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
+				StartNew();
 				Time.inFixedStep = true;
-				ForEachLive(mb => Call(mb, "FixedUpdate"));
+				ForEachLive(mb => { if (mb.started) Call(mb, "FixedUpdate"); });
 				Physics.Step();
 				Time.inFixedStep = false;
 				ResumeCoroutines(c => c.waitFor is WaitForFixedUpdate);
 			}
 			MouseEvents();
-			ForEachLive(mb =>
-			{
-				if (!mb.started) { mb.started = true; Call(mb, "Start"); }
-			});
+			StartNew();
 			ForEachLive(mb => { if (mb.started) Call(mb, "Update"); });
 			RunInvokes();
 			ResumeCoroutines(Ready);
@@ -101,6 +99,15 @@ namespace UnityEngine
 			}
 			LoadPendingLevels();
 			Input.EndFrame();
+		}
+
+		/// <summary>Start runs before a script's first FixedUpdate or Update, as in Unity.</summary>
+		static void StartNew()
+		{
+			ForEachLive(mb =>
+			{
+				if (!mb.started) { mb.started = true; Call(mb, "Start"); }
+			});
 		}
 
 		static void ForEachLive(Action<MonoBehaviour> action)
