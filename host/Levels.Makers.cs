@@ -91,7 +91,7 @@ public static partial class Levels
 		[typeof(SSScreen6Manager)] = s =>
 		{
 			Area(s, 0, 0);
-			Scene.Set(s, "spoonDraggableScript", Drag(Part(s, "spoon"), 3, -3).GetComponent<MakeObjectDraggable>());
+			Scene.Set(s, "spoonDraggableScript", Held(Drag(Part(s, "spoon"), 3, -3), s).GetComponent<MakeObjectDraggable>());
 			Tool(s, "SetTool", "Mix it up");
 		},
 		[typeof(SSScreen7Manager)] = s => Part(s, "noneatLayerCamera", typeof(Camera)),
@@ -271,7 +271,19 @@ public static partial class Levels
 	}
 
 	/// <summary>The field's part plays a frame animation.</summary>
-	static void Anim(MonoBehaviour s, string field) { Fill(Part(s, field, typeof(PackedSprite)).GetComponent<PackedSprite>(), "animations", 1); }
+	static PackedSprite Anim(MonoBehaviour s, string field)
+	{
+		PackedSprite sprite = Part(s, field, typeof(PackedSprite)).GetComponent<PackedSprite>();
+		Fill(sprite, "animations", 1);
+		return sprite;
+	}
+
+	/// <summary>The tool's animation loops while the part is held.</summary>
+	static GameObject Held(GameObject go, MonoBehaviour s)
+	{
+		Anim(s, "toolAnimation").animations[0].loopCycles = -1;
+		return Tap(go, s, "PlayToolAnimation", "StopToolAnimation");
+	}
 
 	/// <summary>A tap on the part calls the screen's method; releasing it calls the other.</summary>
 	static GameObject Tap(GameObject go, MonoBehaviour s, string down, string up = null)
@@ -326,15 +338,16 @@ public static partial class Levels
 		a.ingredients = new[] { new DraggableIngredients { source = Drag(Scene.Child(s.gameObject, "dryIngredient"), x, y), target = Scene.Child(s.gameObject, "dryIngredientAdded") } };
 	}
 
-	/// <summary>A spoon at (x, y) that mixes while stirred in the bowl's area; the paid super mixer (MixingScript) takes its place.</summary>
+	/// <summary>A spoon at (x, y) that mixes while stirred in the bowl's area; the paid super mixer (MixingScript) takes its place and animates while held.</summary>
 	static void Mixing(MonoBehaviour s, string finished, float x, float y)
 	{
 		IngredientMixingScreen m = s.gameObject.AddComponent<IngredientMixingScreen>();
 		m.scriptToCallWhenFinished = s;
 		m.methodToCallWhenFinished = finished;
 		Area(m, 0, 0);
-		m.spoonDraggableScript = Drag(Part(m, "spoon"), x, y).GetComponent<MakeObjectDraggable>();
 		MixingScript mixer = s.gameObject.AddComponent<MixingScript>();
+		m.spoonDraggableScript = Held(Drag(Part(m, "spoon"), x, y), mixer).GetComponent<MakeObjectDraggable>();
+		mixer.toolMouseEventScript = m.spoonDraggableScript.GetComponent<MouseEventCallBack>();
 		Part(mixer, "toolImage").SetActive(false);
 		Tool(mixer, "SetTool", "Mix it up");
 	}
@@ -345,7 +358,7 @@ public static partial class Levels
 		Area(s, 0, 0);
 		Part(s, "finalPos");
 		Scene.Set(s, "freezingDuration", 2f);
-		Drag(Part(s, "freezeGun"), 3, -3);
+		Tap(Drag(Part(s, "freezeGun"), 3, -3), s, "OnToolMouseDown", "OnToolMouseUp");
 		Tool(s, "OnToolClicked", "Freeze it");
 		return Drag(Part(s, container), -3, -3, s, "OnMouseUp");
 	}

@@ -126,6 +126,10 @@ public class MakerTests
 			f.Go("click ToolsManager.ToolClicked", "wait 1");
 			Assert.False(mixer.spoonImage.activeSelf);
 			Assert.True(mixer.toolImage.activeSelf);
+			f.Go(Mouse("down", 3, -3), "wait 0.5");
+			Assert.True(mixer.toolAnimation.IsAnimating());
+			f.Go(Mouse("up", 3, -3), "wait 0.2");
+			Assert.False(mixer.toolAnimation.IsAnimating());
 			f.Go(Stir(3, -3, 6));
 			Done(f);
 			f.Go(Tilt(4));
@@ -166,7 +170,19 @@ public class MakerTests
 			Done(f);
 			f.Go("click PopsicleToppingItemScript.ItemClicked 1", "wait 2");
 			Done(f);
-			f.Go("wait 1").Go(Drag(-3, -3, 0, 0)).Go("wait 6");
+			// The freeze gun held over the popsicle plays the freezer loop and frosts it; letting go stops both.
+			f.Go("wait 1", "click ToolsManager.ToolClicked", "wait 1", Mouse("down", 3, -3), Mouse("drag", 0, 0), "wait 0.2");
+			Material shape = GameObject.Find("PopsicleShape").GetComponent<Renderer>().material;
+			Color tint = shape.GetColor("_TintColor");
+			Assert.NotNull(GameObject.Find("AudioManager/freezer"));
+			f.Go("wait 0.2");
+			Assert.NotEqual(tint, shape.GetColor("_TintColor"));
+			f.Go(Mouse("up", 0, 0), "wait 0.2");
+			tint = shape.GetColor("_TintColor");
+			f.Go("wait 0.2");
+			Assert.Null(GameObject.Find("AudioManager/freezer"));
+			Assert.Equal(tint, shape.GetColor("_TintColor"));
+			f.Go(Stir(0, 0, 2)).Go("wait 6");
 			Done(f);
 			f.Go("wait 3");
 			DecorateAndEat(f);
