@@ -70,7 +70,7 @@ public class AnimatedCoin : MonoBehaviour
 
 				StartCoroutine(NotifyEventHandlerUponCoinAnimationComplete(tp.gameObject, _duration));
 				
-				if (i < _numberOfCoins)
+				if (i < _numberOfCoins - 1)
 				{
 					yield return new WaitForSeconds(_delayBetweenCoins);
 				}

@@ -74,5 +74,6 @@ public class BoothItemGeneration : MonoBehaviour {
 				for (int i = 0; i < items.Count; i++) {     
 						Destroy ((GameObject)items[i]);
 				}
+				items.Clear();
 		}
 }

@@ -210,7 +210,7 @@ public class Game : MonoBehaviour
 			if (currentCharCount > maxLetterInOneLine)
 			{
 				missionTextFormatted += "\n";
-				currentCharCount = 0;
+				currentCharCount = words[i].Length;
 			}
 			else
 			{

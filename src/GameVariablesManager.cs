@@ -10,6 +10,7 @@ public class GameVariablesManager : SGFSingletonBehaviour
 	
 	private static Dictionary<GameVariableID, object> _gameVariableMap;
 	private long _currentDefinitionsTimestamp;
+	private bool _definitionsLoadFinished;
 	private static GameVariablesManager _instance;
 	
 	#region Interface
@@ -85,6 +86,7 @@ public class GameVariablesManager : SGFSingletonBehaviour
 		{
 			Debug.LogError("Game variable definitions download failed! Exception: " + e);
 		}
+		_definitionsLoadFinished = true;
 	}
 	
 	public Coroutine WaitForDefinitionsLoadComplete()
@@ -94,7 +96,7 @@ public class GameVariablesManager : SGFSingletonBehaviour
 	
 	private IEnumerator InternalWaitForDefinitionsLoadComplete()
 	{
-		while (!this.GameVariablesLoaded)
+		while (!this.GameVariablesLoaded && !_definitionsLoadFinished)
 		{
 			yield return null;
 		}

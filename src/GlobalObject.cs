@@ -118,7 +118,7 @@ public class GlobalObject : MonoBehaviour
 			float timeout = Time.realtimeSinceStartup + 5;
 			while (Time.realtimeSinceStartup <= timeout && !Unibiller.Initialised)
 			{
-				SetProgress(0.05f * ((Time.realtimeSinceStartup - timeout) / 5));
+				SetProgress(0.05f * (1 - (timeout - Time.realtimeSinceStartup) / 5));
 				yield return null;
 			}
 		}

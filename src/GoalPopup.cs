@@ -162,6 +162,7 @@ public class GoalPopup : MonoBehaviour
 					{
 						goalPopup.gameType = (GameType)GoalsManager.GetManager().CurrentGoal.goalActionID;
 					}
+					instance = goalPopup;
 					instance.StartCoroutine(instance.PlayPopupSound(popupMode));
 				}
 			}

@@ -52,9 +52,15 @@ public class SGFCoroutine
                     this.IsRunning = false;
                 }
 
+                if (!this.IsRunning)
+                {
+                    yield break;
+                }
+
                 // A true return ends Run at once, and that value is not yielded on to Unity.
                 if (this.ProcessRoutineValue(this._routine.Current))
                 {
+                    this.IsRunning = false;
                     yield break;
                 }
 

@@ -70,6 +70,7 @@ public abstract class SGFSingletonBehaviour : MonoBehaviour
 			catch (Exception e)
 			{
                 Debug.LogException(e);
+                yield break;
 			}
 		
 			Debug.Log("Definitions Load Complete! File Key: " + definitionFileKey);

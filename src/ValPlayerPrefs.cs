@@ -116,7 +116,14 @@ public sealed class ValPlayerPrefs
 	/// </summary>
 	static ValPlayerPrefs()
 	{
-		LoadPermanentEntries();
+		try
+		{
+			LoadPermanentEntries();
+		}
+		catch (Exception e)
+		{
+			Debug.LogError(LogOutputPrefix + "Permanent entries load failed. Exception: " + e);
+		}
 	}
 	
 	/// <summary>

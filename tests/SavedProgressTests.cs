@@ -67,6 +67,12 @@ public class SavedProgressTests
 			ValPlayerPrefs.LoadPermanentEntries();
 			ValPlayerPrefs.DeleteAllExceptPermanentKeys();
 			Assert.Equal(1, ValPlayerPrefs.GetInt(ValPlayerPrefs.PermanentKeyPrefix + "Owned", 0));
+
+			// A damaged permanent file, read when the class is first used, is logged and skipped.
+			System.IO.File.WriteAllText(f.Data + "/PKeyData.bin", "damaged");
+			var firstUse = new System.Runtime.Loader.AssemblyLoadContext("first use", true).LoadFromAssemblyPath(typeof(Game).Assembly.Location);
+			Assert.Equal(1, firstUse.GetType("ValPlayerPrefs").GetMethod("GetInt", new[] { typeof(string), typeof(int) }).Invoke(null, new object[] { "PermanentOwned", 0 }));
+			Assert.Contains("Permanent entries load failed", f.Log.ToString());
 		}
 	}
 

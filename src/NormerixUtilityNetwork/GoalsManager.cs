@@ -27,6 +27,7 @@ namespace NormerixUtilityNetwork {
 		
 		private static Dictionary<int, Goal> _goalsMap;
 		private long _currentDefinitionsTimestamp;
+		private bool _definitionsLoadFinished;
 		private CappedList<Goal> _goalHistory;
 		private static GoalsManager _instance;
 
@@ -162,6 +163,7 @@ namespace NormerixUtilityNetwork {
 			{
 				Debug.LogError("Goal definitions download failed! Exception: " + e);
 			}
+			_definitionsLoadFinished = true;
 		}
 		
 		public Coroutine WaitForDefinitionsLoadComplete()
@@ -171,7 +173,7 @@ namespace NormerixUtilityNetwork {
 		
 		private System.Collections.IEnumerator InternalWaitForDefinitionsLoadComplete()
 		{
-			while (!this.GoalsLoaded)
+			while (!this.GoalsLoaded && !_definitionsLoadFinished)
 			{
 				yield return null;
 			}
