@@ -69,7 +69,7 @@ public class FHCScreen2Manager : MonoBehaviour
 			OnScreenDone ();
 		}
         
-		if (vanillaOnFocus || milkOnFocus && !isFinished) {
+		if ((vanillaOnFocus || milkOnFocus) && !isFinished) {
 
 			if (pourSFX && !pourSFX.isPlaying)
 				pourSFX.Play ();

@@ -85,7 +85,7 @@ public class FrozenHotCocoaMugSelectionScript : MonoBehaviour
 			{
 				return; 
 			}
-			itemIndex = Random.Range(1,noOfItems);
+			itemIndex = Random.Range(0,noOfItems);
 		}
 		
 		currentItemIndex = itemIndex;

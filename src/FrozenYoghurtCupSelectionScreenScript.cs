@@ -74,7 +74,7 @@ public class FrozenYoghurtCupSelectionScreenScript : MonoBehaviour
 			{
 				return; 
 			}
-			itemIndex = Random.Range(1,noOfItems);
+			itemIndex = Random.Range(0,noOfItems);
 		}
 		
 		currentItemIndex = itemIndex;

@@ -95,7 +95,7 @@ public class PopsicleMouldSelectionScreenScript : MonoBehaviour
 			{
 				return; 
 			}
-			itemIndex = Random.Range(1,noOfItems);
+			itemIndex = Random.Range(0,noOfItems);
 		}
 		
 		currentItemIndex = itemIndex;

@@ -62,7 +62,7 @@ public class PopsicleScreen6Manager : MonoBehaviour {
 		tmp.transform.parent = popsicle;
 		tmp.transform.localScale = new Vector3((X/100),(Y/100),1);
 		tmp.GetComponent<Renderer>().material.mainTexture = toppingTex;
-		tmp.transform.localPosition = new Vector3(Random.Range(-0.5f,0.5f),Random.Range(-1,1),zDepth);
+		tmp.transform.localPosition = new Vector3(Random.Range(-0.5f,0.5f),Random.Range(-1f,1f),zDepth);
 
 		OnScreenDone();
 	}

@@ -76,6 +76,8 @@ public class PopsicleScreen7Manager : MonoBehaviour {
 
 	public void FreezingDone()
 	{
+		if(!shouldFreeze)
+			return;
 		shouldFreeze = false;
 		isFreezing = false;
 
@@ -138,7 +140,7 @@ public class PopsicleScreen7Manager : MonoBehaviour {
 			freezeTime += Time.deltaTime * 0.05f;
 			if(PopsicleShapeObject)
 			{
-				PopsicleShapeObject.GetComponent<Renderer>().material.SetColor("_TintColor",new Color(popsicleColor.r, popsicleColor.g, popsicleColor.b, Mathf.Clamp(popsicleColor.a,0.3f, popsicleColor.a - freezeTime)));
+				PopsicleShapeObject.GetComponent<Renderer>().material.SetColor("_TintColor",new Color(popsicleColor.r, popsicleColor.g, popsicleColor.b, Mathf.Clamp(popsicleColor.a - freezeTime,0.3f, popsicleColor.a)));
 			}
 		}
 		else

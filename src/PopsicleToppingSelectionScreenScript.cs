@@ -71,7 +71,7 @@ public class PopsicleToppingSelectionScreenScript : MonoBehaviour
 			{
 				return; 
 			}
-			itemIndex = Random.Range(1,noOfItems);
+			itemIndex = Random.Range(0,noOfItems);
 		}
 		
 		currentItemIndex = itemIndex;

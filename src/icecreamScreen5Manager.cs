@@ -25,6 +25,7 @@ public class IcecreamScreen5Manager : MonoBehaviour
 	public AudioSource freezeSFX;
 
 	bool isFreezing;
+	bool isFrozen;
 
 	// Use this for initialization
 	void Start () 
@@ -49,6 +50,10 @@ public class IcecreamScreen5Manager : MonoBehaviour
 	
 	public void FreezingDone()
 	{
+		if(isFrozen){
+			return;
+		}
+		isFrozen = true;
 		isFreezing = false;
 		
 		iTween.Defaults.easeType = iTween.EaseType.linear;
