@@ -43,7 +43,7 @@ public class IcecreamScreen7Manager : MonoBehaviour {
 				OnScreenDone ();
 				return;
 			} else {
-				alpha += Time.fixedDeltaTime * speed;
+				alpha += Time.deltaTime * speed;
 				icemachineHandle.DoAnim (0);
 				iceCubes.DoAnim (0);
 

@@ -76,8 +76,6 @@ public class PopsicleScreen7Manager : MonoBehaviour {
 
 	public void FreezingDone()
 	{
-		if(!shouldFreeze)
-			return;
 		shouldFreeze = false;
 		isFreezing = false;
 
@@ -120,7 +118,7 @@ public class PopsicleScreen7Manager : MonoBehaviour {
 		if(freezeGun.activeSelf && IsInsideDroppableArea(freezeGun) && freezegunDragScript.isMoving)
 		{		
 			currentTime += Time.deltaTime;
-			if(currentTime >= freezingDuration/2)
+			if(currentTime >= freezingDuration/2 && !IsInvoking("OnScreenDone"))
 			{
 				FreezingDone();
 			}

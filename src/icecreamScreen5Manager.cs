@@ -25,7 +25,6 @@ public class IcecreamScreen5Manager : MonoBehaviour
 	public AudioSource freezeSFX;
 
 	bool isFreezing;
-	bool isFrozen;
 
 	// Use this for initialization
 	void Start () 
@@ -50,10 +49,6 @@ public class IcecreamScreen5Manager : MonoBehaviour
 	
 	public void FreezingDone()
 	{
-		if(isFrozen){
-			return;
-		}
-		isFrozen = true;
 		isFreezing = false;
 		
 		iTween.Defaults.easeType = iTween.EaseType.linear;
@@ -91,7 +86,7 @@ public class IcecreamScreen5Manager : MonoBehaviour
 		{
 			currentTime +=Time.deltaTime;
 			
-			if(currentTime >= freezingDuration/2)
+			if(currentTime >= freezingDuration/2 && !IsInvoking("OnScreenDone"))
 			{
 				FreezingDone();
 			}

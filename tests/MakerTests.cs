@@ -100,7 +100,7 @@ public class MakerTests
 			Done(f);
 			f.Go("tilt -1 0 0", "wait 4", "tilt 0 0 0");
 			Done(f);
-			f.Go(Mouse("down", 0, 1), "wait 2", Mouse("up", 0, 1));
+			f.Go(Mouse("down", 0, 1), "wait 2.5", Mouse("up", 0, 1));
 			IcecreamScreen8Manager.isScooped = true; // as an earlier ice cream left it, mid-scoop
 			Done(f);
 			f.Go(Drag(4, -3, 2, -3, 0, 2));
