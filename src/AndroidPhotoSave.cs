@@ -79,9 +79,12 @@ public class AndroidPhotoSave
 			// row is inserted.
 			var tempPath = path + "_temp";
 			File.Move(path, tempPath);
-			imagesMediaInstance = MediaStoreImagesMedia.GetStatic<AndroidJavaObject>("EXTERNAL_CONTENT_URI");
-			contentResolver.Call<int>("delete", imagesMediaInstance, MediaStoreMediaColumnsData + "=?", new string[] { path });
-			File.Move(tempPath, path);
+			try {
+				imagesMediaInstance = MediaStoreImagesMedia.GetStatic<AndroidJavaObject>("EXTERNAL_CONTENT_URI");
+				contentResolver.Call<int>("delete", imagesMediaInstance, MediaStoreMediaColumnsData + "=?", new string[] { path });
+			} finally {
+				File.Move(tempPath, path);
+			}
 			
 			contentResolver.Call<AndroidJavaObject>("insert", imagesMediaInstance, contentValues);
 

@@ -38,6 +38,10 @@ public class CCRScreen1Manager : MonoBehaviour {
 	{
 		if(totalStuffsToBeAdded == 0)
 		{
+			if(liquidPourSound && liquidPourSound.isPlaying)
+			{
+				liquidPourSound.Stop();
+			}
 			OnScreenDone();
 			return;
 		}
@@ -47,7 +51,7 @@ public class CCRScreen1Manager : MonoBehaviour {
 			waterPourImage.SetActive(true);
 			isLiquidPouring = true;
 			
-			currentHeight += fillingSpeed * Time.deltaTime;
+			currentHeight = targetLiquidWater.localScale.y + fillingSpeed * Time.deltaTime;
 			targetLiquidWater.localScale = new Vector3(targetLiquidWater.localScale.x,currentHeight,targetLiquidWater.localScale.z);
 			
 			if(targetLiquidWater.localScale.y >= targetLiquidWaterMaxHeight)
@@ -70,7 +74,7 @@ public class CCRScreen1Manager : MonoBehaviour {
 		{
 			syrupPourImage.SetActive(true);
 			isLiquidPouring = true;
-			currentHeight += fillingSpeed * Time.deltaTime;
+			currentHeight = targetLiquidCornSyrup.localScale.y + fillingSpeed * Time.deltaTime;
 			targetLiquidCornSyrup.localScale = new Vector3(targetLiquidCornSyrup.localScale.x,currentHeight,targetLiquidCornSyrup.localScale.z);
 			if(targetLiquidCornSyrup.localScale.y >= targetLiquidCornSyrupMaxHeight)
 			{

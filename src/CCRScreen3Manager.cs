@@ -55,6 +55,10 @@ public class CCRScreen3Manager : MonoBehaviour {
 			{
 				isDonePouring = true;
 				flavorFlow.SetActive(false);
+				if(pourSound && pourSound.isPlaying)
+				{
+					pourSound.Stop();
+				}
 				OnScreenDone();
 				return;
 			}

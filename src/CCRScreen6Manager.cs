@@ -57,6 +57,8 @@ public class CCRScreen6Manager : MonoBehaviour
 			mixtureBlob.GetComponent<Renderer> ().material.SetColor ("_TintColor", new Color (flavorColor.r, flavorColor.g, flavorColor.b, 1 - factor));
 			mixtureBlobTransform.localScale = new Vector3 (1 - factor, 1 - factor, 1);
 
+		} else if (spreadSound && spreadSound.isPlaying) {
+			spreadSound.Stop ();
 		}
 	}
 

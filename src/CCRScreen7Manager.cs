@@ -86,7 +86,7 @@ public class CCRScreen7Manager : MonoBehaviour
 		}
 		if (freezeGun.activeSelf && IsInsideDroppableArea (freezeGun) && freezegunDragScript.isMoving) {
 			currentTime += Time.deltaTime;
-			if (currentTime >= freezingDuration / 2) {
+			if (currentTime >= freezingDuration / 2 && !IsInvoking ("OnScreenDone")) {
 				FreezingDone ();
 			}
 		}

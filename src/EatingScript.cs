@@ -9,6 +9,9 @@ public class EatingScript : MonoBehaviour {
 	public int radius = 20;
 	bool isStart=true;
 	void Start () {
+		if(!isStart)
+			return;
+		isStart = false;
 		
 		// this is the replicated texture that will be manipulated
 		targetTexture = (Texture2D) Instantiate(GetComponent<Renderer>().material.mainTexture); 

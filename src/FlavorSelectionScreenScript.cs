@@ -35,7 +35,7 @@ public class FlavorSelectionScreenScript : MonoBehaviour
 			{
 				return; 
 			}
-			itemIndex = Random.Range(1,colors.Length);
+			itemIndex = Random.Range(0,colors.Length);
 		}
 		
 		currentItemIndex = itemIndex;

@@ -297,6 +297,7 @@ public class GamePlayCommonGUI : MonoBehaviour
 		tex.Apply();
 
 		completionHandler( tex );
+		Destroy( tex );
 	}
 
 	void InitiateScreenCaptureCoroutine()
@@ -363,7 +364,7 @@ public class GamePlayCommonGUI : MonoBehaviour
 	
 	IEnumerator TakeScreenShot()
 	{
-		string fileName = "CrazyDessertMaker" + DateTime.Now.ToString("MMddyyhhmmss") + ".png";
+		string fileName = "CrazyDessertMaker" + DateTime.Now.ToString("MMddyyHHmmss") + ".png";
 		string path = Application.persistentDataPath + "/" + fileName;
 
 		Debug.Log ("Take ScreenShot");

@@ -44,9 +44,9 @@ public class LiquidBottle : MonoBehaviour {
 		if (isCompleted) {
 			return;
 		}
-		// localEulerAngles.z lies in 0 to 360, so a tilt of -30 degrees reads as 330 and counts as
-		// past the default of 90.
-		if (liquidHolder.transform.localEulerAngles.z > pouringAngle) 
+		// localEulerAngles.z lies in 0 to 360, so a tilt of -30 degrees reads as 330; angles from 180
+		// up are such tilts the other way and never pour.
+		if (liquidHolder.transform.localEulerAngles.z > pouringAngle && liquidHolder.transform.localEulerAngles.z < 180) 
         {
 			if(GamePlayCommonGUI.instance.tiltDeviceHelp.activeSelf)
 				GamePlayCommonGUI.instance.tiltDeviceHelp.SetActive (false);			

@@ -110,6 +110,7 @@ public class MakeObjectDraggable : MonoBehaviour
         }
 
         iTween.Stop (gameObject);
+		CancelInvoke ("OnMouseIsUp");
 		isFirstTouch = false;
 		isTouched = true;
 		if (myBoxCollider)

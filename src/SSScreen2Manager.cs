@@ -25,6 +25,7 @@ public class SSScreen2Manager : MonoBehaviour
         {
             if ( Mathf.Abs( Input.acceleration.x ) >= 1.5f || ( Mathf.Abs( Input.acceleration.y ) >= 1.5f ) )
             {
+                shakeTime = Mathf.Infinity;
                 StartCoroutine( ShakeSodaBottle() );
             }
         }

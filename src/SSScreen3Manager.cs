@@ -75,7 +75,7 @@ public class SSScreen3Manager : MonoBehaviour
             if (IsInsideDroppableArea(freezeGun) && freezegunDragScript.isMoving)
             {
                 currentTime += Time.deltaTime;
-                if (currentTime >= freezingDuration / 2)
+                if (currentTime >= freezingDuration / 2 && !IsInvoking("OnScreenDone"))
                 {
                     FreezingDone();
                 }

@@ -122,6 +122,7 @@ public class SSScreen6Manager : MonoBehaviour {
 	}
 
 	public void OnScreenDone () {
+		if(isMixingFinished)	return;
 		isMixingFinished = true;
 		ToolsManager.instance.HideTool();
 		GamePlayCommonGUI.instance.OnScreenDone (false);

@@ -60,7 +60,7 @@ public class SodaBottleSelectionScreenScript : MonoBehaviour
             {
                 return;
             }
-            itemIndex = Random.Range(1, noOfItems);
+            itemIndex = Random.Range(0, noOfItems);
         }
         currentItemIndex = itemIndex;
 

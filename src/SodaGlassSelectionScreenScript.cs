@@ -59,7 +59,7 @@ public class SodaGlassSelectionScreenScript : MonoBehaviour
             {
                 return;
             }
-            itemIndex = Random.Range(1, noOfItems);
+            itemIndex = Random.Range(0, noOfItems);
         }
         currentItemIndex = itemIndex;
 

@@ -154,6 +154,23 @@ public class MakerTests
 	}
 
 	[Fact]
+	public void ColdCandyRocksFreezeGunShakesTheTrayOnce()
+	{
+		using (Fresh f = Booth(1))
+		{
+			f.Go(Tilt(4)).Go(Drag(3, -3, 0, 0)).Go("wait 1");
+			Done(f);
+			f.Go("click FlavorItem.ItemClicked 3", "wait 1").Go(Tilt(7));
+			Done(f);
+			f.Go("click GamePlayCommonGUI.SkipButtonClicked", "wait 2").Go(Tilt(4));
+			Done(f);
+			f.Go("click GamePlayCommonGUI.SkipButtonClicked", "wait 2", "click ToolsManager.ToolClicked", "wait 1").Go(Stir(3, -3, 2)).Go("wait 5");
+			Assert.Equal(0f, Fresh.Find<CCRScreen7Manager>().bowl.transform.eulerAngles.z);
+			Done(f);
+		}
+	}
+
+	[Fact]
 	public void PopsicleFromFlavourToEating()
 	{
 		using (Fresh f = Booth(2))
@@ -197,9 +214,14 @@ public class MakerTests
 		{
 			f.Go("wait 1", "click SodaBottleItem.ItemClicked 2", "wait 1");
 			Done(f);
-			f.Go("wait 1.5", "tilt 2 0 0", "wait 2.5", "tilt 0 0 0", "click SSScreen2Manager.OnButtonPressed", "wait 2.5", "click SSScreen2Manager.OnButtonPressed", "wait 2.5");
+			// Shaking on for frames after a shake began counts as that one shake.
+			f.Go("wait 1.5", "tilt 2 0 0", "wait 2.5", "tilt 0 0 0");
+			Assert.False(NextShown);
+			f.Go("click SSScreen2Manager.OnButtonPressed", "wait 2.5", "click SSScreen2Manager.OnButtonPressed", "wait 2.5");
 			Done(f);
+			// The freeze gun kept moving over the bottle shakes it once, and it comes to rest upright.
 			f.Go("click ToolsManager.ToolClicked", "wait 1").Go(Stir(3, -3, 2)).Go("wait 4");
+			Assert.Equal(0f, Fresh.Find<SSScreen3Manager>().sodaBottle.transform.eulerAngles.z);
 			Assert.Equal(25 - Variables.superMixerAmount, Game.noOfCoinsLeft);
 			Done(f);
 			f.Go("click SodaGlassItem.ItemClicked 3", "wait 1");
