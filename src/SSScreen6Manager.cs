@@ -122,7 +122,8 @@ public class SSScreen6Manager : MonoBehaviour {
 	}
 
 	public void OnScreenDone () {
-		if(isMixingFinished)	return;
+		if(isMixingFinished)
+			return;
 		isMixingFinished = true;
 		ToolsManager.instance.HideTool();
 		GamePlayCommonGUI.instance.OnScreenDone (false);

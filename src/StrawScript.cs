@@ -41,7 +41,7 @@ public class StrawScript : MonoBehaviour
         if( shouldSip == false )
             return;
 
-        offset += ( Time.deltaTime * scrollSpeed );
+        offset += ( Time.deltaTime * 0.2f );
         rend.material.SetTextureOffset( "_MainTex", new Vector2( 0, offset ) );
     }
 }
