@@ -48,9 +48,9 @@ public class IceFishingGUIScript : MonoBehaviour {
 
 	public void OnTapToStartButtonClicked() {		
 		if(Game.iceFishingPlaysLeft <= 0){
-			OnGetMorePlaysButtonClicked();
-			
 			getMorePlaysButton.GetComponent<TweenScale>().enabled = true;
+			
+			OnGetMorePlaysButtonClicked();
 			return;
 		}
 

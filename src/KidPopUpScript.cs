@@ -1,9 +1,9 @@
 /*
  * Runs one kid's hide-and-pop cycle as two coroutines that restart each other. PopUpKid places the
  * kid at a random X at ground level, waits a random delay, enables the collider and tweens upward.
- * PopDownKid waits, tweens down, disables the collider and starts PopUpKid again. The cycle ends
- * only when PopUpKid finds the state is no longer Playing. A snowball trigger scores one hit per
- * throw and sends the kid down early.
+ * PopDownKid waits, tweens down, disables the collider and starts PopUpKid again. The cycle waits
+ * out a pause and ends only when PopUpKid finds the state neither Playing nor Pause. A snowball
+ * trigger scores one hit per throw and sends the kid down early in place of the pending pop-down.
  */
 using UnityEngine;
 using System.Collections;
@@ -31,6 +31,9 @@ public class KidPopUpScript : MonoBehaviour
 	
 	IEnumerator PopUpKid()
 	{
+		// The toy screen's pause holds the cycle until the round resumes.
+		while(Game.gameState == Game.GameState.Pause)
+			yield return null;
 		if(Game.gameState != Game.GameState.Playing)
 			yield break;
 		
@@ -51,7 +54,7 @@ public class KidPopUpScript : MonoBehaviour
 
 		TweenPosition.Begin(gameObject, 0.5f, new Vector3(transform.position.x, y, transform.position.z));
 		duration = Random.Range(1.5f, 3.5f);
-		StartCoroutine(PopDownKid(duration));
+		StartCoroutine("PopDownKid", duration);
     }
     IEnumerator PopDownKid(float _duration)
     {
@@ -86,7 +89,9 @@ public class KidPopUpScript : MonoBehaviour
 			hitTexture.SetActive(true);
 			hitSplat.SetActive(true);
 			Instantiate(snowBurstEffect,transform.position,Quaternion.identity);
-			StartCoroutine(PopDownKid(0.2f));
+			// The hit replaces the pending pop-down, so the kid keeps a single cycle.
+			StopCoroutine("PopDownKid");
+			StartCoroutine("PopDownKid", 0.2f);
 
 			SnowBallScript.instance.score++;
 			gameguiscript.UpdateScoreText(SnowBallScript.instance.score);

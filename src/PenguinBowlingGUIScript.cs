@@ -43,9 +43,9 @@ public class PenguinBowlingGUIScript : MonoBehaviour {
 
 	public void OnTapToStartButtonClicked() {		
 		if(Game.bowlingPlaysLeft <= 0){
-			OnGetMorePlaysButtonClicked();
-			
 			getMorePlaysButton.GetComponent<TweenScale>().enabled = true;
+			
+			OnGetMorePlaysButtonClicked();
 			return;
 		}
 

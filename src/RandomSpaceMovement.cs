@@ -63,10 +63,8 @@ public class RandomSpaceMovement : MonoBehaviour {
 		transform.position+=moveVector*Time.deltaTime*translateSpeed;
 
 
-		// Mathf.Clamp takes the lower bound first, so here maxX and maxY act as the lower bounds
-		// and minX and minY as the upper ones.
-		transform.position=new Vector3(Mathf.Clamp(transform.position.x,maxX,minX),
-		                               Mathf.Clamp(transform.position.y,maxY,minY),0);
+		transform.position=new Vector3(Mathf.Clamp(transform.position.x,minX,maxX),
+		                               Mathf.Clamp(transform.position.y,minY,maxY),0);
 
 	}
 }

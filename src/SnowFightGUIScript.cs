@@ -49,7 +49,7 @@ public class SnowFightGUIScript : MonoBehaviour
         currentTime = Variables.snowFightTime;
         playsLeft.text = Game.snowFightPlaysLeft.ToString();
         totalGameCoinsAmount.text = Game.noOfCoinsLeft.ToString();
-		moreGamesText.text=Variables.frostTheSnowmanGetMorePlaysCost.ToString();
+		moreGamesText.text=Variables.snowFightGetMorePlaysCost.ToString();
 		// The Get More Plays pulse stays off until a start is tried with no plays left.
 		getMorePlaysButton.GetComponent<TweenScale>().enabled=false;
        	CheckForUniquePrizes();
@@ -61,8 +61,8 @@ public class SnowFightGUIScript : MonoBehaviour
 	   // itself.
 	   if(Game.snowFightPlaysLeft <=0)
 	   {
-		OnGetMorePlaysButtonClicked();
 		getMorePlaysButton.GetComponent<TweenScale>().enabled=true;
+		OnGetMorePlaysButtonClicked();
 		return;
 	    	
 	   }
@@ -152,7 +152,7 @@ public class SnowFightGUIScript : MonoBehaviour
 		Game.gameState = Game.GameState.Finish;
 		StopCoroutine(StartTimer());
 		tapToStartButton.SetActive(true);
-		currentTime = Variables.frostTheSnowmanTime;
+		currentTime = Variables.snowFightTime;
 		
 		// A prize comes only if at least one kid was hit, after 0.5 s.
 		if(SnowBallScript.instance.score>0)
@@ -205,7 +205,8 @@ public class SnowFightGUIScript : MonoBehaviour
 
     public void OnMyToysButtonClicked()
     {
-		Game.gameState=Game.GameState.Pause;
+		if(Game.gameState==Game.GameState.Playing)
+			Game.gameState=Game.GameState.Pause;
 		isToyStoreActive=true;
         toyCollectionScreen.SetActive(true);
         // The static counter is reset so the new population starts counting from zero.
@@ -218,8 +219,14 @@ public class SnowFightGUIScript : MonoBehaviour
         isToyStoreActive=false;
         toysPopulateScript.ClearCurrentItems();
         toyCollectionScreen.SetActive(false);
-		Game.gameState=Game.GameState.Playing;
-		StartCoroutine(StartTimer());
+		// Only a round that the toy screen paused resumes; a countdown that never saw the pause goes on.
+		if(Game.gameState==Game.GameState.Pause)
+		{
+			Game.gameState=Game.GameState.Playing;
+			tapToStartButton.SetActive(false);
+			if(!_timerIsRunning)
+				StartCoroutine(StartTimer());
+		}
     }
     
     public void OnHomeButtonClicked ()

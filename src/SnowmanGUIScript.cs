@@ -49,9 +49,9 @@ public class SnowmanGUIScript : MonoBehaviour {
 	
 	public void OnTapToStartButtonClicked(){
 		if(Game.frostTheSnowManPlaysLeft <= 0){
-			OnGetMorePlaysButtonClicked();
-			
 			getMorePlaysButton.GetComponent<TweenScale>().enabled = true;
+			
+			OnGetMorePlaysButtonClicked();
 			return;
 		}
 		
@@ -64,7 +64,7 @@ public class SnowmanGUIScript : MonoBehaviour {
 		tapToStartButton.SetActive(false);
 		
 		SnowManScript.instance.OnGameStart();
-		StartCoroutine(StartTimer());
+		StartCoroutine("StartTimer");
 		
 		Game.SaveGameSettings();
 		
@@ -89,12 +89,12 @@ public class SnowmanGUIScript : MonoBehaviour {
 		if(currentTime <= 9)	timerText.text = "0" + currentTime;
 		else					timerText.text = currentTime.ToString();
 		
-		StartCoroutine(StartTimer());
+		StartCoroutine("StartTimer");
 	}
 	
 	internal void PauseTimer(){
 		Game.gameState = Game.GameState.Pause;
-		StopCoroutine(StartTimer());
+		StopCoroutine("StartTimer");
 	}
 	
 	internal void StopTimer(){
@@ -138,7 +138,7 @@ public class SnowmanGUIScript : MonoBehaviour {
 	}
 	
 	public void OnMyToysButtonClicked(){
-		PauseTimer();
+		if(Game.gameState == Game.GameState.Playing) PauseTimer();
 		isToyStoreActive = true;
 		toyCollectionScreen.SetActive(true);
 		ToyItem_FrostTheSnowman.noOfItemsGenerated = 0;
@@ -149,9 +149,10 @@ public class SnowmanGUIScript : MonoBehaviour {
 		isToyStoreActive = false;
 		toysPopulateScript.ClearCurrentItems();
 		toyCollectionScreen.SetActive(false);
+		if(Game.gameState != Game.GameState.Pause) return;
 		Game.gameState = Game.GameState.Playing;
 		
-		StartCoroutine(StartTimer());
+		StartCoroutine("StartTimer");
 	}
 	
 	public void OnHomeButtonClicked(){

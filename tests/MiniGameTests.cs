@@ -61,6 +61,15 @@ public class MiniGameTests
 			Assert.Equal("4", SnowFightGUIScript.instance.playsLeft.text);
 			ThrowAtKid(f);
 			Assert.Equal("01", SnowFightGUIScript.instance.scoreText.text);
+			// After the hit the kid keeps one cycle: each time it comes up, it stays up for over a second.
+			Transform kid = Fresh.Find<KidPopUpScript>().transform;
+			float up = -1;
+			for (int i = 0; i < 160; i++)
+			{
+				f.Go("wait 0.05");
+				if (kid.position.y >= 2f && up < 0) up = Time.time;
+				if (kid.position.y < 2f && up >= 0) { Assert.True(Time.time - up > 1f); up = -1; }
+			}
 			ThrowAtKid(f);
 			Assert.Equal("02", SnowFightGUIScript.instance.scoreText.text);
 			f.Go("wait 31");
@@ -76,6 +85,36 @@ public class MiniGameTests
 			Assert.False(SnowFightPrizesScript.instance.gameObject.activeSelf);
 			Assert.Equal(0, SnowBallScript.instance.score);
 			Assert.Equal(1, System.Linq.Enumerable.Sum(Game.snowBallFightPrizesUnlockedStatus));
+		}
+	}
+
+	[Fact]
+	public void SnowFightToyScreenPausesOnlyARoundWhichThenGoesOnAtItsOwnPace()
+	{
+		using (Fresh f = Enter(9))
+		{
+			SnowFightGUIScript gui = SnowFightGUIScript.instance;
+			string time = gui.timerText.text;
+			// Before a round, the toy screen starts nothing.
+			f.Go("click SnowFightGUIScript.OnMyToysButtonClicked", "click SnowFightGUIScript.OnMyToysCloseButtonClicked", "wait 2");
+			Assert.Equal(time, gui.timerText.text);
+			Assert.Equal(Game.GameState.Start, Game.gameState);
+
+			// A glance within a second keeps one countdown; a longer look hides Start again on closing,
+			// and the kid comes up again.
+			f.Go("click SnowFightGUIScript.OnTapToStartButtonClicked", "wait 0.3", "click SnowFightGUIScript.OnMyToysButtonClicked",
+				"wait 0.4", "click SnowFightGUIScript.OnMyToysCloseButtonClicked", "wait 9");
+			Assert.Equal("21", gui.timerText.text);
+			f.Go("click SnowFightGUIScript.OnMyToysButtonClicked", "wait 6", "click SnowFightGUIScript.OnMyToysCloseButtonClicked");
+			Assert.False(gui.tapToStartButton.activeSelf);
+			Transform kid = Fresh.Find<KidPopUpScript>().transform;
+			for (int i = 0; i < 100 && kid.position.y < 2f; i++) f.Go("wait 0.05");
+			Assert.True(kid.position.y >= 2f);
+
+			// After the round, the toy screen leaves it finished.
+			f.Go("wait 25", "click SnowFightGUIScript.OnMyToysButtonClicked", "click SnowFightGUIScript.OnMyToysCloseButtonClicked", "wait 2");
+			Assert.Equal(Game.GameState.Finish, Game.gameState);
+			Assert.True(gui.tapToStartButton.activeSelf);
 		}
 	}
 
@@ -102,6 +141,9 @@ public class MiniGameTests
 				Assert.True(SnowmanGUIScript.instance.tapToStartButton.activeSelf);
 				Assert.False(SnowmanFrostingPrizesScript.instance.gameObject.activeSelf);
 			};
+			// Before a round, the toy screen starts nothing.
+			f.Go("click SnowmanGUIScript.OnMyToysButtonClicked", "click SnowmanGUIScript.OnMyToysCloseButtonClicked", "wait 2");
+			Assert.Equal(Game.GameState.Start, Game.gameState);
 			melt();
 			melt();
 
@@ -139,6 +181,19 @@ public class MiniGameTests
 			f.Go("wait 1.5");
 			Assert.True(IceFishingGUIScript.instance.tapToStartButton.activeSelf);
 			Assert.Equal(1, System.Linq.Enumerable.Sum(Game.iceFishingPrizesUnlockedStatus));
+
+			// Given room across, the obstacle drifts from where it is, inside its bounds.
+			RandomSpaceMovement drift = Fresh.Find<RandomSpaceMovement>();
+			drift.minX = -2;
+			drift.maxX = 2;
+			drift.translateSpeed = 1;
+			f.Go("click IceFishingGUIScript.OnTapToStartButtonClicked");
+			for (int i = 0; i < 20; i++)
+			{
+				f.Go("wait 0.05");
+				Assert.InRange(drift.transform.position.x, -1.5f, 1.5f);
+			}
+			Assert.NotEqual(0f, drift.transform.position.x);
 		}
 	}
 
