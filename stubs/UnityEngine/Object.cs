@@ -124,7 +124,7 @@ namespace UnityEngine
 		{
 			MethodInfo m = UnityPlayer.FindMethod(GetType(), methodName, value == null ? 0 : 1);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
+			return UnityPlayer.StartCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? null : new[] { value }), methodName);
 		}
 		public void StopCoroutine(IEnumerator routine) { UnityPlayer.StopCoroutines(this, c => c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { UnityPlayer.StopCoroutines(this, c => c == routine); }

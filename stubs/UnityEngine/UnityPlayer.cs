@@ -211,10 +211,10 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
 		{
 			if (routine == null) return null;
-			Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = MethodNameOf(routine) };
+			Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
 			if (owner.destroyed || !owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
@@ -224,14 +224,6 @@ namespace UnityEngine
 			coroutines.Add(c);
 			Step(c);
 			return c;
-		}
-
-		static string MethodNameOf(IEnumerator routine)
-		{
-			// The compiler names the state machine "<Method>d__N".
-			string n = routine.GetType().Name;
-			int end = n.IndexOf('>');
-			return n.StartsWith("<") && end > 0 ? n.Substring(1, end - 1) : n;
 		}
 
 		static void Step(Coroutine c)
