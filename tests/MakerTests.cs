@@ -112,15 +112,21 @@ public class MakerTests
 		}
 	}
 
+	/// <summary>Cold candy rocks up to the mixing screen: both liquids poured, then a flavour picked and poured.</summary>
+	static void LiquidsAndFlavour(Fresh f)
+	{
+		f.Go(Tilt(4)).Go(Drag(3, -3, 0, 0)).Go("wait 1");
+		Done(f);
+		f.Go("click FlavorItem.ItemClicked 3", "wait 1").Go(Tilt(7));
+		Done(f);
+	}
+
 	[Fact]
 	public void ColdCandyRocksFromLiquidsToEating()
 	{
 		using (Fresh f = Booth(1))
 		{
-			f.Go(Tilt(4)).Go(Drag(3, -3, 0, 0)).Go("wait 1");
-			Done(f);
-			f.Go("click FlavorItem.ItemClicked 3", "wait 1").Go(Tilt(7));
-			Done(f);
+			LiquidsAndFlavour(f);
 			// The paid super mixer takes the spoon's place and mixes twice as fast; the super spatula spreads twice as fast.
 			MixingScript mixer = Fresh.Find<MixingScript>();
 			f.Go("click ToolsManager.ToolClicked", "wait 1");
@@ -158,10 +164,7 @@ public class MakerTests
 	{
 		using (Fresh f = Booth(1))
 		{
-			f.Go(Tilt(4)).Go(Drag(3, -3, 0, 0)).Go("wait 1");
-			Done(f);
-			f.Go("click FlavorItem.ItemClicked 3", "wait 1").Go(Tilt(7));
-			Done(f);
+			LiquidsAndFlavour(f);
 			f.Go("click GamePlayCommonGUI.SkipButtonClicked", "wait 2").Go(Tilt(4));
 			Done(f);
 			f.Go("click GamePlayCommonGUI.SkipButtonClicked", "wait 2", "click ToolsManager.ToolClicked", "wait 1").Go(Stir(3, -3, 2)).Go("wait 5");
