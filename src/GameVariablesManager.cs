@@ -96,7 +96,7 @@ public class GameVariablesManager : SGFSingletonBehaviour
 	
 	private IEnumerator InternalWaitForDefinitionsLoadComplete()
 	{
-		while (!this.GameVariablesLoaded && !_definitionsLoadFinished)
+		while (!_definitionsLoadFinished)
 		{
 			yield return null;
 		}

@@ -173,7 +173,7 @@ namespace NormerixUtilityNetwork {
 		
 		private System.Collections.IEnumerator InternalWaitForDefinitionsLoadComplete()
 		{
-			while (!this.GoalsLoaded && !_definitionsLoadFinished)
+			while (!_definitionsLoadFinished)
 			{
 				yield return null;
 			}
