@@ -57,10 +57,10 @@ public class GameUIController : MonoBehaviour
 	}
 	
 	internal void ShowGameFinishedPopup() {
-		GameObject gameFinishPopup = (GameObject) Instantiate(gameFinishPopupPrefab, Vector3.zero, Quaternion.identity);
+		Instantiate(gameFinishPopupPrefab, Vector3.zero, Quaternion.identity);
 	}
 	
 	internal void ShowGameOverPopup() {
-		GameObject gameOverPopup = (GameObject) Instantiate(gameOverPopupPrefab, Vector3.zero, Quaternion.identity);
+		Instantiate(gameOverPopupPrefab, Vector3.zero, Quaternion.identity);
 	}
 }

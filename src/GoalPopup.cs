@@ -192,9 +192,7 @@ public class GoalPopup : MonoBehaviour
 	//*------------------------------------------------------------------
 	private static GameObject PopupPrefab()
 	{
-		GameObject popupPrefab = Resources.Load(GoalPopup.gameObjectName) as GameObject;
-
-		return popupPrefab;
+		return Resources.Load(GoalPopup.gameObjectName) as GameObject;
 	}
 
 	private void ChangeContentText(GoalPopupMode mode)
@@ -324,7 +322,7 @@ public class GoalPopup : MonoBehaviour
 			Destroy(e.coin);
 			PlayCoinsRewardedSound();
 			Game.noOfCoinsLeft++;	
-			if((bool)GamePlayCommonGUI.instance){
+			if(GamePlayCommonGUI.instance){
 				GamePlayCommonGUI.instance.UpdateCoinsGUIText();
 			}else{
 				MainScreen.instance.UpdateCoinsGUIText();

@@ -9,7 +9,6 @@ public class SetImageColor : MonoBehaviour {
 	
 	void Awake()
     {
-        Color color1 = GetComponent<Renderer>().material.GetColor("_TintColor");
 		GetComponent<Renderer>().material.SetColor("_TintColor", color);
 	}
 }
