@@ -8,7 +8,7 @@ public class CoinStoreScript : MonoBehaviour {
 		public static bool isShown;
 		
 		public static CoinStoreScript instance = null;
-	private GameObject _noOfCoins;
+	private GameObject _coinsObject;
 
 		
 		void Awake()
@@ -109,11 +109,11 @@ public class CoinStoreScript : MonoBehaviour {
 					}
 					else
 					{
-					string temp = Unibiller.GetPurchasableItemById(GlobalObject.coinPack1).localizedPriceString;
+					string price = Unibiller.GetPurchasableItemById(GlobalObject.coinPack1).localizedPriceString;
 				
-						if(temp != null)
+						if(price != null)
 						{
-							textLabel1.text = temp;
+							textLabel1.text = price;
 						}
 					}
 												
@@ -126,11 +126,11 @@ public class CoinStoreScript : MonoBehaviour {
 					}
 					else
 					{
-					string temp = Unibiller.GetPurchasableItemById(GlobalObject.coinPack2).localizedPriceString;
+					string price = Unibiller.GetPurchasableItemById(GlobalObject.coinPack2).localizedPriceString;
 				
-						if(temp != null)
+						if(price != null)
 						{
-							textLabel2.text = temp;
+							textLabel2.text = price;
 						}
 					}
 					
@@ -143,11 +143,11 @@ public class CoinStoreScript : MonoBehaviour {
 					}
 					else
 					{
-					string temp = Unibiller.GetPurchasableItemById(GlobalObject.coinPack3).localizedPriceString;
+					string price = Unibiller.GetPurchasableItemById(GlobalObject.coinPack3).localizedPriceString;
 				
-						if(temp != null)
+						if(price != null)
 						{
-							textLabel3.text = temp;
+							textLabel3.text = price;
 						}
 					}
 					
@@ -160,11 +160,11 @@ public class CoinStoreScript : MonoBehaviour {
 					}
 					else
 					{
-					string temp = Unibiller.GetPurchasableItemById(GlobalObject.coinPack4).localizedPriceString;
+					string price = Unibiller.GetPurchasableItemById(GlobalObject.coinPack4).localizedPriceString;
 				
-						if(temp != null)
+						if(price != null)
 						{
-							textLabel4.text = temp;
+							textLabel4.text = price;
 						}
 					}
 					
@@ -177,11 +177,11 @@ public class CoinStoreScript : MonoBehaviour {
 					}
 					else
 					{
-					string temp = Unibiller.GetPurchasableItemById(GlobalObject.coinPack5).localizedPriceString;
+					string price = Unibiller.GetPurchasableItemById(GlobalObject.coinPack5).localizedPriceString;
 				
-						if(temp != null)
+						if(price != null)
 						{
-							textLabel5.text = temp;
+							textLabel5.text = price;
 						}
 					}
 					
@@ -194,11 +194,11 @@ public class CoinStoreScript : MonoBehaviour {
 					}
 					else
 					{
-					string temp = Unibiller.GetPurchasableItemById(GlobalObject.coinPack6).localizedPriceString;
+					string price = Unibiller.GetPurchasableItemById(GlobalObject.coinPack6).localizedPriceString;
 				
-						if(temp != null)
+						if(price != null)
 						{
-							textLabel6.text = temp;
+							textLabel6.text = price;
 						}
 					}
 				
@@ -209,11 +209,11 @@ public class CoinStoreScript : MonoBehaviour {
 		void HandlePurchaseCompleteEvent(PurchaseEvent purchaseEvent)
 		{
 				
-				_noOfCoins = GameObject.Find("COINS");
+				_coinsObject = GameObject.Find("COINS");
 				
-				if(_noOfCoins != null)
+				if(_coinsObject != null)
 				{
-						_noOfCoins.GetComponentInChildren<UILabel>().text = Game.noOfCoinsLeft.ToString();
+						_coinsObject.GetComponentInChildren<UILabel>().text = Game.noOfCoinsLeft.ToString();
 				}
 		}
 		

@@ -144,10 +144,10 @@ public class MainScreen : MonoBehaviour
 	public void CoinStoreButtonClicked()
 	{
 		AudioManager.Play("buttons");
-		GameObject temp = Resources.Load("Stores/CoinStoreScreen") as GameObject;
-		if(temp != null)
+		GameObject coinStorePrefab = Resources.Load("Stores/CoinStoreScreen") as GameObject;
+		if(coinStorePrefab != null)
 		{
-			NGUITools.AddChild(NGUITools.GetRoot (gameObject),temp);	
+			NGUITools.AddChild(NGUITools.GetRoot (gameObject),coinStorePrefab);	
 		}
 	}
 	public void OnSelterexRayButtonClicked(){

@@ -93,10 +93,10 @@ public class MakerStoreScript : MonoBehaviour
 			}
 			else
 			{
-				string temptext = Unibiller.GetPurchasableItemById(GlobalObject.buyAllMakers).localizedPriceString;
-				if(temptext != null)
+				string price = Unibiller.GetPurchasableItemById(GlobalObject.buyAllMakers).localizedPriceString;
+				if(price != null)
 				{
-					purchaseBuyAllText.text = temptext;
+					purchaseBuyAllText.text = price;
 				}
 				else
 				{
@@ -113,10 +113,10 @@ public class MakerStoreScript : MonoBehaviour
 		}
 		else
 		{
-			string temptext = Unibiller.GetPurchasableItemById(GlobalObject.iceFishing).localizedPriceString;
-			if(temptext != null)
+			string price = Unibiller.GetPurchasableItemById(GlobalObject.iceFishing).localizedPriceString;
+			if(price != null)
 			{
-				purchaseIceFishingText.text = temptext;
+				purchaseIceFishingText.text = price;
 			}
 			else
 			{
@@ -134,10 +134,10 @@ public class MakerStoreScript : MonoBehaviour
 		}
 		else
 		{
-			string temptext = Unibiller.GetPurchasableItemById(GlobalObject.sodaSlushieMaker).localizedPriceString;
-			if(temptext != null)
+			string price = Unibiller.GetPurchasableItemById(GlobalObject.sodaSlushieMaker).localizedPriceString;
+			if(price != null)
 			{
-				purchaseSodaSlushMakerText.text = temptext;
+				purchaseSodaSlushMakerText.text = price;
 			}
 			else
 			{
@@ -154,10 +154,10 @@ public class MakerStoreScript : MonoBehaviour
 		}
 		else
 		{
-			string temptext = Unibiller.GetPurchasableItemById(GlobalObject.frozenHotCocoaMaker).localizedPriceString;
-			if(temptext != null)
+			string price = Unibiller.GetPurchasableItemById(GlobalObject.frozenHotCocoaMaker).localizedPriceString;
+			if(price != null)
 			{
-				purchaseFrozenHotCocoaMakerText.text = temptext;
+				purchaseFrozenHotCocoaMakerText.text = price;
 			}
 			else
 			{
@@ -174,10 +174,10 @@ public class MakerStoreScript : MonoBehaviour
 		}
 		else
 		{
-			string temptext = Unibiller.GetPurchasableItemById(GlobalObject.frostTheSnowman).localizedPriceString;
-			if(temptext != null)
+			string price = Unibiller.GetPurchasableItemById(GlobalObject.frostTheSnowman).localizedPriceString;
+			if(price != null)
 			{
-				purchaseFrostTheSnowmanText.text = temptext;
+				purchaseFrostTheSnowmanText.text = price;
 			}
 			else
 			{
@@ -194,10 +194,10 @@ public class MakerStoreScript : MonoBehaviour
 			}
 			else
 			{
-				string temptext = Unibiller.GetPurchasableItemById(GlobalObject.noAdvertisement).localizedPriceString;
-				if(temptext != null)
+				string price = Unibiller.GetPurchasableItemById(GlobalObject.noAdvertisement).localizedPriceString;
+				if(price != null)
 				{
-					purchaseNoAdsText.text = temptext;
+					purchaseNoAdsText.text = price;
 				}
 				else
 				{
@@ -216,8 +216,7 @@ public class MakerStoreScript : MonoBehaviour
 		
 		if(Game.frozenHotCocoaMakerUnlocked == 1)
 		{
-			UISprite tempSprite = mysteryBackground.GetComponent<UISprite>();
-			tempSprite.spriteName = "FrozenHotCocoa";
+			mysteryBackground.GetComponent<UISprite>().spriteName = "FrozenHotCocoa";
 			mysteryQuestionMark.SetActive(false);
 			purchaseFrozenHotCocoaMakerText.text = "Owned";
 			purchaseFrozenHotCocoaMakerButton.GetComponent<Collider>().enabled = false;
