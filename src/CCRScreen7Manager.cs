@@ -114,7 +114,7 @@ public class CCRScreen7Manager : MonoBehaviour
 		freezeSubParticles.enableEmission = false;
 		vapourParticles.enableEmission = false;
 		freezer.SetActive (false);
-		iTween.MoveTo (bowl, (Vector3)new Vector2 (0, 2), 1);
+		iTween.MoveTo (bowl, new Vector2 (0, 2), 1);
 		ToolsManager.instance.HideTool ();
 		isFreezing = false;
 	}

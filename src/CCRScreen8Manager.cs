@@ -72,7 +72,7 @@ public class CCRScreen8Manager : MonoBehaviour
 		crack.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, Random.Range (0, 360)));
 		crack.transform.localScale = new Vector3 (Random.Range (1.3f, 1.8f), Random.Range (1.3f, 1.8f), 1);
 		crack.GetComponent<Renderer> ().material.SetColor ("_TintColor", flavorColor);
-		GameObject hp = (GameObject)Instantiate (hammerparticles, new Vector3 (pos.x, pos.y, -0.5f), Quaternion.identity);
+		Instantiate (hammerparticles, new Vector3 (pos.x, pos.y, -0.5f), Quaternion.identity);
 		AudioManager.Play ("crush");
 	}
 

@@ -107,7 +107,7 @@ public class EatingScreenScript : MonoBehaviour {
 	
 	public void Refresh () {
 		
-		GameObject[] eatingMasks = (GameObject[])GameObject.FindGameObjectsWithTag("Eating Mask");
+		GameObject[] eatingMasks = GameObject.FindGameObjectsWithTag("Eating Mask");
 		
 		foreach(GameObject go in eatingMasks)
 		{
@@ -121,7 +121,7 @@ public class EatingScreenScript : MonoBehaviour {
 	
 	void ShowDecorations () {
 		
-		GameObject confetti = (GameObject) Instantiate(confettiPrefab,new Vector3(Random.Range(99.5f,100.5f),(float)Random.Range(101,101)),Quaternion.identity);
+		GameObject confetti = (GameObject) Instantiate(confettiPrefab,new Vector3(Random.Range(99.5f,100.5f),Random.Range(101,101)),Quaternion.identity);
 		
 		confetti.GetComponent<Renderer>().material.mainTexture = confetties[Random.Range(0,confetties.Length)];
 		

@@ -52,7 +52,7 @@ public class ObjectCrushScript : MonoBehaviour {
 				crushedImage.SetActive (true);
                 AudioManager.Play("crush");
                 scriptToCallOnMouseDown.Invoke(methodToCallOnMouseDown, delay);
-                GameObject particle = (GameObject)Instantiate(hammerParticle, transform.position, Quaternion.identity);
+                Instantiate(hammerParticle, transform.position, Quaternion.identity);
                 // Starts the tool's parent at 60 degrees around z and animates it back to its
                 // current rotation over 0.5 s.
                 iTween.RotateFrom(other.transform.parent.gameObject, new Vector3 (0, 0, 60), 0.5f);			

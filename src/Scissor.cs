@@ -29,7 +29,6 @@ public class Scissor : MonoBehaviour {
 
 		Matrix4x4 m1 = cam.projectionMatrix;		
 		cam.rect = r;
-		Matrix4x4 m2 = Matrix4x4.TRS (new Vector3 (r.x, r.y, 0), Quaternion.identity, new Vector3 (r.width, r.height, 1));
 		Matrix4x4 m3 = Matrix4x4.TRS (new Vector3 (1 / r.width - 1, 1 / r.height - 1, 0), Quaternion.identity, new Vector3 (1 / r.width, 1 / r.height, 1));
 		Matrix4x4 m4 = Matrix4x4.TRS (new Vector3 (-r.x * 2 / r.width, -r.y * 2 / r.height, 0), Quaternion.identity, Vector3.one);
 
