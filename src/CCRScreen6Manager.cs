@@ -11,7 +11,7 @@ public class CCRScreen6Manager : MonoBehaviour
 	public float speed = 0.1f;
 	public GameObject normalSpatula;
 	public GameObject superSpatula;
-	private Transform mixtureBlobTransform;
+	private Transform mixtureBlobPivot;
 	public AudioSource spreadSound;
 
 	private Color flavorColor;
@@ -28,7 +28,7 @@ public class CCRScreen6Manager : MonoBehaviour
 		finalMixture.GetComponent<Renderer> ().material.SetColor ("_TintColor", new Color (flavorColor.r, flavorColor.g, flavorColor.b, 0));
 
 		superSpatula.SetActive (false);
-		mixtureBlobTransform = mixtureBlob.parent;
+		mixtureBlobPivot = mixtureBlob.parent;
 	}
 	
 
@@ -55,7 +55,7 @@ public class CCRScreen6Manager : MonoBehaviour
 			factor += Time.deltaTime * speed;
 			finalMixture.GetComponent<Renderer> ().material.SetColor ("_TintColor", new Color (flavorColor.r, flavorColor.g, flavorColor.b, factor));
 			mixtureBlob.GetComponent<Renderer> ().material.SetColor ("_TintColor", new Color (flavorColor.r, flavorColor.g, flavorColor.b, 1 - factor));
-			mixtureBlobTransform.localScale = new Vector3 (1 - factor, 1 - factor, 1);
+			mixtureBlobPivot.localScale = new Vector3 (1 - factor, 1 - factor, 1);
 
 		} else if (spreadSound && spreadSound.isPlaying) {
 			spreadSound.Stop ();

@@ -76,12 +76,12 @@ public class CCRScreen8Manager : MonoBehaviour
 		AudioManager.Play ("crush");
 	}
 
-	bool IsInsideDroppableArea (Vector3 go)
+	bool IsInsideDroppableArea (Vector3 pos)
 	{
-		if (go.x > topLeft.position.x) {
-			if (go.x < bottomRight.position.x) {
-				if (go.y < topLeft.position.y) {
-					if (go.y > bottomRight.position.y) {
+		if (pos.x > topLeft.position.x) {
+			if (pos.x < bottomRight.position.x) {
+				if (pos.y < topLeft.position.y) {
+					if (pos.y > bottomRight.position.y) {
 						return true;
 					}
 				}

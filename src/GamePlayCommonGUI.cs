@@ -195,9 +195,9 @@ public class GamePlayCommonGUI : MonoBehaviour
 			nextScreenButton.SetActive (false);
 			
 			if (IcecreamScreen9Manager.instance||SSScreen7Manager.instance || FHCScreen9Manager.instance) {
-				GameObject MyCakeOBJ = GameObject.Find ("NonEatingLayerCamera");
-				if (MyCakeOBJ)
-					iTween.MoveFrom (MyCakeOBJ, new Vector3 (-6, MyCakeOBJ.transform.position.y, MyCakeOBJ.transform.position.z), 1f);
+				GameObject nonEatingLayerCamera = GameObject.Find ("NonEatingLayerCamera");
+				if (nonEatingLayerCamera)
+					iTween.MoveFrom (nonEatingLayerCamera, new Vector3 (-6, nonEatingLayerCamera.transform.position.y, nonEatingLayerCamera.transform.position.z), 1f);
 				}
 			mysteryButton.SetActive (false);
 			ScreenManager.instance.LoadEatingScreen ();
