@@ -97,18 +97,18 @@ public class DrawOnSelectionScreenScript : MonoBehaviour
 		
 		zDepth -= 0.001f;
 		
-		GameObject tempObject = (GameObject)Instantiate(drawOnObjectPrefab, new Vector3(0,0, zDepth),Quaternion.identity);
-		tempObject.transform.parent = ScreenManager.instance.currentScreenObject.transform;
+		GameObject toppingObject = (GameObject)Instantiate(drawOnObjectPrefab, new Vector3(0,0, zDepth),Quaternion.identity);
+		toppingObject.transform.parent = ScreenManager.instance.currentScreenObject.transform;
 		
-		tempObject.transform.localScale = new Vector3(iW/100,iH/100,1);//div by 100 because default image unit is 100 per pixel
-		tempObject.GetComponent<Renderer>().material.mainTexture = drawOnTextures[currentItemIndex];
-		tempObject.GetComponent<Renderer>().material.renderQueue += Game.currentRenderQueueIndexOffset++;
+		toppingObject.transform.localScale = new Vector3(iW/100,iH/100,1);//div by 100 because default image unit is 100 per pixel
+		toppingObject.GetComponent<Renderer>().material.mainTexture = drawOnTextures[currentItemIndex];
+		toppingObject.GetComponent<Renderer>().material.renderQueue += Game.currentRenderQueueIndexOffset++;
 		
 		if(Game.gameType == GameType.SodaSlushieMaker)
 		{
-			tempObject.layer = 20;
+			toppingObject.layer = 20;
 			
-			foreach (Transform child in tempObject.transform) 
+			foreach (Transform child in toppingObject.transform) 
 			{
 				child.gameObject.layer = 20;
 			}
@@ -116,9 +116,9 @@ public class DrawOnSelectionScreenScript : MonoBehaviour
 		
 		if(Game.gameType == GameType.PopsiclesMaker)
 		{
-			tempObject.layer = 16;
+			toppingObject.layer = 16;
 			
-			foreach (Transform child in tempObject.transform) 
+			foreach (Transform child in toppingObject.transform) 
 			{
 				child.gameObject.layer = 16;
 			}

@@ -83,15 +83,15 @@ public class ToppingsSelectionScreenScript : MonoBehaviour
 
         zDepth -= ( .001f );
 
-        GameObject TempObj = (GameObject)Instantiate(toppingObjectPrefab, new Vector3(0, 0, zDepth), Quaternion.identity);
-        TempObj.transform.parent = ScreenManager.instance.currentScreenObject.transform;
-        TempObj.transform.localScale = new Vector3(x / 100f, y / 100f, 1);
-        TempObj.GetComponent<Renderer>().material.mainTexture = toppingTextures[currentItemIndex];
-        TempObj.GetComponent<Renderer>().material.renderQueue = ( TempObj.GetComponent<Renderer>().material.renderQueue ) + ( Game.currentRenderQueueIndexOffset++ );
+        GameObject toppingObject = (GameObject)Instantiate(toppingObjectPrefab, new Vector3(0, 0, zDepth), Quaternion.identity);
+        toppingObject.transform.parent = ScreenManager.instance.currentScreenObject.transform;
+        toppingObject.transform.localScale = new Vector3(x / 100f, y / 100f, 1);
+        toppingObject.GetComponent<Renderer>().material.mainTexture = toppingTextures[currentItemIndex];
+        toppingObject.GetComponent<Renderer>().material.renderQueue = ( toppingObject.GetComponent<Renderer>().material.renderQueue ) + ( Game.currentRenderQueueIndexOffset++ );
         if(Game.gameType == GameType.SodaSlushieMaker)
         {
-            TempObj.layer = 20;
-            foreach(Transform t in TempObj.transform)
+            toppingObject.layer = 20;
+            foreach(Transform t in toppingObject.transform)
             {
                 t.gameObject.layer = 20;
             }
@@ -99,8 +99,8 @@ public class ToppingsSelectionScreenScript : MonoBehaviour
 
         if (Game.gameType == GameType.PopsiclesMaker)
         {
-            TempObj.layer = 16;
-            foreach (Transform t in TempObj.transform)
+            toppingObject.layer = 16;
+            foreach (Transform t in toppingObject.transform)
             {
                 t.gameObject.layer = 16;
             }
