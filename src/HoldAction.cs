@@ -12,7 +12,7 @@ public class HoldAction : MonoBehaviour {
 
 	public bool Completed {
 		get {
-			return _currentTime == _duration;;
+			return _currentTime == _duration;
 		}
 	}
 	

@@ -26,8 +26,7 @@ public class SodaBottleSelectionScreenScript : MonoBehaviour
     {
         for (int i = 0; i < noOfItems; i++)
         {
-            string path = null;
-            path = "SodaSlushie/SodaBottle/Soda_" + (i+1).ToString();
+            string path = "SodaSlushie/SodaBottle/Soda_" + (i+1).ToString();
             Texture2D myTexture = LoadTextures(path);
             if (myTexture != null)
             {

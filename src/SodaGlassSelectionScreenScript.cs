@@ -25,8 +25,7 @@ public class SodaGlassSelectionScreenScript : MonoBehaviour
     {
         for (int i = 0; i < noOfItems; i++)
         {
-            string path = null;
-            path = "SodaSlushie/Glass/Glass_" + (i + 1).ToString();
+            string path = "SodaSlushie/Glass/Glass_" + (i + 1).ToString();
             Texture2D myTexture = LoadTextures(path);
             if (myTexture != null)
             {
