@@ -72,16 +72,16 @@ public class CCRScreen8Manager : MonoBehaviour
 		crack.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, Random.Range (0, 360)));
 		crack.transform.localScale = new Vector3 (Random.Range (1.3f, 1.8f), Random.Range (1.3f, 1.8f), 1);
 		crack.GetComponent<Renderer> ().material.SetColor ("_TintColor", flavorColor);
-		GameObject hp = (GameObject)Instantiate (hammerparticles, new Vector3 (pos.x, pos.y, -0.5f), Quaternion.identity);
+		Instantiate (hammerparticles, new Vector3 (pos.x, pos.y, -0.5f), Quaternion.identity);
 		AudioManager.Play ("crush");
 	}
 
-	bool IsInsideDroppableArea (Vector3 go)
+	bool IsInsideDroppableArea (Vector3 pos)
 	{
-		if (go.x > topLeft.position.x) {
-			if (go.x < bottomRight.position.x) {
-				if (go.y < topLeft.position.y) {
-					if (go.y > bottomRight.position.y) {
+		if (pos.x > topLeft.position.x) {
+			if (pos.x < bottomRight.position.x) {
+				if (pos.y < topLeft.position.y) {
+					if (pos.y > bottomRight.position.y) {
 						return true;
 					}
 				}
