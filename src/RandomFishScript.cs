@@ -31,7 +31,7 @@ public class RandomFishScript : MonoBehaviour {
 
 		initialPoint = transform.localPosition;
 		// Converts the inspector angle from degrees to radians and negates it.
-		angle = 0.017453292f * angle*-1;
+		angle = Mathf.Deg2Rad * angle*-1;
 		// Starting offset is random, between 0.1 and 90% of distance.
 		radius = Random.Range(0.1f,distance*0.9f);
 	} 
