@@ -97,18 +97,18 @@ public class DrawOnSelectionScreenScript : MonoBehaviour
 		
 		zDepth -= 0.001f;
 		
-		GameObject toppingObject = (GameObject)Instantiate(drawOnObjectPrefab, new Vector3(0,0, zDepth),Quaternion.identity);
-		toppingObject.transform.parent = ScreenManager.instance.currentScreenObject.transform;
+		GameObject drawOnObject = (GameObject)Instantiate(drawOnObjectPrefab, new Vector3(0,0, zDepth),Quaternion.identity);
+		drawOnObject.transform.parent = ScreenManager.instance.currentScreenObject.transform;
 		
-		toppingObject.transform.localScale = new Vector3(iW/100,iH/100,1);//div by 100 because default image unit is 100 per pixel
-		toppingObject.GetComponent<Renderer>().material.mainTexture = drawOnTextures[currentItemIndex];
-		toppingObject.GetComponent<Renderer>().material.renderQueue += Game.currentRenderQueueIndexOffset++;
+		drawOnObject.transform.localScale = new Vector3(iW/100,iH/100,1);//div by 100 because default image unit is 100 per pixel
+		drawOnObject.GetComponent<Renderer>().material.mainTexture = drawOnTextures[currentItemIndex];
+		drawOnObject.GetComponent<Renderer>().material.renderQueue += Game.currentRenderQueueIndexOffset++;
 		
 		if(Game.gameType == GameType.SodaSlushieMaker)
 		{
-			toppingObject.layer = 20;
+			drawOnObject.layer = 20;
 			
-			foreach (Transform child in toppingObject.transform) 
+			foreach (Transform child in drawOnObject.transform) 
 			{
 				child.gameObject.layer = 20;
 			}
@@ -116,9 +116,9 @@ public class DrawOnSelectionScreenScript : MonoBehaviour
 		
 		if(Game.gameType == GameType.PopsiclesMaker)
 		{
-			toppingObject.layer = 16;
+			drawOnObject.layer = 16;
 			
-			foreach (Transform child in toppingObject.transform) 
+			foreach (Transform child in drawOnObject.transform) 
 			{
 				child.gameObject.layer = 16;
 			}
