@@ -33,7 +33,7 @@ public class FHCScreen6Manager : MonoBehaviour
 
         //* One time thing.
         mug.SetActive( true );
-        mug.GetComponent<Renderer>().material.mainTexture = ( Texture ) FrozenHotCocoaMugSelectionScript.instance.hotCocoaMugTextures[FrozenHotCocoaMugSelectionScript.instance.currentItemIndex];
+        mug.GetComponent<Renderer>().material.mainTexture = FrozenHotCocoaMugSelectionScript.instance.hotCocoaMugTextures[FrozenHotCocoaMugSelectionScript.instance.currentItemIndex];
         OnScreenDone();
     }
 

@@ -30,7 +30,7 @@ public class FHCScreen7Manager : MonoBehaviour
         flavorColor = FlavorSelectionScreenScript.instance.colors[FlavorSelectionScreenScript.instance.currentItemIndex];
         bowlMix.GetComponent<Renderer>().material.SetColor( "_TintColor", flavorColor );
         bowlMixFlow.GetComponent<Renderer>().material.SetColor( "_TintColor", flavorColor );
-        mug.GetComponent<Renderer>().material.mainTexture = ( Texture ) FrozenHotCocoaMugSelectionScript.instance.hotCocoaMugTextures[FrozenHotCocoaMugSelectionScript.instance.currentItemIndex];
+        mug.GetComponent<Renderer>().material.mainTexture = FrozenHotCocoaMugSelectionScript.instance.hotCocoaMugTextures[FrozenHotCocoaMugSelectionScript.instance.currentItemIndex];
         mugFill.material.SetTexture( "_MaskTex", FrozenHotCocoaMugSelectionScript.instance.hotCocoaMugFillTextures[FrozenHotCocoaMugSelectionScript.instance.currentItemIndex] );
         mugFill.material.SetColor( "_Color", flavorColor );
         GamePlayCommonGUI.instance.tiltDeviceHelp.SetActive( true );

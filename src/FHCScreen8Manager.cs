@@ -17,7 +17,7 @@ public class FHCScreen8Manager : MonoBehaviour
         //* One time setup.
         whippedCream.SetActive( false );
         flavorColor = FlavorSelectionScreenScript.instance.colors[FlavorSelectionScreenScript.instance.currentItemIndex];
-        mug.GetComponent<Renderer>().material.mainTexture = ( Texture ) FrozenHotCocoaMugSelectionScript.instance.hotCocoaMugTextures[FrozenHotCocoaMugSelectionScript.instance.currentItemIndex];
+        mug.GetComponent<Renderer>().material.mainTexture = FrozenHotCocoaMugSelectionScript.instance.hotCocoaMugTextures[FrozenHotCocoaMugSelectionScript.instance.currentItemIndex];
         mugFill.GetComponent<Renderer>().material.SetTexture( "_MaskTex", FrozenHotCocoaMugSelectionScript.instance.hotCocoaMugFillTextures[FrozenHotCocoaMugSelectionScript.instance.currentItemIndex] );
         mugFill.GetComponent<Renderer>().material.SetColor( "_Color", flavorColor );
         WhippedCreamSelectionScreenScript.instance.scriptToInvokeWhenItemChanged = this;
@@ -45,7 +45,7 @@ public class FHCScreen8Manager : MonoBehaviour
         //* One time thing.
         iTween.Defaults.easeType = iTween.EaseType.spring;
         whippedCream.SetActive( true );
-        whippedCream.GetComponent<Renderer>().material.mainTexture = ( Texture ) WhippedCreamSelectionScreenScript.instance.whippedCreamTextures[WhippedCreamSelectionScreenScript.instance.currentItemIndex];
+        whippedCream.GetComponent<Renderer>().material.mainTexture = WhippedCreamSelectionScreenScript.instance.whippedCreamTextures[WhippedCreamSelectionScreenScript.instance.currentItemIndex];
 
         OnScreenDone();
     }

@@ -26,10 +26,10 @@ public class FHCScreen9Manager : MonoBehaviour
         }
         //* Setup mug, flavor, and cream
         flavorColor = FlavorSelectionScreenScript.instance.colors[FlavorSelectionScreenScript.instance.currentItemIndex];
-        mug.GetComponent<Renderer>().material.mainTexture = ( Texture ) FrozenHotCocoaMugSelectionScript.instance.hotCocoaMugTextures[FrozenHotCocoaMugSelectionScript.instance.currentItemIndex];
+        mug.GetComponent<Renderer>().material.mainTexture = FrozenHotCocoaMugSelectionScript.instance.hotCocoaMugTextures[FrozenHotCocoaMugSelectionScript.instance.currentItemIndex];
         mugFill.GetComponent<Renderer>().material.SetTexture( "_MaskTex", FrozenHotCocoaMugSelectionScript.instance.hotCocoaMugFillTextures[FrozenHotCocoaMugSelectionScript.instance.currentItemIndex] );
         mugFill.GetComponent<Renderer>().material.SetColor( "_Color", flavorColor );
-        whippedCream.GetComponent<Renderer>().material.mainTexture = ( Texture ) WhippedCreamSelectionScreenScript.instance.whippedCreamTextures[WhippedCreamSelectionScreenScript.instance.currentItemIndex];
+        whippedCream.GetComponent<Renderer>().material.mainTexture = WhippedCreamSelectionScreenScript.instance.whippedCreamTextures[WhippedCreamSelectionScreenScript.instance.currentItemIndex];
 
         //* SFX
         AudioManager.Play( "maker_finished" );
