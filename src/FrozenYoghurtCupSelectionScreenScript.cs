@@ -38,12 +38,12 @@ public class FrozenYoghurtCupSelectionScreenScript : MonoBehaviour
 			string texturePath = null;
 			
 			texturePath = "YoghurtCups/FYC (" + (i + 1) + ")";
-			Texture2D frostTex = LoadTextures(texturePath);
+			Texture2D cupTex = LoadTextures(texturePath);
 			
 			
-			if(frostTex != null)
+			if(cupTex != null)
 			{
-				yoghurtCupsTexture[i] = frostTex;
+				yoghurtCupsTexture[i] = cupTex;
 			}
 			
 		}

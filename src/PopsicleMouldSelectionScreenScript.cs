@@ -51,20 +51,20 @@ public class PopsicleMouldSelectionScreenScript : MonoBehaviour
 			
 			
 			texturePath = "PopsicleMoulds/Real/PopReal (" + (i + 1) + ")";
-			Texture2D tempTex = LoadTextures(texturePath);
+			Texture2D realTex = LoadTextures(texturePath);
 			
-			if(tempTex != null)
+			if(realTex != null)
 			{
-				realTexture[i] = tempTex;
+				realTexture[i] = realTex;
 			}
 			
 			
 			texturePath = "PopsicleMoulds/Mask/PopMask (" + (i + 1) + ")";
-			Texture2D tempTexo = LoadTextures(texturePath);
+			Texture2D maskTex = LoadTextures(texturePath);
 			
-			if(tempTexo != null)
+			if(maskTex != null)
 			{
-				maskTexture[i] = tempTexo;
+				maskTexture[i] = maskTex;
 			}
 			
 		}
