@@ -6,7 +6,7 @@ public class PopsicleScreen6Manager : MonoBehaviour {
 	public Transform popsicle;
 	public Renderer popsicleMask;
 	
-	private GameObject pospicleShape;
+	private GameObject popsicleShape;
 
 	private Texture2D toppingTex;
 	private float zDepth = -0.5f;
@@ -16,7 +16,7 @@ public class PopsicleScreen6Manager : MonoBehaviour {
 	private bool isFinished;
 
 	private void Start () {
-        pospicleShape = GameObject.Find("PopsicleShape");
+        popsicleShape = GameObject.Find("PopsicleShape");
 		SelectionScreenScript.instance.backDrop.SetActive(true);
 		SelectionScreenScript.instance.scrollView.movement = UIScrollView.Movement.Vertical;
 		SelectionScreenScript.instance.scrollView.transform.localPosition = Vector2.zero;
@@ -33,8 +33,8 @@ public class PopsicleScreen6Manager : MonoBehaviour {
 		
 		popsicleMask.material.SetColor("_Color",FlavorSelectionScreenScript.instance.colors[FlavorSelectionScreenScript.instance.currentItemIndex]);
 		popsicleMask.material.SetTexture("_MaskTex",PopsicleMouldSelectionScreenScript.instance.maskTexture[PopsicleMouldSelectionScreenScript.instance.currentItemIndex]);
-		pospicleShape.GetComponent<Renderer>().material.mainTexture = PopsicleMouldSelectionScreenScript.instance.shapeTexture[PopsicleMouldSelectionScreenScript.instance.currentItemIndex];
-		pospicleShape.transform.localRotation = Quaternion.Euler(new Vector3(0,180,0));
+		popsicleShape.GetComponent<Renderer>().material.mainTexture = PopsicleMouldSelectionScreenScript.instance.shapeTexture[PopsicleMouldSelectionScreenScript.instance.currentItemIndex];
+		popsicleShape.transform.localRotation = Quaternion.Euler(new Vector3(0,180,0));
 		
 		PopsicleToppingSelectionScreenScript.instance.scriptToInvokeWhenItemChanged = this;
 	
@@ -58,11 +58,11 @@ public class PopsicleScreen6Manager : MonoBehaviour {
 		float Y = toppingTex.height;
 		
 		zDepth -= 0.001f;
-		GameObject tmp = (GameObject)Instantiate(toppingPrefab,Vector3.zero,Quaternion.identity);
-		tmp.transform.parent = popsicle;
-		tmp.transform.localScale = new Vector3((X/100),(Y/100),1);
-		tmp.GetComponent<Renderer>().material.mainTexture = toppingTex;
-		tmp.transform.localPosition = new Vector3(Random.Range(-0.5f,0.5f),Random.Range(-1f,1f),zDepth);
+		GameObject topping = (GameObject)Instantiate(toppingPrefab,Vector3.zero,Quaternion.identity);
+		topping.transform.parent = popsicle;
+		topping.transform.localScale = new Vector3((X/100),(Y/100),1);
+		topping.GetComponent<Renderer>().material.mainTexture = toppingTex;
+		topping.transform.localPosition = new Vector3(Random.Range(-0.5f,0.5f),Random.Range(-1f,1f),zDepth);
 
 		OnScreenDone();
 	}

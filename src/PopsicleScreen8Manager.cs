@@ -7,7 +7,7 @@ public class PopsicleScreen8Manager : MonoBehaviour {
     public GameObject maskCam;
 	#endregion
 	#region Private Members
-	private GameObject tmp;
+	private GameObject popsicleObject;
 	private bool isFinished;
 	#endregion
 
@@ -20,21 +20,21 @@ public class PopsicleScreen8Manager : MonoBehaviour {
             TTCommon.Instance.SetupCameras();
         
 		InitializeDecorationScreen();
-		tmp = GameObject.Find("PopSicleObject");
-		tmp.transform.localScale = Vector3.zero;
-		tmp.GetComponent<Collider>().enabled = false;
-		tmp.transform.parent = this.transform;
+		popsicleObject = GameObject.Find("PopSicleObject");
+		popsicleObject.transform.localScale = Vector3.zero;
+		popsicleObject.GetComponent<Collider>().enabled = false;
+		popsicleObject.transform.parent = this.transform;
 		StartCoroutine(SetPopsicle());
 	}
 
 	private IEnumerator SetPopsicle()
 	{
 		yield return new WaitForSeconds(1.1f);
-		iTween.ScaleTo(tmp,new Vector3(1.2f,1.2f,1.2f),0.5f);
+		iTween.ScaleTo(popsicleObject,new Vector3(1.2f,1.2f,1.2f),0.5f);
 		yield return new WaitForSeconds(0.6f);
-		var popsicle = tmp.transform.GetChild(0);
+		var popsicle = popsicleObject.transform.GetChild(0);
 		popsicle.transform.localScale = new Vector3(1,1,1);
-		tmp.transform.localPosition = new Vector3(0,0,0);
+		popsicleObject.transform.localPosition = new Vector3(0,0,0);
 		popsicle.transform.localRotation = Quaternion.Euler(new Vector3(0,0,0));
 		yield return new WaitForSeconds(1.0f);
 		UnparentPopsicle();
