@@ -5,7 +5,7 @@ public class FHCScreen2Manager : MonoBehaviour
 
 	public Transform potVanillaPivot;
 	public Transform potMilkPivot;
-	private float vanillScaleFactor;
+	private float vanillaScaleFactor;
 	private float milkScaleFactor;
 	public Transform vanillaBottle;
 	public Transform milkBottle;
@@ -22,7 +22,7 @@ public class FHCScreen2Manager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		vanillScaleFactor = milkScaleFactor = 0;
+		vanillaScaleFactor = milkScaleFactor = 0;
 		potMilkPivot.localScale = new Vector3 (potMilkPivot.localScale.x, 0, potMilkPivot.localScale.z);
 		potVanillaPivot.localScale = new Vector3 (potVanillaPivot.localScale.x, 0, potVanillaPivot.localScale.z);
 		vanillaPour.SetActive (false);
@@ -47,21 +47,21 @@ public class FHCScreen2Manager : MonoBehaviour
 		}
 
 		if (vanillaOnFocus) {
-			if (vanillScaleFactor >= 0.6f) {
+			if (vanillaScaleFactor >= 0.6f) {
 				vanillaBottle.gameObject.SetActive (false);
 				vanillaOnFocus = false;
 				vanillaFillAnimation.StopAnim ();
 			}
 			if (vanillaBottle.localEulerAngles.z > 85) {
 				vanillaPour.SetActive (true);
-				vanillScaleFactor += Time.deltaTime * speed;
-				potVanillaPivot.localScale = new Vector3 (potVanillaPivot.localScale.x, vanillScaleFactor, potVanillaPivot.localScale.z);
+				vanillaScaleFactor += Time.deltaTime * speed;
+				potVanillaPivot.localScale = new Vector3 (potVanillaPivot.localScale.x, vanillaScaleFactor, potVanillaPivot.localScale.z);
 			}
 		} else {
 			vanillaPour.SetActive (false);
 		}
         
-		if (milkScaleFactor >= 1 && vanillScaleFactor >= 0.6f) {
+		if (milkScaleFactor >= 1 && vanillaScaleFactor >= 0.6f) {
 			vanillaBottle.gameObject.SetActive (false);
 			milkBottle.gameObject.SetActive (false);
 			milkFillAnimation.StopAnim ();
