@@ -25,8 +25,7 @@ public class WhippedCreamSelectionScreenScript : MonoBehaviour
     {
         for (int i = 0; i < noOfItems; i++)
         {
-            string path = null;
-            path = "FHC/WhippedCream/Cream_"+(i+1).ToString();
+            string path = "FHC/WhippedCream/Cream_"+(i+1).ToString();
             Texture2D myTexture = LoadTextures(path);
             if (myTexture != null)
             {

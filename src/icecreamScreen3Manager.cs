@@ -36,9 +36,7 @@ public class IcecreamScreen3Manager : MonoBehaviour
 		
 		for (int i = 0; i < 9; i++) 
 		{
-			string path = null;
-			
-			path = "ICF/IceFlavor" + (i+1);
+			string path = "ICF/IceFlavor" + (i+1);
 			
 			Texture2D tex = LoadTextures(path);
 			

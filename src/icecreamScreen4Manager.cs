@@ -27,9 +27,7 @@ public class IcecreamScreen4Manager : MonoBehaviour
 		
 		for (int i = 0; i < 9; i++) 
 		{
-			string path = null;
-			
-			path = "ICF/IceFlavor" + (i+1);
+			string path = "ICF/IceFlavor" + (i+1);
 			
 			Texture2D tex = LoadTextures(path);
 			
