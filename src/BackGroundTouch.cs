@@ -63,11 +63,11 @@ public class BackGroundTouch : MonoBehaviour {
 		Vector2 currentPos=camera.ScreenToWorldPoint(Input.mousePosition);
 		// This is the previous point minus the current one, so subtracting it moves the object
 		// with the finger.
-		Vector2 temp=previousPos-currentPos;
+		Vector2 motion=previousPos-currentPos;
 
 		// Lerp clamps its factor at 1. When a frame takes 0.02 s or longer, 50 times deltaTime
 		// reaches 1 and delta becomes the raw motion with no smoothing.
-		delta=Vector3.Lerp(delta,temp,50*Time.deltaTime);
+		delta=Vector3.Lerp(delta,motion,50*Time.deltaTime);
 
 
 		myTransform.position-=new Vector3(delta.x,delta.y,0);

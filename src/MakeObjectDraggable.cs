@@ -36,7 +36,7 @@ public class MakeObjectDraggable : MonoBehaviour
 	private bool isFirstTouch = true;
 	private Vector2 previousPos;
 	private Vector2 offset;
-	private Vector3 tempPosition;
+	private Vector3 pointerPosition;
 	private Vector3 newPos;
 	private Vector3 initialRotation;
 	private Vector3 moveOnClick = Vector3.zero;
@@ -142,8 +142,8 @@ public class MakeObjectDraggable : MonoBehaviour
 	{
 		if (!isTouched)
 			return;
-		tempPosition = Camera.main.ScreenToWorldPoint (Input.mousePosition) + (Vector3)offset;
-		newPos = new Vector3(tempPosition.x, tempPosition.y, myTransform.position.z);
+		pointerPosition = Camera.main.ScreenToWorldPoint (Input.mousePosition) + (Vector3)offset;
+		newPos = new Vector3(pointerPosition.x, pointerPosition.y, myTransform.position.z);
 		// Eases toward the pointer rather than snapping; at 60 fps it covers about a third of the
 		// gap per frame, and the result is then clamped to the box.
 		myTransform.position = Vector3.Lerp (myTransform.position, newPos, 20 * Time.deltaTime);

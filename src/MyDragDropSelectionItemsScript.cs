@@ -51,11 +51,11 @@ public class MyDragDropSelectionItemsScript : MonoBehaviour
 	
 	void AddItem(int x,int y,int index)//Where index is the absolute index of an item inside the array of items
 	{
-		GameObject tempItem = NGUITools.AddChild(grid.gameObject,itemPrefab);
+		GameObject item = NGUITools.AddChild(grid.gameObject,itemPrefab);
 		
-		tempItem.GetComponent<UIDragScrollView>().scrollView = scrollView;
+		item.GetComponent<UIDragScrollView>().scrollView = scrollView;
 		
-		tempItem.name = index.ToString("000") + "_Item";
-		items.Add(tempItem);
+		item.name = index.ToString("000") + "_Item";
+		items.Add(item);
 	}
 }

@@ -60,12 +60,12 @@ public class MyToysPopulateScript : MonoBehaviour
 	{
 		Vector3 position = startingPos + new Vector3(x * xGap,-y * yGap,0);
 		
-		GameObject tempItem = NGUITools.AddChild(scrollView.gameObject,itemPrefab);
+		GameObject item = NGUITools.AddChild(scrollView.gameObject,itemPrefab);
 		
-		tempItem.GetComponent<UIDragScrollView>().scrollView = scrollView;
-		tempItem.transform.localPosition = position;
+		item.GetComponent<UIDragScrollView>().scrollView = scrollView;
+		item.transform.localPosition = position;
 		
-		items.Add(tempItem);
+		items.Add(item);
 	}
 	
 	public void ClearCurrentItems()

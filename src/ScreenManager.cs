@@ -109,27 +109,27 @@ public class ScreenManager : MonoBehaviour
     {
         currentScreenIndex++;
         // Get the layer
-        Transform tempLay = currentScreenObject.transform;
+        Transform currentScreen = currentScreenObject.transform;
         // Load Eating screen
         eatingScreen = (GameObject)Instantiate(screensPrefabs[currentScreenIndex].gameObject, Vector3.zero, Quaternion.identity);
 
         // Proper placement
-        while (tempLay.childCount > 0)
+        while (currentScreen.childCount > 0)
         {
-            Transform tempChild = tempLay.GetChild(0);
-            tempChild.parent = eatingScreen.transform;
-            if (Game.gameType == GameType.SodaSlushieMaker && tempChild.tag == "ToppingObject")
+            Transform child = currentScreen.GetChild(0);
+            child.parent = eatingScreen.transform;
+            if (Game.gameType == GameType.SodaSlushieMaker && child.tag == "ToppingObject")
             {
-                tempChild.gameObject.layer = 20;
+                child.gameObject.layer = 20;
             }
             else
             {
-                tempChild.gameObject.layer = 12;
+                child.gameObject.layer = 12;
             }
 
-            if (tempChild.gameObject.GetComponent<Collider>() != null)
+            if (child.gameObject.GetComponent<Collider>() != null)
             {
-                tempChild.gameObject.GetComponent<Collider>().enabled = false;
+                child.gameObject.GetComponent<Collider>().enabled = false;
             }
         }
 
@@ -220,15 +220,15 @@ public class ScreenManager : MonoBehaviour
         System.GC.Collect();
         if(eatingScreen != null)
         {
-            foreach (Transform tempChild in eatingScreen.transform)
+            foreach (Transform child in eatingScreen.transform)
             {
-                if (Game.gameType == GameType.SodaSlushieMaker && tempChild.tag == "ToppingObject")
+                if (Game.gameType == GameType.SodaSlushieMaker && child.tag == "ToppingObject")
                 {
-                    tempChild.gameObject.layer = 20;
+                    child.gameObject.layer = 20;
                 }
                 else
                 {
-                    tempChild.gameObject.layer = 12;
+                    child.gameObject.layer = 12;
                 }
             }
         }
